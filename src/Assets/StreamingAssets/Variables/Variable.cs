@@ -5,7 +5,7 @@ namespace MyClasses
     public class MyClass
     {
         #region Read_original_variable
-		public GameStates gameStates;
+		public GameControllerScript.GameStates gameStates;
 
 		#endregion
         //Template_setting----------------

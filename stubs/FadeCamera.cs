@@ -1,0 +1,66 @@
+// Stand-in for the outside FadeCamera (a rule-image transition drawn by a camera): it keeps the texture and the
+// rule mask it is given and runs the fade's timing, so that fading, the end-of-fade action and EndFade behave
+// as the background code expects; nothing is drawn.
+using System;
+using UnityEngine;
+
+public class FadeCamera : SingletonMonoBehaviour<FadeCamera>
+{
+	Texture texture;
+	Texture mask;
+	float time;
+	float range;
+	Action onDone;
+
+	public bool fading { get { return range > 0; } }
+
+	public void UpdateTexture(Texture texture)
+	{
+		this.texture = texture;
+	}
+
+	public void UpdateMaskTexture(Texture texture)
+	{
+		mask = texture;
+	}
+
+	public void ResetMask()
+	{
+		mask = null;
+	}
+
+	public void FadeOut(float time, Action action)
+	{
+		this.time = 0;
+		range = Math.Max(time, 0.0001f);
+		onDone = action;
+	}
+
+	public void FadeIn(float time, Action action = null)
+	{
+		FadeOut(time, action);
+	}
+
+	// 走っているフェードをすぐに終える
+	public void EndFade()
+	{
+		if (!fading) return;
+		range = 0;
+		Action action = onDone;
+		onDone = null;
+		if (action != null) action();
+	}
+
+	public void ResetPanel()
+	{
+		range = 0;
+		onDone = null;
+	}
+
+	void Update()
+	{
+		if (!fading) return;
+		time += Time.deltaTime;
+		if (time >= range) EndFade();
+	}
+}

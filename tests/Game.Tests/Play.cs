@@ -1,0 +1,78 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// Runs the game as a user does: the start with a command script on standard input, HOME at a fresh folder.
+public sealed class Play
+{
+	public string Home, Folder, Out, Err;
+
+	public static string Root
+	{
+		get
+		{
+			var d = new DirectoryInfo(AppContext.BaseDirectory);
+			while (!File.Exists(Path.Combine(d.FullName, "Game.csproj"))) d = d.Parent;
+			return d.FullName;
+		}
+	}
+
+	public static string NewFolder()
+	{
+		string path = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(path);
+		return path;
+	}
+
+	// A copy of the game folder whose data a test may change.
+	public static string CopyGame()
+	{
+		string folder = NewFolder(), from = Path.Combine(Root, "GameMaterial");
+		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+		{
+			string to = Path.Combine(folder, "GameMaterial", Path.GetRelativePath(from, f));
+			Directory.CreateDirectory(Path.GetDirectoryName(to));
+			File.Copy(f, to);
+		}
+		return folder;
+	}
+
+	public string SaveData { get { return Path.Combine(Home, "AppData/Local/Brand/Title/GameMaterial/SaveData"); } }
+	public string Save(string name) { return File.ReadAllText(Path.Combine(SaveData, name)); }
+
+	public static Play Run(string commands, string home = null, string folder = null)
+	{
+		var play = new Play { Home = home ?? NewFolder(), Folder = folder ?? Root };
+		var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Game.dll"));
+		start.ArgumentList.Add(play.Folder);
+		start.Environment["HOME"] = play.Home;
+		start.Environment.Remove("XDG_CONFIG_HOME");
+		using (Process p = Process.Start(start))
+		{
+			var err = p.StandardError.ReadToEndAsync();
+			var output = p.StandardOutput.ReadToEndAsync();
+			p.StandardInput.Write(commands.Replace("\r", ""));
+			p.StandardInput.Close();
+			Assert.True(p.WaitForExit(120000), "the game did not stop");
+			play.Out = output.Result;
+			play.Err = err.Result;
+		}
+		return play;
+	}
+
+	// The lines of the last `look`.
+	public string[] Look
+	{
+		get
+		{
+			string[] lines = Out.Split('\n');
+			int at = Array.FindLastIndex(lines, l => l.StartsWith("Screen "));
+			return at < 0 ? new string[0] : lines.Skip(at).TakeWhile((l, i) => i == 0 || !l.StartsWith("Screen ")).ToArray();
+		}
+	}
+
+	public bool Shows(string start) { return Look.Any(l => l.StartsWith(start)); }
+}
