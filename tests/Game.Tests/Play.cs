@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Xunit;
 
 // Runs the game as a user does: the start with a command script on standard input, HOME at a fresh folder.
@@ -9,15 +10,8 @@ public sealed class Play
 {
 	public string Home, Folder, Out, Err;
 
-	public static string Root
-	{
-		get
-		{
-			var d = new DirectoryInfo(AppContext.BaseDirectory);
-			while (!File.Exists(Path.Combine(d.FullName, "Game.csproj"))) d = d.Parent;
-			return d.FullName;
-		}
-	}
+	public static string Root { get { return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Source()), "../..")); } }
+	static string Source([CallerFilePath] string path = "") { return path; }
 
 	public static string NewFolder()
 	{
