@@ -106,6 +106,7 @@ public static class Program
 			mw.SetActive(false);
 			CreateMessageWindowGUIScript cmw = mw.AddComponent<CreateMessageWindowGUIScript>();
 			cmw.sr = Enumerable.Range(0, 3).Select(i => Add<SpriteRenderer>("sr" + i)).ToArray();
+			cmw.show_msg_window = true;
 			mw.SetActive(true);
 		};
 		Engine.Scenes["SaveScene"] = () => Menu<SaveScript>();

@@ -51,10 +51,9 @@ public class FadeCamera : SingletonMonoBehaviour<FadeCamera>
 		if (action != null) action();
 	}
 
+	// 覆いは描かないので戻すものはない: 走っているフェードはそのまま
 	public void ResetPanel()
 	{
-		range = 0;
-		onDone = null;
 	}
 
 	void Update()
