@@ -20,8 +20,8 @@ public sealed class Play
 		return path;
 	}
 
-	// A copy of the game folder whose data a test may change.
-	public static string CopyGame()
+	// A copy of the game folder whose data a test may change: pairs of a path in GameMaterial and its new text.
+	public static string CopyGame(params string[] pathsAndTexts)
 	{
 		string folder = NewFolder(), from = Path.Combine(Root, "GameMaterial");
 		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
@@ -29,6 +29,12 @@ public sealed class Play
 			string to = Path.Combine(folder, "GameMaterial", Path.GetRelativePath(from, f));
 			Directory.CreateDirectory(Path.GetDirectoryName(to));
 			File.Copy(f, to);
+		}
+		for (int i = 0; i + 1 < pathsAndTexts.Length; i += 2)
+		{
+			string to = Path.Combine(folder, "GameMaterial", pathsAndTexts[i]);
+			Directory.CreateDirectory(Path.GetDirectoryName(to));
+			File.WriteAllText(to, pathsAndTexts[i + 1]);
 		}
 		return folder;
 	}
