@@ -459,8 +459,8 @@ public class Sprite2DTestScript : MonoBehaviour {
 					t2d[1]=FileLoad.LoadTexture2D("fgimage",numName+"/1");
 					t2d[2]=FileLoad.LoadTexture2D("fgimage",numName+"/2");
 					t2d[3]=FileLoad.LoadTexture2D("fgimage",numName+"/3");
-					if(t2d[2].width == 0)t2d[2]=t2d[1];
-					if(t2d[3].width == 0)t2d[3]=t2d[1];
+					if(t2d[2].width <= 1)t2d[2]=t2d[1];
+					if(t2d[3].width <= 1)t2d[3]=t2d[1];
 				}else{
 					Texture2D none_t2d = new Texture2D(1, 1);
 					none_t2d.SetPixel(0, 0, new Color(0.0f, 0.0f, 0.0f, 0.0f));

@@ -150,14 +150,18 @@ namespace UnityEngine
 	{
 		public static int width { get; private set; } = 1280;
 		public static int height { get; private set; } = 720;
-		public static bool fullScreen { get; set; }
+		public static bool fullScreen { get; set; } = File.Exists(Kept) && File.ReadAllText(Kept) == "True";
 		public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080 }; } }
+		// Unity のプレイヤーと同じく, 全画面かどうかは次の起動へ残る
+		static string Kept { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "fullscreen"); } }
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
 			Screen.width = width;
 			Screen.height = height;
 			fullScreen = fullscreen;
+			Directory.CreateDirectory(Path.GetDirectoryName(Kept));
+			File.WriteAllText(Kept, fullscreen.ToString());
 		}
 	}
 

@@ -257,6 +257,9 @@ namespace UnityEngine
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
+			// Unity と同じく中身の範囲に収める
+			scrollPosition.x = Math.Clamp(scrollPosition.x, 0, Math.Max(viewRect.width - position.width, 0));
+			scrollPosition.y = Math.Clamp(scrollPosition.y, 0, Math.Max(viewRect.height - position.height, 0));
 			Rect r = Place(position);
 			Record("ScrollView", r, scrollPosition.x + "," + scrollPosition.y, null);
 			views.Push((r, new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y)));

@@ -78,7 +78,9 @@ namespace UnityEngine
 	public sealed class AudioSource : Behaviour
 	{
 		float started = -1;
-		public AudioClip clip { get; set; }
+		AudioClip current;
+		// Unity と同じく, 鳴っている所へ別のクリップを入れると止まる
+		public AudioClip clip { get { return current; } set { current = value; started = -1; } }
 		public bool loop { get; set; }
 		public float volume { get; set; } = 1;
 		public bool isPlaying { get { return started >= 0 && clip != null && (loop || Time.time - started < clip.length); } }
@@ -89,12 +91,14 @@ namespace UnityEngine
 	public sealed class MovieTexture : Texture
 	{
 		internal float length;
-		float started = -1;
+		float started = -1, paused;
 		public bool isReadyToPlay { get { return true; } }
 		public bool loop { get; set; }
 		public bool isPlaying { get { return started >= 0 && (loop || Time.time - started < length); } }
-		public void Play() { if (!isPlaying) started = Time.time; }
-		public void Stop() { started = -1; }
+		// Pause は位置を残し, 次の Play はそこから続ける (Stop は頭へ戻す)
+		public void Play() { if (!isPlaying) started = Time.time - paused; paused = 0; }
+		public void Pause() { if (isPlaying) paused = Time.time - started; started = -1; }
+		public void Stop() { started = -1; paused = 0; }
 	}
 
 	public class WWW
@@ -103,7 +107,8 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			path = url.StartsWith("file://") ? url.Substring(7) : url;
+			// Unity と同じく null の URL でも作れる (読めば空)
+			path = url == null ? string.Empty : url.StartsWith("file://") ? url.Substring(7) : url;
 			if (path.StartsWith("//")) path = path.Substring(1);
 		}
 

@@ -1080,6 +1080,7 @@ public class LoadScenarioScript : MonoBehaviour {
 		string text = texts[text_num];										//現在読んでいる文を受け取る
 		text=text.Replace("[eval exp=\"",string.Empty);					//命令部分を除去
 		text=text.Replace("\"]",string.Empty);						//ダブルクォーテーションを除去
+		text=text.Replace("]",string.Empty);							//]を除去
 		text=text.Replace("+",string.Empty);							//+を除去
 		text=text.Replace("-",string.Empty);							//-を除去
 

@@ -945,7 +945,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                 {
                     autotime += Time.deltaTime;
 
-                    if (autotime > (4 / AutoSpeed) && !CreateVoiceScript.instanse.VoicePlayNow())
+                    if (autotime > (4f / AutoSpeed) && !CreateVoiceScript.instanse.VoicePlayNow())
                     {
                         autotime = 0;
                         didcolor = style[0].normal.textColor;

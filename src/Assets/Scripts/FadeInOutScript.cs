@@ -20,9 +20,9 @@ public class FadeInOutScript : MonoBehaviour {
 	}
 
 	public static void StartAlphaFade(Color color, bool isFadeIn, float fadeDuration, float fadeDelay, Action onFinish){
-		if(instanse == null){
+		//覆いはそのシーンの物: シーンが変わると消える
+		if(instanse == null || GameObject.Find("FadeInOut") == null){
 			instanse = new GameObject("FadeInOut").AddComponent<FadeInOutScript>();
-			DontDestroyOnLoad(instanse.gameObject);
 		}
 		//新しいフェードが前のフェードに代わる
 		instanse.color = color;

@@ -149,7 +149,7 @@ public class SaveScript : MonoBehaviour {
 				ClickableMapScript.instanse.SetSaveLoadClicMap("saveloadimage","Savepage1");
 			}else if(FileLoad.SarchPic ("saveloadimage","Savepage_t")&&FileLoad.SarchPic ("saveloadimage", "Savepage_p")){
 				FreeSW = true;
-				ClickableMapScript.instanse.SetSaveLoadClicMap("saveloadimage","CGpSavepageage");
+				ClickableMapScript.instanse.SetSaveLoadClicMap("saveloadimage","Savepage");
 			}
 		}
 

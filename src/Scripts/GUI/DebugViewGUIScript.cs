@@ -1420,6 +1420,9 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
             } else if (ncn == 55) {
                 CreateMessageWindowGUIScript.instanse.CallJumpLoad();
             }
+        } else if (MapTargets[ncn] != "") {//MapSet で差し込んだラベルへ
+            JampActiv = MapTargets[ncn];
+            CreateSeScript.instanse.LoadSE("se020");
         }
        
     }

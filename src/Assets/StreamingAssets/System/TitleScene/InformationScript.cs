@@ -621,7 +621,7 @@ public class InformationScript : MonoBehaviour
             }
             else if (DaialogType == "BackScene")
             {
-                SceneModeScript.instanse.InfoReset();
+                ConfigScript.instanse.InfoReset();
             }
         }
 

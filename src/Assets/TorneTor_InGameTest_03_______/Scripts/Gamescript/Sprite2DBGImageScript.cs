@@ -301,7 +301,7 @@ public class Sprite2DBGImageScript : MonoBehaviour
                 if (movieTexture.isPlaying)
                 {
                     MoviePlayCount++;
-                    if (Input.GetKeyDown(KeyCode.Return) || Input.GetMouseButtonUp(0))
+                    if (Input.GetKeyDown(KeyCode.Return) || Input.GetMouseButtonDown(0))
                     {
                         Debug.Log("putEnter1");
                         movieTexture.Stop();
@@ -309,7 +309,6 @@ public class Sprite2DBGImageScript : MonoBehaviour
                         CreateMessageWindowGUIScript.instanse.show_msg_window = true;
                         CreateMessageWindowGUIScript.instanse.waittime = 0;
                         CreateMessageWindowGUIScript.instanse.TutoWait = false;
-                        LoadScenarioScript.ShowTextNumPlus();
                         CreateMessageWindowGUIScript.instanse.CallClick();
                         OnShotMoviesw = false;
                         MoviePlayCount = 0;
@@ -334,7 +333,6 @@ public class Sprite2DBGImageScript : MonoBehaviour
                         CreateMessageWindowGUIScript.instanse.show_msg_window = true;
                         CreateMessageWindowGUIScript.instanse.waittime = 0;
                         CreateMessageWindowGUIScript.instanse.TutoWait = false;
-                        LoadScenarioScript.ShowTextNumPlus();
                         CreateMessageWindowGUIScript.instanse.CallClick();
                         OnShotMoviesw = false;
                         FadeInOutScript.StartAlphaFade(Color.black, true, 0.8f, 0);
@@ -352,7 +350,6 @@ public class Sprite2DBGImageScript : MonoBehaviour
                     CreateMessageWindowGUIScript.instanse.show_msg_window = true;
                     CreateMessageWindowGUIScript.instanse.waittime = 0;
                     CreateMessageWindowGUIScript.instanse.TutoWait = false;
-                    LoadScenarioScript.ShowTextNumPlus();
                     CreateMessageWindowGUIScript.instanse.CallClick();
                     OnShotMoviesw = false;
                     FadeInOutScript.StartAlphaFade(Color.black, true, 0.8f, 0);

@@ -28,6 +28,7 @@ public class TitleMovie : MonoBehaviour {
 	//OP Movie
 	bool OnShotMoviesw=false;
 	bool look_play=false;
+	bool pausesw=false;
 	float timecounter=0.0f;
 	Texture2D bgblack;
 	// Use this for initialization
@@ -68,7 +69,7 @@ public class TitleMovie : MonoBehaviour {
 	
 	bool endsw=false;
 	void TitMovieUpdate(){
-		if(OnShotMoviesw){
+		if(OnShotMoviesw&&!pausesw){
 			if(timecounter!=0.0f){
 				timecounter-=Time.deltaTime;
 				if(timecounter<0.0f){
@@ -126,9 +127,11 @@ public class TitleMovie : MonoBehaviour {
 		if(Input.GetKeyDown(KeyCode.X)){
 			if( movieTexture.isPlaying == true ){ 
 				//再生中ならば、
-				movieTexture.Stop();
+				movieTexture.Pause();
+				pausesw=true;
 			}else{
 				movieTexture.Play();
+				pausesw=false;
 			}
 		}
 	
@@ -216,7 +219,7 @@ public class TitleMovie : MonoBehaviour {
 	void OnGUI(){
 		GUI.depth=3;
 		if(OnShotMoviesw){
-			if(movieTexture.isPlaying){
+			if(movieTexture.isPlaying||pausesw){
 			    GUI.DrawTexture(new Rect(winaspx,winaspy,1280,720),movieTexture);
 			}else{
 				if(!look_play){
