@@ -21,6 +21,15 @@ public static class Program
 		return Make(name, tag).AddComponent<T>();
 	}
 
+	// Inspector の値を入れてから有効にする (Awake はその時)
+	static void Wired<T>(string name, Action<T> wire, string tag = "Untagged") where T : Component, new()
+	{
+		GameObject go = Make(name, tag);
+		go.SetActive(false);
+		wire(go.AddComponent<T>());
+		go.SetActive(true);
+	}
+
 	static void Camera() { Add<Camera>("Main Camera", "MainCamera"); }
 
 	static void Menu<T>() where T : Component, new()
@@ -71,8 +80,7 @@ public static class Program
 			Add<QSaveQLoadScript>("QSaveQLoadScript");
 			Add<LoadScenarioScript>("LoadScenarioScript");
 			Add<FadeCamera>("FadeCamera");
-			RectTransform rect;
-			Image ti2d = Ui("ti2d", out rect), cutIn = Ui("CutIn2d", out rect);
+			Image ti2d = Ui("ti2d", out _), cutIn = Ui("CutIn2d", out _);
 			RectTransform panel, lb1, lb2;
 			Ui("PanelRock", out panel);
 			Ui("LBtran1", out lb1);
@@ -80,34 +88,29 @@ public static class Program
 			CanvasScaler scaler = Add<CanvasScaler>("Canvas");
 			Texture2D clear = new Texture2D(1, 1);
 			clear.SetPixel(0, 0, Color.clear);
-			GameObject bg = Make("Sprite2DBGImageScript");
-			bg.SetActive(false);
-			Sprite2DBGImageScript bgs = bg.AddComponent<Sprite2DBGImageScript>();
-			bgs.ti2d = ti2d; bgs.CutIn2d = cutIn; bgs.clear = clear;
-			bgs.PanelRock = panel; bgs.LBtran1 = lb1; bgs.LBtran2 = lb2; bgs.ThisBG = scaler;
-			bg.SetActive(true);
-			foreach (string pos in new[] { "charaC", "charaLL", "charaRR", "charaL", "charaR" })
+			Wired<Sprite2DBGImageScript>("Sprite2DBGImageScript", bgs =>
 			{
-				GameObject go = Make(pos, pos);
-				go.SetActive(false);
-				Sprite2DTestScript fg = go.AddComponent<Sprite2DTestScript>();
-				fg.sr_body = Ui(pos + " body", out fg.rc_body);
-				fg.sr_face = Ui(pos + " face", out fg.rc_face);
-				fg.er_body = Ui(pos + " body2", out fg.ec_body);
-				fg.er_face = Ui(pos + " face2", out fg.ec_face);
-				fg.eye_num = 3;
-				go.SetActive(true);
-			}
+				bgs.ti2d = ti2d; bgs.CutIn2d = cutIn; bgs.clear = clear;
+				bgs.PanelRock = panel; bgs.LBtran1 = lb1; bgs.LBtran2 = lb2; bgs.ThisBG = scaler;
+			});
+			foreach (string pos in new[] { "charaC", "charaLL", "charaRR", "charaL", "charaR" })
+				Wired<Sprite2DTestScript>(pos, fg =>
+				{
+					fg.sr_body = Ui(pos + " body", out fg.rc_body);
+					fg.sr_face = Ui(pos + " face", out fg.rc_face);
+					fg.er_body = Ui(pos + " body2", out fg.ec_body);
+					fg.er_face = Ui(pos + " face2", out fg.ec_face);
+					fg.eye_num = 3;
+				}, pos);
 			Add<CreateDialogScript>("CreateDialogScript");
 			Add<CreateScrollViewGUIScript>("CreateScrollViewGUIScript");
 			Add<InformationScript>("InformationScript");
 			Add<ClickableMapScript>("ClickableMapScript");
-			GameObject mw = Make("CreateMessageWindowGUIScript");
-			mw.SetActive(false);
-			CreateMessageWindowGUIScript cmw = mw.AddComponent<CreateMessageWindowGUIScript>();
-			cmw.sr = Enumerable.Range(0, 3).Select(i => Add<SpriteRenderer>("sr" + i)).ToArray();
-			cmw.show_msg_window = true;
-			mw.SetActive(true);
+			Wired<CreateMessageWindowGUIScript>("CreateMessageWindowGUIScript", cmw =>
+			{
+				cmw.sr = Enumerable.Range(0, 3).Select(i => Add<SpriteRenderer>("sr" + i)).ToArray();
+				cmw.show_msg_window = true;
+			});
 		};
 		Engine.Scenes["SaveScene"] = () => Menu<SaveScript>();
 		Engine.Scenes["LoadScene"] = () => Menu<LoadScript>();
