@@ -29,11 +29,13 @@ public class TitleExtrasTests
 		return (x, y) => rs.Where(r => x >= r.x && x < r.x + r.w && y >= r.y && y < r.y + r.h).Select(r => r.c).FirstOrDefault() ?? Black;
 	}
 
-	// system/basecolor: the palette whose order numbers the regions (black = 0 = no region).
+	// system/basecolor: the palette whose order numbers the regions (black = 0 = no region), 21 colours.
+	static readonly byte[][] Pal = new[] { Black, Red, Green, Blue, Yellow, Magenta }
+		.Concat(Enumerable.Range(6, 15).Select(i => new byte[] { (byte)(i * 12), 128, 64, 255 })).ToArray();
+
 	static void Palette(string game)
 	{
-		byte[][] pal = { Black, Red, Green, Blue, Yellow, Magenta };
-		Png(game, "system/basecolor.png", pal.Length, 1, (x, y) => pal[x]);
+		Png(game, "system/basecolor.png", Pal.Length, 1, (x, y) => Pal[x]);
 	}
 
 	static void Copy(string game, string from, string to)
@@ -203,6 +205,16 @@ public class TitleExtrasTests
 		Assert.Contains("scene LoadScene", Play.Run("wait 3\n" + Pick(150, 240) + "wait 1.5\n", folder: game).Out);
 		Assert.Contains("scene GameConfig", Play.Run("wait 3\n" + Pick(150, 340) + "wait 1.5\n", folder: game).Out);
 		Assert.Contains("scene CGMode", Play.Run("wait 3\n" + Pick(150, 440) + "wait 1\n" + Pick(150, 140) + "wait 1.5\n", folder: game).Out);
+
+		// the free-layout sound screen: regions 15 and 16 play tracks 1 and 2 of system/sound
+		var tracks = Regions((100, 100, 300, 80, Pal[15]), (100, 200, 300, 80, Pal[16]));
+		Png(game, "recallimage/Soundpage1_p.png", 1280, 720, tracks);
+		Png(game, "recallimage/Soundpage1_t.png", 1280, 720, Plain(new byte[] { 200, 200, 90, 255 }));
+		Png(game, "recallimage/Soundpage1.png", 1280, 720, Plain(new byte[] { 40, 40, 90, 255 }));
+		p = Play.Run("wait 3\n" + Pick(150, 440) + "wait 1\n" + Pick(150, 340) + "wait 2\n" + Pick(150, 140) + "wait 1\nlook\n" + Pick(150, 240) + "wait 1\nlook\n", folder: game);
+		looks = Looks(p);
+		Assert.Contains("Audio CreateSoundScript bgm01.wav volume 0.7", looks[0]);
+		Assert.Contains("Audio CreateSoundScript bgm02.wav volume 0.7", looks[1]);
 	}
 
 	[Fact]

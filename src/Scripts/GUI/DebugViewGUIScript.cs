@@ -1171,6 +1171,7 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
        
     private void JumpMap() {
         AnimeCount = 0;
+        if (GameMapSwitch) {//ゲーム内地図の規則
 
         if (ncn == 5) {//---シーン切り替え
             Selflg1 = 1;
@@ -1328,6 +1329,7 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
             }
         }
 
+        }
         ClickNum = ncn;
         if (ncn == 0) { AnimeCount = 9; }
         UnityEngine.Debug.Log("ncn=" + ncn + " F1=" + Selflg1 + " F2=" + Selflg2 + " F3=" + Selflg3 + " TAMAvar=" + tamakiVchack + " TC=" + tamaki_count + " NC=" + nao_count);
