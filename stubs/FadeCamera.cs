@@ -1,13 +1,11 @@
-// Stand-in for the outside FadeCamera (a rule-image transition drawn by a camera): it keeps the texture and the
-// rule mask it is given and runs the fade's timing, so that fading, the end-of-fade action and EndFade behave
-// as the background code expects; nothing is drawn.
+// Stand-in for the outside FadeCamera (a rule-image transition drawn by a camera): it takes the texture and the
+// rule mask and draws nothing; it runs the fade's timing, so that fading, the end-of-fade action and EndFade
+// behave as the background code expects.
 using System;
 using UnityEngine;
 
 public class FadeCamera : SingletonMonoBehaviour<FadeCamera>
 {
-	Texture texture;
-	Texture mask;
 	float time;
 	float range;
 	Action onDone;
@@ -16,17 +14,14 @@ public class FadeCamera : SingletonMonoBehaviour<FadeCamera>
 
 	public void UpdateTexture(Texture texture)
 	{
-		this.texture = texture;
 	}
 
 	public void UpdateMaskTexture(Texture texture)
 	{
-		mask = texture;
 	}
 
 	public void ResetMask()
 	{
-		mask = null;
 	}
 
 	public void FadeOut(float time, Action action)

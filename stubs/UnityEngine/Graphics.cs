@@ -106,7 +106,7 @@ namespace UnityEngine
 			return stream.ToArray();
 		}
 
-		static byte Byte(float v) { return (byte)Math.Round(Math.Clamp(v, 0f, 1f) * 255); }
+		internal static byte Byte(float v) { return (byte)Math.Round(Math.Clamp(v, 0f, 1f) * 255); }
 
 		int Index(int x, int y)
 		{
@@ -196,7 +196,7 @@ namespace UnityEngine
 			return s;
 		}
 
-		static string ToHex(float v) { return ((int)Math.Round(Math.Clamp(v, 0f, 1f) * 255)).ToString("x2"); }
+		static string ToHex(float v) { return Texture2D.Byte(v).ToString("x2"); }
 
 		static Rect Place(Rect r)
 		{
