@@ -42,9 +42,7 @@ public class ConfigTests
 	[Fact]
 	public void BackToSceneModeShowsDuringAReplayAndNoKeepsTheScreen()
 	{
-		string home = Play.NewFolder(), save = Path.Combine(home, "AppData/Local/Brand/Title/GameMaterial/SaveData");
-		Directory.CreateDirectory(save);
-		File.WriteAllText(Path.Combine(save, "DidScene"), "1 First\n1 First\n" + string.Concat(Enumerable.Repeat("0\n", 18)));
+		string home = Play.HomeWith("DidScene", "1 First\n1 First\n" + string.Concat(Enumerable.Repeat("0\n", 18)));
 		Play p = Play.Run("wait 3\nclick 1086 454\nwait 2\nclick 1086 364\nwait 3\nclick 403 121\nwait 4\nkey C\nwait 3\nmove 10 10\nlook\n"
 			+ "click 817 40\nwait 1\nclick 760 420\nwait 1\nmove 10 10\nlook\nclick 817 40\nwait 1\nclick 520 420\nwait 4\n", home);
 		string[] looks = p.Out.Split("Screen 1280x720");

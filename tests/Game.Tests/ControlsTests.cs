@@ -3,20 +3,13 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Xunit;
+using static Play;
 
 // In-game controls: auto, skip, hiding the window, backlog, movies in the story, back to title.
 public class ControlsTests
 {
 	// Boot, the title's Start button, and the story's first line ("Message one." or "Line 1.").
 	const string Start = "wait 3\nclick 1000 180\nwait 3\n";
-
-	// Every `look` of the run, in order.
-	static string[][] Looks(Play p)
-	{
-		string[] lines = p.Out.Split('\n');
-		return Enumerable.Range(0, lines.Length).Where(i => lines[i].StartsWith("Screen "))
-			.Select(i => lines.Skip(i).TakeWhile((l, n) => n == 0 || !l.StartsWith("Screen ")).ToArray()).ToArray();
-	}
 
 	// The message window shows this line.
 	static bool Says(string[] look, string text)
@@ -39,10 +32,7 @@ public class ControlsTests
 	// A home whose SystemData has "skip only read text" off (the other settings as FirstScript writes them).
 	static string HomeSkippingAll()
 	{
-		string home = Play.NewFolder(), dir = Path.Combine(home, "AppData/Local/Brand/Title/GameMaterial/SaveData");
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, "SystemData"), "False\nTrue\n2\n2\nTrue\nFalse\nTrue\n0.7\n1\n1\nFalse\nFalse\nFalse\n");
-		return home;
+		return HomeWith("SystemData", "False\nTrue\n2\n2\nTrue\nFalse\nTrue\n0.7\n1\n1\nFalse\nFalse\nFalse\n");
 	}
 
 	static int LineShown(string[] look)

@@ -40,6 +40,15 @@ public sealed class Play
 	}
 
 	public string SaveData { get { return Path.Combine(Home, "AppData/Local/Brand/Title/GameMaterial/SaveData"); } }
+
+	// A fresh HOME whose save folder holds one file.
+	public static string HomeWith(string file, string text)
+	{
+		var play = new Play { Home = NewFolder() };
+		Directory.CreateDirectory(play.SaveData);
+		File.WriteAllText(Path.Combine(play.SaveData, file), text);
+		return play.Home;
+	}
 	public string Save(string name) { return File.ReadAllText(Path.Combine(SaveData, name)); }
 
 	public static Play Run(string commands, string home = null, string folder = null)
@@ -63,16 +72,18 @@ public sealed class Play
 		return play;
 	}
 
-	// The lines of the last `look`.
-	public string[] Look
+	// Every `look` of the run, in order.
+	public static string[][] Looks(Play p)
 	{
-		get
-		{
-			string[] lines = Out.Split('\n');
-			int at = Array.FindLastIndex(lines, l => l.StartsWith("Screen "));
-			return at < 0 ? new string[0] : lines.Skip(at).TakeWhile((l, i) => i == 0 || !l.StartsWith("Screen ")).ToArray();
-		}
+		string[] lines = p.Out.Split('\n');
+		return Enumerable.Range(0, lines.Length).Where(i => lines[i].StartsWith("Screen "))
+			.Select(i => lines.Skip(i).TakeWhile((l, n) => n == 0 || !l.StartsWith("Screen ")).ToArray()).ToArray();
 	}
 
-	public bool Shows(string start) { return Look.Any(l => l.StartsWith(start)); }
+	// The lines of the last `look`.
+	public string[] Look { get { return Looks(this).LastOrDefault() ?? new string[0]; } }
+
+	public static bool Has(string[] look, string start) { return look.Any(l => l.StartsWith(start)); }
+
+	public bool Shows(string start) { return Has(Look, start); }
 }

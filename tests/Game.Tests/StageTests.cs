@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Xunit;
+using static Play;
 
 // The stage of the story: backgrounds, characters and sound, run from the title's Start button.
 public class StageTests
@@ -33,13 +34,6 @@ public class StageTests
 	}
 
 	// Every `look` of the run, in order.
-	static string[][] Looks(Play p)
-	{
-		return p.Out.Split("Screen ").Skip(1).Select(s => s.Split('\n')).ToArray();
-	}
-
-	static bool Has(string[] look, string start) { return look.Any(l => l.StartsWith(start)); }
-
 	[Fact]
 	public void BackgroundsChangeAfterTheirFlashOrRuleFadeAndAreRecordedInDidCG()
 	{
@@ -98,10 +92,8 @@ public class StageTests
 			"[pv file=long]", "Three.", "Four.", "[feedoutbgm]", "Five.", "[plbgm file=bgm02]", "Six.", "[stbgm]", "Seven.", "[s]");
 		Wav(game, "se/long.wav", 10);
 		Wav(game, "voice/long.wav", 10);
-		string home = Play.NewFolder(), save = Path.Combine(home, "AppData/Local/Brand/Title/GameMaterial/SaveData");
-		Directory.CreateDirectory(save);
 		// ボイス中 BGM を下げる, ページを変えてもボイスを止めない (この設定の値の向きはコードが決める)
-		File.WriteAllText(Path.Combine(save, "SystemData"), "True\nTrue\n2\n2\nFalse\nTrue\nTrue\n0.5\n0.4\n0.3\nFalse\nFalse\nFalse\n");
+		string home = HomeWith("SystemData", "True\nTrue\n2\n2\nFalse\nTrue\nTrue\n0.5\n0.4\n0.3\nFalse\nFalse\nFalse\n");
 		Play p = Play.Run(Start + "wait 3\nlook\n" + Next + "wait 1\nlook\nwait 1\nlook\n" + Next + "wait 1\nlook\n" + Next + "wait 1\nlook\n"
 			+ Next + "wait 0.5\nlook\nwait 2\nlook\n" + Next + "wait 0.5\nlook\n" + Next + "wait 0.5\nlook\n", home, game);
 		string[][] looks = Looks(p);

@@ -4,20 +4,13 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Xunit;
+using static Play;
 
 // The story (issue 3): a new game from the title to the ending.
 public class StoryTests
 {
 	// From boot to the story's first line; the shipped story's first [BG] takes a further second.
 	const string Start = "wait 3\nclick 1000 180\nwait 1.5\n", Shipped = Start + "wait 1\n";
-
-	// Every `look` of a run, in order.
-	static string[][] Looks(Play p)
-	{
-		string[] lines = p.Out.Split('\n');
-		return Enumerable.Range(0, lines.Length).Where(i => lines[i].StartsWith("Screen "))
-			.Select(i => lines.Skip(i).TakeWhile((l, n) => n == 0 || !l.StartsWith("Screen ")).ToArray()).ToArray();
-	}
 
 	// The text of the message window (its main label at 75,540) in a look, or null when the window is not drawn.
 	static string Message(string[] look)
@@ -29,18 +22,6 @@ public class StoryTests
 	static bool Named(string[] look, string name) { return look.Contains("Label 50,476 240x44 depth 2 \"" + name + "\""); }
 
 	static string[] Flags(Play p, string path) { return p.Save(path).TrimStart('\uFEFF').Split('\n', StringSplitOptions.RemoveEmptyEntries).Skip(1).ToArray(); }
-
-	static string Home(string file = null, string text = null)
-	{
-		string home = Play.NewFolder();
-		if (file != null)
-		{
-			string dir = Path.Combine(home, "AppData/Local/Brand/Title/GameMaterial/SaveData");
-			Directory.CreateDirectory(dir);
-			File.WriteAllText(Path.Combine(dir, file), text);
-		}
-		return home;
-	}
 
 	// Job 1: the shipped story's first lines: name, typing, a click shows the whole line, wheel and Enter go on; Histry.
 	[Fact]
@@ -91,7 +72,7 @@ public class StoryTests
 			+ "[wait time=300]\n[OnMes]\nThree.\n[jump storage=Second]\nbad storage\n*back\nFive.\n[jump storage=Second target=*six]\n[s]\n; guard\n",
 			"Scenario/main/Second.txt", "; second\n[cpg]\nFour.\n[jump storage=First target=*back]\n*six\n[cpg]\nSix.\n[s]\n; guard\n");
 		Play p = Play.Run(Start + "look\nclick 600 100\nwait 0.5\nlook\nclick 600 100\nwait 0.5\nlook\nclick 600 100\nwait 1\nlook\n"
-			+ "click 600 100\nwait 0.5\nlook\nclick 600 100\nwait 0.5\nlook\nclick 600 100\nwait 0.5\nlook\n", Home("CLF", "seen\n"), game);
+			+ "click 600 100\nwait 0.5\nlook\nclick 600 100\nwait 0.5\nlook\nclick 600 100\nwait 0.5\nlook\n", HomeWith("CLF", "seen\n"), game);
 		string[][] looks = Looks(p);
 		Assert.Equal("One.", Message(looks[0]));
 		Assert.True(Named(looks[0], "Alice"));
@@ -192,7 +173,7 @@ public class StoryTests
 	{
 		string game = Play.CopyGame("Scenario/main/First.txt",
 			"; text\n[cpg]\nFirst.\nABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789\n[s]\n; guard\n");
-		Play p = Play.Run(Start + "click 600 100\nwait 0.3\nlook\nwait 2\nlook\n", Home("SystemData", "True\nTrue\n1\n2\nTrue\nFalse\nTrue\n0.7\n1\n1\nFalse\nFalse\nFalse\n"), game);
+		Play p = Play.Run(Start + "click 600 100\nwait 0.3\nlook\nwait 2\nlook\n", HomeWith("SystemData", "True\nTrue\n1\n2\nTrue\nFalse\nTrue\n0.7\n1\n1\nFalse\nFalse\nFalse\n"), game);
 		string[][] looks = Looks(p);
 		Assert.InRange(Message(looks[0]).Length, 7, 13);   // 20 frames at one letter per 30 ms
 		Assert.Equal("ABCDEFGHIJKLMNOPQRSTUVWXYZabc\ndefghijklmnopqrstuvwxyz012345\n6789", Message(looks[1]));

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using StbImageWriteSharp;
 using Xunit;
+using static Play;
 
 // Title extras (logos, opening movie, exit, links), edit start, the clickable map in the story and the free-layout title.
 public class TitleExtrasTests
@@ -43,14 +44,6 @@ public class TitleExtrasTests
 		File.Copy(Path.Combine(game, "GameMaterial", from), Path.Combine(game, "GameMaterial", to), true);
 	}
 
-	// Every `look` of the run, in order.
-	static List<string[]> Looks(Play p)
-	{
-		string[] lines = p.Out.Split('\n');
-		return Enumerable.Range(0, lines.Length).Where(i => lines[i].StartsWith("Screen "))
-			.Select(i => lines.Skip(i).TakeWhile((l, j) => j == 0 || !l.StartsWith("Screen ")).ToArray()).ToList();
-	}
-
 	// Where the n-th `look` starts in the output.
 	static int At(Play p, int n)
 	{
@@ -58,8 +51,6 @@ public class TitleExtrasTests
 		for (int i = 0; i <= n; i++) at = p.Out.IndexOf("\nScreen ", at + 1);
 		return at;
 	}
-
-	static bool Has(string[] look, string start) { return look.Any(l => l.StartsWith(start)); }
 
 	static bool Menu(string[] look) { return Has(look, "Button 936,149 300x70 depth 3 \"1\"") && Has(look, "Button 936,509 300x70 depth 3 \"5\""); }
 
@@ -74,7 +65,7 @@ public class TitleExtrasTests
 		Png(game, "titleimage/titlepage3.png", 1280, 720, Plain(new byte[] { 64, 80, 96, 255 }));
 		Play p = Play.Run("wait 1\nlook\nclick 10 10\nwait 1.5\nlook\nkey Return\nwait 2.5\nlook\n", folder: game);
 		var looks = Looks(p);
-		Assert.Equal(3, looks.Count);
+		Assert.Equal(3, looks.Length);
 		Assert.True(Has(looks[0], "DrawTexture 0,0 1280x720 depth 3 tex 1280x720 #303040ff") && !Menu(looks[0]));
 		Assert.True(Has(looks[0], "DrawTexture 0,0 1280x720 depth -100"), "the logo fades in");
 		// page 1 would stay 3 s: the click moved on to page 2
@@ -115,7 +106,7 @@ public class TitleExtrasTests
 		Assert.True(Has(looks[0], dialog) && Has(looks[0], "Audio CreateVoiceScript sys_en00"));
 		Assert.True(!Has(looks[1], dialog) && Menu(looks[1]), "No returns to the menu");
 		Assert.True(Has(looks[2], dialog), "Escape opens it too");
-		Assert.Equal(3, looks.Count); // Yes ended the program before the last look
+		Assert.Equal(3, looks.Length); // Yes ended the program before the last look
 		Assert.Contains("Call selectDo", p.Out.Substring(At(p, 2)));
 	}
 
