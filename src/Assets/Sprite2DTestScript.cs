@@ -178,10 +178,10 @@ public class Sprite2DTestScript : MonoBehaviour {
           {
             char[] delimiter = { '\r', '\n' };
             adposexy = sr.ReadToEnd().Split(delimiter, System.StringSplitOptions.RemoveEmptyEntries);
-                for (int i = 0; i < adposexy.Length; i++)
+                for (int i = 0; i < adposexy.Length && i < addpos.Length; i++)
                 {
 	                string[] items = adposexy[i].Split(new char[] {' ', '='}, System.StringSplitOptions.RemoveEmptyEntries);
-	                addpos[i] = int.Parse(items[1]);
+	                if(items.Length > 1)addpos[i] = int.Parse(items[1]);
                 }
           }
         }
@@ -882,7 +882,7 @@ public class Sprite2DTestScript : MonoBehaviour {
 			}else if(actiontimer < 3.2)
 			{
 				Act.y = -20+(25f * actiontimer);
-			}else if(actiontimer < 2.6)
+			}else if(actiontimer < 3.6)
 			{
 				Act.y = -(25f * actiontimer);
 			}else if(actiontimer < 4.0)
@@ -902,10 +902,10 @@ public class Sprite2DTestScript : MonoBehaviour {
 			}else if(actiontimer < 0.04)
 			{
 				Act.x = -30+(750f * actiontimer);
-			}if(actiontimer < 0.02)
+			}else if(actiontimer < 0.06)
 			{
 				Act.x = 60-(750f * actiontimer);
-			}else if(actiontimer < 0.04)
+			}else if(actiontimer < 0.08)
 			{
 				Act.x = -90+(750f * actiontimer);
 			}else{
@@ -952,28 +952,33 @@ public class Sprite2DTestScript : MonoBehaviour {
 				Act.y = 0;
 			}
 		}
-			pos.y = 360;
+			pos.y = 360-(720-t2d[0].height);
 			if(prj_size == 1)
 			{
 				if (this.gameObject.tag == "charaC")
 				{
-					pos.x = (t2d[0].width/2);
+					pos.x = (t2d[0].width/2)+addpos[4];
+					pos.y += addpos[5];
 				}
 				else if(this.gameObject.tag == "charaLL")
 				{
-					pos.x = (t2d[0].width/2)-500;
+					pos.x = (t2d[0].width/2)-500+addpos[0];
+					pos.y += addpos[1];
 				}
 				else if(this.gameObject.tag == "charaRR")
 				{
-					pos.x = (t2d[0].width/2)+500;
+					pos.x = (t2d[0].width/2)+500+addpos[8];
+					pos.y += addpos[9];
 				}
 				else if(this.gameObject.tag == "charaR")
 				{
-					pos.x = (t2d[0].width/2)+280;
+					pos.x = (t2d[0].width/2)+280+addpos[6];
+					pos.y += addpos[7];
 				}
 				else if(this.gameObject.tag == "charaL")
 				{
-					pos.x = (t2d[0].width/2)-280;
+					pos.x = (t2d[0].width/2)-280+addpos[2];
+					pos.y += addpos[3];
 				}else if(this.gameObject.tag == "chara4R")
 				{
 					pos.x = (t2d[0].width/2)+200;
@@ -983,25 +988,31 @@ public class Sprite2DTestScript : MonoBehaviour {
 				}
 			}else if(prj_size == 2)
 			{
+				pos.y = 300;
 				if (this.gameObject.tag == "charaC")
 				{
-					pos.x = (t2d[0].width/2);
+					pos.x = (t2d[0].width/2)+addpos[4];
+					pos.y += addpos[5];
 				}
 				else if(this.gameObject.tag == "charaLL")
 				{
-					pos.x = (t2d[0].width/2)-400;
+					pos.x = (t2d[0].width/2)-400+addpos[0];
+					pos.y += addpos[1];
 				}
 				else if(this.gameObject.tag == "charaRR")
 				{
-					pos.x = (t2d[0].width/2)+400;
+					pos.x = (t2d[0].width/2)+400+addpos[8];
+					pos.y += addpos[9];
 				}
 				else if(this.gameObject.tag == "charaR")
 				{
-					pos.x = (t2d[0].width/2)+250;
+					pos.x = (t2d[0].width/2)+250+addpos[6];
+					pos.y += addpos[7];
 				}
 				else if(this.gameObject.tag == "charaL")
 				{
-					pos.x = (t2d[0].width/2)-250;
+					pos.x = (t2d[0].width/2)-250+addpos[2];
+					pos.y += addpos[3];
 				}else if(this.gameObject.tag == "chara4R")
 				{
 					pos.x = (t2d[0].width/2)+200;

@@ -61,6 +61,15 @@ public class StageTests
 	}
 
 	[Fact]
+	public void TheFirstBackgroundChangedWhileSkippingShowsAtOnce()
+	{
+		string game = Story("[cpg]", "One.", "[BG file=bg01]", "Two.", "[s]");
+		Play p = Play.Run(Start + "wait 1\nhold LeftControl 1\nwait 1\nlook\n", folder: game);
+		Assert.True(Has(Looks(p)[0], "Image ti2d sprite 1280x720 #808080ff"));
+		Assert.Equal("", p.Err);
+	}
+
+	[Fact]
 	public void CharactersStandAtTheirPlacesBlinkChangeMoveAndLeave()
 	{
 		string game = Story("[cpg]", "[FG file=chara01 face=1 pos=C]", "[FG file=chara01 face=2 pos=L]", "[FG file=chara01 face=2 pos=R]",

@@ -70,7 +70,10 @@ public class CreateBackImageScript : MonoBehaviour {
         else
         {
             url = Application.dataPath + "/../GameMaterial/" + folder_name + "/" + file_name + ".psm";
-            tex_img.LoadImage(LoadBytesDec(url));
+            if (File.Exists(url))
+            {
+                tex_img.LoadImage(LoadBytesDec(url));
+            }
         }
         return tex_img;
     }

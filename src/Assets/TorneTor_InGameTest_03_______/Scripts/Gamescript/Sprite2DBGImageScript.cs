@@ -814,6 +814,7 @@ public class Sprite2DBGImageScript : MonoBehaviour
         }
         else
         {
+            oldt2d = t2d;
             old_name = file_name;
             // ローカルから指定したpng画像の読込&適用処理
             t2d = new Texture2D(0, 0);
