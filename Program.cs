@@ -140,6 +140,14 @@ public static class Program
 		return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
 	}
 
+	// KeyCode の名前か (違えば知らせる)
+	static bool Known(string name)
+	{
+		if (Enum.TryParse(name, true, out KeyCode k) && Enum.IsDefined(typeof(KeyCode), k)) return true;
+		Console.Error.WriteLine("unknown key: " + name);
+		return false;
+	}
+
 	public static void Main(string[] args)
 	{
 		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
@@ -166,12 +174,14 @@ public static class Program
 					Input.MouseRelease(b); Engine.Frame();
 					break;
 				case "key":
+					if (!w.Skip(1).All(Known)) break;
 					foreach (string k in w.Skip(1)) Input.Press(Key(k));
 					Engine.Frame();
 					foreach (string k in w.Skip(1)) Input.Release(Key(k));
 					Engine.Frame();
 					break;
 				case "hold":
+					if (!Known(w[1])) break;
 					Input.Press(Key(w[1]));
 					Frames(F(2));
 					Input.Release(Key(w[1]));

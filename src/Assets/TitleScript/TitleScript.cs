@@ -300,7 +300,7 @@ public class TitleScript : MonoBehaviour
         {
             Debug.Log(string.Empty + title_bg);
             t2d[0] = LoadTexture2D("titleimage", title_bg);
-            if (title_freename1 != string.Empty || title_freename1 != "empty")
+            if (title_freename1 != string.Empty && title_freename1 != "empty")
             {
                 if (FileLoad.SarchPic("titleimage", title_freename1 + "_p"))
                 {
@@ -337,7 +337,7 @@ public class TitleScript : MonoBehaviour
             titletype = 5;
             Debug.Log(string.Empty + title_bg);
             t2d[0] = LoadTexture2D("titleimage", title_bg);
-            if (title_freename1 != string.Empty || title_freename1 != "empty")
+            if (title_freename1 != string.Empty && title_freename1 != "empty")
             {
                 if (FileLoad.SarchPic("titleimage", title_freename1 + "_p"))
                 {
@@ -386,6 +386,8 @@ public class TitleScript : MonoBehaviour
         cc2d.SetPixel(0, 0, new Color(cr / 255, cg / 255, cb / 255, ca / 255));
         cc2d.Apply();
 
+        //ファイルに無い座標にも補正を重ねないよう毎回ゼロから
+        System.Array.Clear(pos, 0, pos.Length);
         pos[0] = new Vector2(0, 0);
 
         //デモへ
@@ -641,7 +643,7 @@ public class TitleScript : MonoBehaviour
 
                 titlecount = 0;
 
-                if (title_freename1 != string.Empty || title_freename1 != "empty")
+                if (title_freename1 != string.Empty && title_freename1 != "empty")
                 {
                     if (FileLoad.SarchPic("titleimage", title_freename1 + "_p"))
                     {
@@ -827,7 +829,7 @@ public class TitleScript : MonoBehaviour
                 InformationScript.instanse.LogEndGame();
             }
             CursorControll();
-            if (Input.GetMouseButton(0))
+            if (Input.GetMouseButtonDown(0))
             {
                 int numb = ClickableMapScript.instanse.RetMapnum();
                 //ここでフラグを渡し当たり判定処理
@@ -2373,14 +2375,12 @@ public class TitleScript : MonoBehaviour
     //テクスチャを指定したものに変える
     public Texture2D LoadTexture2D(string folder_name, string file_name)
     {
-        Texture2D texture2d = new Texture2D(0, 0);
-
         if (file_name == "empty" || file_name == string.Empty)
         {
-            return texture2d;
+            return new Texture2D(0, 0);
         }
 
-        texture2d = FileLoad.LoadTexture2D(folder_name, file_name);
+        Texture2D texture2d = FileLoad.LoadTexture2D(folder_name, file_name);
 
         return texture2d;
     }

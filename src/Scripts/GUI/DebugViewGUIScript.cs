@@ -937,6 +937,7 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
                     ClickNum = 0;
                     if (JampActiv != "") {
                         LoadScenarioScript.SenarioJump(JampActiv);
+                        JampActiv = "";
                         CreateMessageWindowGUIScript.instanse.ResetStop();
                         CreateMessageWindowGUIScript.instanse.CallClick();
 

@@ -277,7 +277,7 @@ public class InformationScript : MonoBehaviour
 			}
         }
         //右クリックを押した時デフォルトに戻す
-		if (Input.GetMouseButton(1))
+		if (Input.GetMouseButtonDown(1))
 		{
 			GameFrom = PlayerPrefs.GetString("from");
 			if (showDaialog == false)

@@ -130,8 +130,7 @@ public class TexFadeScript : MonoBehaviour {
 	}
 	
 	void Setvivid(){
-		Texture2D tmp2=new Texture2D(0,0);
-		tmp2=vivi2d;		
+		Texture2D tmp2=vivi2d;		
 		if(tmp2!=null){
 			Color[] cal=tmp2.GetPixels(0,0,tmp2.width,tmp2.height);
 

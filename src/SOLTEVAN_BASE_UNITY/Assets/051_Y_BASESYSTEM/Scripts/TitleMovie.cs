@@ -124,7 +124,7 @@ public class TitleMovie : MonoBehaviour {
 				}
 			}
 		}
-		if(Input.GetKeyDown(KeyCode.X)){
+		if(Input.GetKeyDown(KeyCode.X)&&movieTexture!=null){
 			if( movieTexture.isPlaying == true ){ 
 				//再生中ならば、
 				movieTexture.Pause();
@@ -205,8 +205,6 @@ public class TitleMovie : MonoBehaviour {
 		file_name=string.Empty;
 		timecounter=0.0f;
 		url=string.Empty;
-		winaspx=0;
-		winaspy=0;
 		endsw=false;
 		www=new WWW((string)null);
 		www2=new WWW((string)null);
