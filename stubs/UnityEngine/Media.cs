@@ -101,9 +101,12 @@ namespace UnityEngine
 		public void Stop() { started = -1; paused = 0; }
 	}
 
-	public class WWW
+	public class WWW : IDisposable
 	{
 		readonly string path;
+
+		// 要求を放す (ここでは読む時にだけファイルを開くので, 放す物は無い)
+		public void Dispose() { }
 
 		public WWW(string url)
 		{
