@@ -176,6 +176,7 @@ public class TitleMovie : MonoBehaviour {
 		if(url!=string.Empty){
 			url="file://" + url;	
 			OnShotMoviesw=true;
+			www.Dispose();
 			www=new WWW(url);
 			movieTexture=www.GetMovieTexture();
 			movieTexture.loop = false;//ループ再生するか
@@ -206,6 +207,10 @@ public class TitleMovie : MonoBehaviour {
 		timecounter=0.0f;
 		url=string.Empty;
 		endsw=false;
+		if(www!=null){
+			www.Dispose();
+			www2.Dispose();
+		}
 		www=new WWW((string)null);
 		www2=new WWW((string)null);
 		
