@@ -124,7 +124,7 @@ public class TitleMovie : MonoBehaviour {
 				}
 			}
 		}
-		if(Input.GetKeyDown(KeyCode.X)){
+		if(Input.GetKeyDown(KeyCode.X)&&movieTexture!=null){
 			if( movieTexture.isPlaying == true ){ 
 				//再生中ならば、
 				movieTexture.Pause();
@@ -176,6 +176,7 @@ public class TitleMovie : MonoBehaviour {
 		if(url!=string.Empty){
 			url="file://" + url;	
 			OnShotMoviesw=true;
+			www.Dispose();
 			www=new WWW(url);
 			movieTexture=www.GetMovieTexture();
 			movieTexture.loop = false;//ループ再生するか
@@ -205,9 +206,11 @@ public class TitleMovie : MonoBehaviour {
 		file_name=string.Empty;
 		timecounter=0.0f;
 		url=string.Empty;
-		winaspx=0;
-		winaspy=0;
 		endsw=false;
+		if(www!=null){
+			www.Dispose();
+			www2.Dispose();
+		}
 		www=new WWW((string)null);
 		www2=new WWW((string)null);
 		
