@@ -104,6 +104,7 @@ public class TexFadeScript : MonoBehaviour {
 	
 	float colorvivid=0;
 	Texture2D vivi2d;
+	Texture2D fade2d;
 	float nowtime=0.0f;
 	float endtime=0.0f;
 	bool FadeInsw=false;
@@ -130,16 +131,16 @@ public class TexFadeScript : MonoBehaviour {
 	}
 	
 	void Setvivid(){
-		Texture2D tmp2=vivi2d;		
+		Texture2D tmp2=fade2d;		
 		if(tmp2!=null){
 			Color[] cal=tmp2.GetPixels(0,0,tmp2.width,tmp2.height);
 
 			for(int j=0;j<cal.Length;j++){
-				cal[j].a=colorvivid;
+				cal[j].a*=colorvivid;
 			}
 			if(cal.Length!=0){
 				vivi2d.SetPixels(cal);
-				tmp2.Apply();
+				vivi2d.Apply();
 			}
 		}
 	}
@@ -159,7 +160,8 @@ public class TexFadeScript : MonoBehaviour {
 		Active=true;
 		nowtime=Time.time;
 		endtime=Time.time+fadeDuration;
-		vivi2d=FadeTexture;
+		fade2d=FadeTexture;
+		if(vivi2d==null||vivi2d.width!=FadeTexture.width||vivi2d.height!=FadeTexture.height) vivi2d=new Texture2D(FadeTexture.width,FadeTexture.height);
 		FadeInsw=isFadeIn;
 		CallResSet();
 	}
