@@ -135,6 +135,21 @@ public class StoryTests
 		Assert.Contains("Image ti2d sprite 1280x720 #283830ff alpha 1", p.Look);
 	}
 
+	// A story straight in Scenario/ is read, and its last line [s] stops it; [Event] with only file and type shows its image.
+	[Fact]
+	public void StoryInTheScenarioFolderIsReadToItsLastLineAndShowsAnEvent()
+	{
+		string game = Play.CopyGame("Scenario/First.txt", "; direct\n[cpg]\n[Event file=bg02 type=temp]\nEvent shown.\n[cpg]\nLast line.\n[s]\n");
+		File.Delete(Path.Combine(game, "GameMaterial/Scenario/main/First.txt"));
+		Play p = Play.Run(Start + "wait 1\nlook\nclick 600 100\nwait 0.5\nlook\nclick 600 100\nwait 0.5\nlook\n", folder: game);
+		string[][] looks = Looks(p);
+		Assert.Equal("Event shown.", Message(looks[0]));
+		Assert.Contains("Image ti2d sprite 1280x720 #283830ff alpha 1", looks[0]);
+		Assert.Equal("Last line.", Message(looks[1]));
+		Assert.Null(Message(looks[2]));
+		Assert.Equal("", p.Err);
+	}
+
 	// The scheme of LoadScenarioScript.DecryptString, run the other way.
 	static string Encrypt(string text)
 	{

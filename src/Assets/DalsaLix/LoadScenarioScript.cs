@@ -146,7 +146,7 @@ public class LoadScenarioScript : MonoBehaviour {
 			url=Application.dataPath + "/../"+folname+"/"+Secnariofolder+"/"+SecnarioTextName+".txt";							//テキストファイルが存在しないかチェックする
 			if(!File.Exists(url)){
 				url = Application.dataPath + "/../"+folname+"/Scenario/" +SecnarioTextName+".txt";						//今までの場所も調べる	
-				for(int h=0;h<9;h++){
+				for(int h=0;h<9 && !File.Exists(url);h++){
 					url = Application.dataPath + "/../"+folname+"/Scenario/"+h+"/" +SecnarioTextName+".txt";						//今までの場所も調べる	
 					if(File.Exists(url)){
 						h=100;
@@ -157,7 +157,7 @@ public class LoadScenarioScript : MonoBehaviour {
 					url=Application.dataPath + "/../"+folname+"/"+Secnariofolder+"/"+SecnarioTextName;							//テキストファイルが存在しないかチェックする
 					if(!File.Exists(url)){
 						url = Application.dataPath + "/../"+folname+"/Scenario/"+SecnarioTextName;						//今までの場所も調べる	
-						for(int h=0;h<9;h++){
+						for(int h=0;h<9 && !File.Exists(url);h++){
 							url = Application.dataPath + "/../"+folname+"/Scenario/"+h+"/" +SecnarioTextName;						//今までの場所も調べる	
 							if(File.Exists(url)){
 								h=100;
@@ -216,7 +216,7 @@ public class LoadScenarioScript : MonoBehaviour {
 				if(!File.Exists(url)){
 					url = Application.dataPath + "/../"+folname+"/Scenario/" +SecnarioTextName+".dsm";						//今までの場所も調べる	
 					
-					for(int i=0;i<9;i++){
+					for(int i=0;i<9 && !File.Exists(url);i++){
 						url = Application.dataPath + "/../"+folname+"/Scenario/"+i+"/" +SecnarioTextName+".dsm";						//今までの場所も調べる	
 						if(File.Exists(url)){
 							i=100;
@@ -312,6 +312,7 @@ public class LoadScenarioScript : MonoBehaviour {
 		byte[] decryptedData = desdecrypt.TransformFinalBlock(strBytes, 0, strBytes.Length);
 		
 		desdecrypt.Dispose();
+		rijndael.Clear();
 		
 		// 復号化されたデータを文字列に変換する
 		return System.Text.Encoding.UTF8.GetString(decryptedData);
@@ -362,7 +363,7 @@ public class LoadScenarioScript : MonoBehaviour {
 			didreadnum[text_num]=1;											//既読スキップフラグを立てておく
 			f=text_num+1;													//次の行が読まれているかチェックしてやるのじゃ
 			k=didreadnum[text_num];
-			int i=didreadnum[text_num+1];
+			int i=f<didreadnum.Length ? didreadnum[f] : 0;
 			CreateMessageWindowGUIScript.instanse.didc=i;	
 
 			if (sayoname.Equals(";") || sayoname.Equals("*") || sayoname.Equals("@") || sayoname.Equals ("/")){
@@ -550,7 +551,7 @@ public class LoadScenarioScript : MonoBehaviour {
 			Sprite2DBGImageScript.instanse.CutInOff();
 		}else if(comd[0].Equals("Event")){			//[Event file="1" type="temp"]
 			Sprite2DBGImageScript.instanse.CutInOff();
-			if(comd[6]=="true" || comd[6]=="True" || comd[6]=="TRUE"){
+			if(comd.Length>6 && (comd[6]=="true" || comd[6]=="True" || comd[6]=="TRUE")){
 				Sprite2DBGImageScript.instanse.ChangeOnylBG("white");		//背景追加の場合背景は消さない
 			}
 			if(comd.Length>7){
@@ -559,7 +560,7 @@ public class LoadScenarioScript : MonoBehaviour {
 			}else if(comd[4]=="true" || comd[4]=="True" || comd[4]=="TRUE"){
 				QSaveQLoadScript.instanse.SaveDidCG(comd[2]);						//CG回想保存
 				Sprite2DBGImageScript.instanse.ChangeBG(comd[2],false);
-				Sprite2DBGImageScript.instanse.PlayEventMovie(comd[6]);
+				Sprite2DBGImageScript.instanse.PlayEventMovie(comd.Length>6 ? comd[6] : "false");
 			}else{
 				QSaveQLoadScript.instanse.SaveDidCG(comd[2]);						//CG回想保存
 				Sprite2DBGImageScript.instanse.ChangeBG(comd[2],false);
@@ -1157,7 +1158,7 @@ public class LoadScenarioScript : MonoBehaviour {
 		int curbame = VariableNamechack (ifsort [0]);						//はいっているかだけチェック
 		
 		//判定
-		if (curbame < 99) {
+		if (curbame < 200) {
 			num =int.Parse(ifsort [1]);											//イコールの後の数字が入る
 			if(texts[text_num].Contains("==")){						//＝＝が含まれていた場合のみ有効
 				if(VariableNum [curbame]==num){						//変数語の内容とあたいを比べておいてやるぞ
@@ -1230,7 +1231,7 @@ public class LoadScenarioScript : MonoBehaviour {
 		if (texts[text_num].Contains("+=") || texts[text_num].Contains("+")) {										//＋＝か＋を含んでいたら
 			mathset = 1;												//足し算判定
 			if (curbame != 1000) {											//変数枠が見つからない場合は1000が戻ってくる
-				if(curbame<199){
+				if(curbame<200){
 					num = int.Parse(eval [1]);								//変数が整っていてさえもらえればこっちで計算するよ
 					VariableNum [curbame] = VariableNum [curbame] + num;	//変数の今の数字に変数から渡された数字をぶち込む
 				}else{
@@ -1242,7 +1243,7 @@ public class LoadScenarioScript : MonoBehaviour {
 		} else if (texts[text_num].Contains("-=") || texts[text_num].Contains("-")) {								//ー＝かー 算数的な引き算の判定
 			mathset = 2;													//ひき算判定
 			if (curbame != 1000) {											//変数枠が見つからない場合は1000が戻ってくる
-				if(curbame<199){
+				if(curbame<200){
 					num = int.Parse(eval [1]);								//数字を取り出す
 					VariableNum [curbame] = VariableNum [curbame] - num;	//変数の今の数字から渡された数字を引く
 				}else{
@@ -1254,7 +1255,7 @@ public class LoadScenarioScript : MonoBehaviour {
 		} else if (texts[text_num].Contains("=")) {	//ここから＝演算
 			mathset=5;																//とりあえず入れ物を作っといてやるぞ
 			if (curbame != 1000) {													//変数枠が見つからない場合は1000が戻ってくる
-				if(curbame<199){													//既存の変数の場合
+				if(curbame<200){													//既存の変数の場合
 					num = int.Parse(eval [1]);								//＝だったら数字を変数に代入する
 					VariableNum [curbame] = num;							//変数に渡された数字をぶち込む
 				}else{
