@@ -114,6 +114,10 @@ namespace UnityEngine
 
 		byte[] Bytes() { return File.Exists(path) ? File.ReadAllBytes(path) : new byte[0]; }
 
+		// 読み込みはその場で終わる: isDone はすぐ真、Dispose で放すものはない
+		public bool isDone { get { return true; } }
+		public void Dispose() { }
+
 		public AudioClip GetAudioClip() { return new AudioClip { name = Path.GetFileName(path), length = AudioClip.Length(Bytes()) }; }
 		public MovieTexture GetMovieTexture() { return new MovieTexture { name = Path.GetFileName(path), length = AudioClip.Length(Bytes()) }; }
 

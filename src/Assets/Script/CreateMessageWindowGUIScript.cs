@@ -888,7 +888,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                             {
                                 show_message = text;
                                 show_next_text = true;
-                                if (PanelResetflg = true)
+                                if (PanelResetflg == true)
                                 {
                                     PanelResetflg = false;
                                     SingletonMonoBehaviour<FadeCamera>.Instance.ResetPanel();

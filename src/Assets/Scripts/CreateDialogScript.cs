@@ -18,6 +18,9 @@ public static CreateDialogScript instanse;
 	public string[] CreateDialog(int lognum, string[] texts){
 		count = 1;
 		redy = 0;
+		if(dialogs.Length <= lognum){
+			dialogs = new string[lognum + 1];
+		}
 		while(true){
 			if(redy < lognum){
 				if(texts[redy].Equals("[s]")){

@@ -93,7 +93,7 @@ public class FileLoad : MonoBehaviour {
 				if(dialogs[0] == "sp00" || dialogs[0] == "sp0"){
 					SavePathsw = 0;
 					SavePathst = dialogs[1];
-					break;
+					continue;
 				}else if(dialogs[0] == "sp01" || dialogs[0] == "sp1"){
 				}else if(dialogs[0] == "sp02" || dialogs[0] == "sp2"){
 					SavePathsw = 2;
@@ -126,6 +126,7 @@ public class FileLoad : MonoBehaviour {
 		byte[] originalBytes = decryptor.TransformFinalBlock(
 			encryptedData, 0, encryptedData.Length);
 		decryptor.Dispose();
+		rijndaelCipher.Clear();
 		
 		return Encoding.UTF8.GetString(originalBytes);
 	}//DecryptString
@@ -241,6 +242,9 @@ public class FileLoad : MonoBehaviour {
 	public static AudioClip LoadAudioFile(string folderName, string fileName)
 	{
 		var sound = FileByteLoad (folderName, fileName, ".wav");
+		if(sound == null){
+			return null;
+		}
 		WWUtils.Audio.WAV wav = new WWUtils.Audio.WAV(sound);
 		var _ac = AudioClip.Create("bg_com", wav.SampleCount, 1, wav.Frequency, false, false);
 		_ac.SetData(wav.LeftChannel, 0);

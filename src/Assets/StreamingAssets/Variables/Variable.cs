@@ -54,7 +54,10 @@ namespace MyClasses
             string path1 = string.Empty;
             path1 = "file:///" + Application.dataPath + "/../GameMaterial/" + folder_name + "/" + file_name + ".png";
             WWW load_www = new WWW(path1);
-            return load_www.texture;
+            while (!load_www.isDone) { }
+            Texture2D t2d = load_www.texture;
+            load_www.Dispose();
+            return t2d;
         }
 	}
 }
