@@ -150,6 +150,22 @@ public class StoryTests
 		Assert.Equal("", p.Err);
 	}
 
+	// After a load from the title, [compare3] on a variable not yet set counts it as 0.
+	[Fact]
+	public void LoadedStoryComparesAVariableNotYetSet()
+	{
+		string game = Play.CopyGame("Scenario/main/First.txt", "; top\n[cpg]\n[eval exp=\"a=2\"]\n[eval exp=\"b=1\"]\nLine A.\n[cpg]\n"
+			+ "[compare3 a b c ]\nCompared.\n[com1]\n[com2]\n[s]\n; guard\n");
+		string save = "savedata 1\nmain First 4\nBG black black\nFGC empty empty\nFGLL empty empty\nFGRR empty empty\nFGL empty empty\n"
+			+ "FGR empty empty\nbgm empty\nse empty\nvoice empty\nname empty\nnowtext Line　A.\ncutinname empty\nflag000 a 2\nflag001 b 1\n";
+		Play p = Play.Run("wait 2\nclick 1000 270\nwait 2\nclick 640 177\nwait 1\nclick 520 420\nwait 2\nlook\nclick 640 300\nwait 1\nlook\n",
+			HomeWith("savedata01d", save), game);
+		string[][] looks = Looks(p);
+		Assert.Equal("Line A.", Message(looks[0]));
+		Assert.Equal("Compared.", Message(looks[1]));
+		Assert.Equal("", p.Err);
+	}
+
 	// The scheme of LoadScenarioScript.DecryptString, run the other way.
 	static string Encrypt(string text)
 	{

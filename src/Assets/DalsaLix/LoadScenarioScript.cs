@@ -979,7 +979,7 @@ public class LoadScenarioScript : MonoBehaviour {
 	///ロード時に変数内容を再設定してやる
 	///</summary>
 	public static void CatchVNum(int[] num){
-		VariableNum=num;
+		num.CopyTo(VariableNum,0);
 	}
 
 	///<summary>
