@@ -105,9 +105,6 @@ namespace UnityEngine
 	{
 		readonly string path;
 
-		// 要求を放す (ここでは読む時にだけファイルを開くので, 放す物は無い)
-		public void Dispose() { }
-
 		public WWW(string url)
 		{
 			// Unity と同じく null の URL でも作れる (読めば空)
