@@ -135,11 +135,13 @@ public class StoryTests
 		Assert.Contains("Image ti2d sprite 1280x720 #283830ff alpha 1", p.Look);
 	}
 
-	// A story straight in Scenario/ is read, and its last line [s] stops it; [Event] with only file and type shows its image.
+	// A story straight in Scenario/ is read, and its last line [s] stops it; [Event] with only file and type shows its image;
+	// a SystemButton line without a value is passed over.
 	[Fact]
 	public void StoryInTheScenarioFolderIsReadToItsLastLineAndShowsAnEvent()
 	{
-		string game = Play.CopyGame("Scenario/First.txt", "; direct\n[cpg]\n[Event file=bg02 type=temp]\nEvent shown.\n[cpg]\nLast line.\n[s]\n");
+		string game = Play.CopyGame("Scenario/First.txt", "; direct\n[cpg]\n[Event file=bg02 type=temp]\nEvent shown.\n[cpg]\nLast line.\n[s]\n",
+			"system/SystemButton", "Auto = 5\nSkip\n");
 		File.Delete(Path.Combine(game, "GameMaterial/Scenario/main/First.txt"));
 		Play p = Play.Run(Start + "wait 1\nlook\nclick 600 100\nwait 0.5\nlook\nclick 600 100\nwait 0.5\nlook\n", folder: game);
 		string[][] looks = Looks(p);

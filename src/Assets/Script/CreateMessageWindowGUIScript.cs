@@ -602,10 +602,10 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
             {
                 adposexy = sr.ReadToEnd().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
-                for (int i = 0; adposexy.Length > i; i++)
+                for (int i = 0; adposexy.Length > i && addpos.Length > i; i++)
                 {
                     sp = adposexy[i].Split(new[] { ' ', '=' }, StringSplitOptions.RemoveEmptyEntries);
-                    addpos[i] = int.Parse(sp[1]);
+                    if (sp.Length > 1) addpos[i] = int.Parse(sp[1]);
                 }
             }
         }
