@@ -170,6 +170,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 		public static int GetInt(string key) { return prefs.TryGetValue(key, out object v) && v is int i ? i : 0; }
+		public static int GetInt(string key, int defaultValue) { return prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static string GetString(string key) { return prefs.TryGetValue(key, out object v) && v is string s ? s : ""; }
 		public static void SetInt(string key, int value) { prefs[key] = value; }
 		public static void SetString(string key, string value) { prefs[key] = value; }

@@ -87,8 +87,15 @@ public class ConfigTests
 		Assert.Matches("Audio CreateVoiceScript testvoice00[01].wav volume 0\n", looks[2]);
 		Assert.Matches("Audio CreateSeScript \\S+ volume 0\n", looks[2]);
 		Assert.StartsWith("0.25", Settings(p)[7]);
-		Assert.Equal(new[] { "0", "0", "False", "True", "True" }, Settings(p).Skip(8).Take(5));
+		// 消音中は元の音量と消音を書き, 次に起動しても消音のまま, 消音を解くと元の音量
+		Assert.Equal(new[] { "False", "True", "True" }, Settings(p).Skip(10).Take(3));
+		Assert.StartsWith("0.49", Settings(p)[8]);
+		Assert.StartsWith("0.29", Settings(p)[9]);
 		Assert.Contains("Audio CreateSoundScript bgm_title.wav volume 0.25", looks[3]);
+		Play again = Play.Run("wait 3\nclick 1086 364\nwait 0.1\nlook\nwait 3\nclick 602 575\nclick 602 625\nclick 915 570\nclick 915 620\nwait 0.1\nlook\n", p.Home);
+		Assert.Contains("Audio CreateSeScript sys_start.wav volume 0", Play.Looks(again)[0]);
+		Assert.Contains("Audio CreateSeScript sys_over.wav volume 0.5", again.Look);
+		Assert.Matches("Audio CreateVoiceScript testvoice00[01].wav volume 0.3\n", string.Join("\n", again.Look) + "\n");
 	}
 
 	[Fact]

@@ -50,6 +50,10 @@ public class SaveLoadTests
 		Assert.DoesNotContain(story, l => l.Contains("depth -100"));
 		// 履歴はロードした行から
 		Assert.Contains(p.Look, l => l.StartsWith("Label 160,87 960x80 depth 1 \"AliceMessage　one.\""));
+		// = や空白のある文も全部戻る
+		string folder = Play.CopyGame("Scenario/main/First.txt", "; top\n*start\n[cpg]\nOne=two three.\n[cpg]\nNext.\n[s]\n; end\n");
+		p = Play.Run(NewGame + "key F11\nwait 0.5\n" + Next + QLoad + "wait 2\nlook\n", folder: folder);
+		Assert.Contains("Label 75,540 1100x150 depth 2 \"One=two　three.\"", p.Look);
 	}
 
 	[Fact]

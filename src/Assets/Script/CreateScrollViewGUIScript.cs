@@ -303,7 +303,7 @@ public class CreateScrollViewGUIScript : MonoBehaviour
 								CreateVoiceScript.instanse.LoadSound(LoadScenarioScript.ShowLogv(i));
 							}
 						}
-						if (GUI.Button (new Rect ((prj_sizex-t2d[1].width)/2-t2d[5].width - 20, i*margin + (t2d[1].height-t2d[5].height)/2, t2d[4].width, t2d[5].height), new GUIContent (t2d[5],""+i), loggstyle)){
+						if (GUI.Button (new Rect ((prj_sizex-t2d[1].width)/2-t2d[5].width - 20, i*margin + (t2d[1].height-t2d[5].height)/2, t2d[5].width, t2d[5].height), new GUIContent (t2d[5],""+i), loggstyle)){
 							if(Input.GetMouseButtonUp(0)){
 								CreateVoiceScript.instanse.LoadSound(LoadScenarioScript.ShowLogv(i));
 							}

@@ -73,8 +73,8 @@ public class QSaveQLoadScript : MonoBehaviour
 	}
 
 	public void SendLastText ( string now ){
-		nowtext = nowtext.Replace("\n", "[r]");
 		nowtext = now;
+		nowtext = nowtext.Replace("\n", "[r]");
 	}
 	public string ReturnVoicename(){
 		return voicename;	
@@ -372,10 +372,13 @@ public class QSaveQLoadScript : MonoBehaviour
 		}
 		catch(FileNotFoundException){  
 			Debug.Log("ファイルが見つかりません。");	
+			texts = null;
 		}
 	}
 	private void loaddata(int typenum){
 
+		if( texts == null )
+			return;
 		string[] splittext= new string[]{};
 		char[] delimiter= {' ','='};
 		splittext=texts[1].Split(delimiter,System.StringSplitOptions.RemoveEmptyEntries);
@@ -483,10 +486,10 @@ public class QSaveQLoadScript : MonoBehaviour
 			}
 			
 			splittext=texts[12].Split(delimiter,System.StringSplitOptions.RemoveEmptyEntries);	
-			nowtext = splittext[1];
+			nowtext = texts[12].Substring(texts[12].IndexOf(' ') + 1);
 			if( texts[12].Equals("nowtext empty")){
 			}else{
-				CreateMessageWindowGUIScript.instanse.LoadScenario( splittext[1] );
+				CreateMessageWindowGUIScript.instanse.LoadScenario( nowtext );
 			}
 		}
 		
@@ -637,6 +640,7 @@ public class QSaveQLoadScript : MonoBehaviour
 		}
 		catch(FileNotFoundException){  
 			Debug.Log("ファイルが見つかりません。");	
+			return;
 		}
 		if( num < 10 ) 
 			str = "/savedata0"+num+"d";
@@ -670,6 +674,7 @@ public class QSaveQLoadScript : MonoBehaviour
 		}
 		catch(FileNotFoundException){  
 			Debug.Log("ファイルが見つかりません。");	
+			return;
 		}
 		
 		StreamWriter streamWriter = new StreamWriter(FileLoad.SavePath()+"/savedata99d", false, System.Text.Encoding.UTF8);
@@ -815,6 +820,7 @@ public class QSaveQLoadScript : MonoBehaviour
 		}
 		catch(FileNotFoundException){  
 			Debug.Log("ファイルが見つかりません。");	
+			return;
 		}
 		bli1 = int.Parse(backlogtext[100]);
 		string[] splittext= new string[]{};
@@ -839,8 +845,8 @@ public class QSaveQLoadScript : MonoBehaviour
 			}else{
 				bli2[i] = int.Parse(splittext[0]);
 				blsv[i] = splittext[splittext.Length-1];
-				blst[i] = backlogtext[i].Replace(""+bli2[i], string.Empty);
-				blst[i] = blst[i].Replace(blsv[i], string.Empty);
+				blst[i] = backlogtext[i].Substring(backlogtext[i].IndexOf(' ') + 1);
+				blst[i] = blst[i].Substring(0, blst[i].LastIndexOf(' '));
 			}
 		}
 		LoadScenarioScript.log_num = bli1;
@@ -944,6 +950,11 @@ Debug.Log(clflgname[0]);
 					BGMvol = float.Parse(texts[7]);
 					SEvol = float.Parse(texts[8]);
 					CVMvol = float.Parse(texts[9]);
+					if(texts.Length > 10){
+						if(texts[10] == "True") BGMvol = 0.0f;
+						if(texts[11] == "True") SEvol = 0.0f;
+						if(texts[12] == "True") CVMvol = 0.0f;
+					}
 				}
 			}
 			catch(FileNotFoundException){  

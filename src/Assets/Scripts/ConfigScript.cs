@@ -635,7 +635,7 @@ public class ConfigScript : MonoBehaviour
 						CreateVoiceScript.instanse.ChackVoiceVol(CVvol);
 				}
 				
-				if (Input.GetKey (KeyCode.Escape) ||
+				if (Input.GetKeyDown (KeyCode.Escape) ||
 						Input.GetMouseButtonUp (1)) {
 						SaveSystem ();
 						if (GameFrom == "GameMain") {
@@ -2502,9 +2502,9 @@ public class ConfigScript : MonoBehaviour
         sw.WriteLine(VoiceBGMDown);
         sw.WriteLine(VoiceOffChangePage);
         sw.WriteLine(ScreenWindow);
-        sw.WriteLine(BGMvol);
-        sw.WriteLine(SEvol);
-        sw.WriteLine(CVvol);
+        sw.WriteLine(BGMsw ? BBGMvol : BGMvol);
+        sw.WriteLine(SEsw ? BSEvol : SEvol);
+        sw.WriteLine(CVsw ? BCVvol : CVvol);
         sw.WriteLine(BGMsw);
         sw.WriteLine(SEsw);
         sw.WriteLine(CVsw);
@@ -2527,6 +2527,7 @@ public class ConfigScript : MonoBehaviour
         catch (FileNotFoundException)
         {
             Debug.Log("シナリオファイルが見つかりません。");
+            return;
         }
 
         if (texts[0] == "True")

@@ -113,7 +113,7 @@ public class SaveScript : MonoBehaviour {
 		PlayerPrefs.SetString ("from", "SaveScene");
 
 		
-		pagenum = PlayerPrefs.GetInt("SLPageN");
+		pagenum = PlayerPrefs.GetInt("SLPageN", 1);
 		instanse = this;
 		t2d = new Texture2D[size];
 			texts = new string[size];
@@ -146,7 +146,7 @@ public class SaveScript : MonoBehaviour {
 		if (FileLoad.SarchPic("saveloadimage","Savepage1")) {
 			if (FileLoad.SarchPic ("saveloadimage", "Savepage1_t")&&FileLoad.SarchPic ("saveloadimage", "Savepage1_p")) {
 				FreeSW = true;
-				ClickableMapScript.instanse.SetSaveLoadClicMap("saveloadimage","Savepage1");
+				ClickableMapScript.instanse.SetSaveLoadClicMap("saveloadimage","Savepage"+pagenum);
 			}else if(FileLoad.SarchPic ("saveloadimage","Savepage_t")&&FileLoad.SarchPic ("saveloadimage", "Savepage_p")){
 				FreeSW = true;
 				ClickableMapScript.instanse.SetSaveLoadClicMap("saveloadimage","Savepage");
@@ -741,7 +741,7 @@ public class SaveScript : MonoBehaviour {
 			}
 		}else if (Input.GetKeyDown (KeyCode.RightArrow)) {
 		}else if (Input.GetKeyDown (KeyCode.LeftArrow)) {
-		}else if (Input.GetKeyDown (KeyCode.Return)||Input.GetKey(KeyCode.KeypadEnter)) {
+		}else if (Input.GetKeyDown (KeyCode.Return)||Input.GetKeyDown(KeyCode.KeypadEnter)) {
 			if(CursorNum!=0){
 				thouchbox = CursorNum;
 			}

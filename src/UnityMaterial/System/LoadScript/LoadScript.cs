@@ -164,7 +164,7 @@ public class LoadScript : MonoBehaviour
 
 	void Start () {
 		// セーブされたページを呼びだす
-		pagenum = PlayerPrefs.GetInt("SLPageN");
+		pagenum = PlayerPrefs.GetInt("SLPageN", 1);
 		// システムから何からの司令で来たかを判断する
 		GameFrom = PlayerPrefs.GetString("from");
 		FadeInOutScript.StartAlphaFade(Color.black, true, 0.4f,0.1f);
@@ -213,7 +213,7 @@ public class LoadScript : MonoBehaviour
 		if(FileLoad.SarchPic("saveloadimage", "Loadpage1")){
 			if(FileLoad.SarchPic("saveloadimage", "Loadpage1_t") && FileLoad.SarchPic("saveloadimage", "Loadpage1_p")){
 				FreeSW = true;
-				ClickableMapScript.instanse.SetSaveLoadClicMap("saveloadimage","Loadpage1");
+				ClickableMapScript.instanse.SetSaveLoadClicMap("saveloadimage","Loadpage"+pagenum);
 				
 			}
 			else if(FileLoad.SarchPic("saveloadimage", "Loadpage_t") && FileLoad.SarchPic("saveloadimage", "Loadpage_p")){
@@ -832,7 +832,7 @@ public class LoadScript : MonoBehaviour
 			
 		}else if(Input.GetKeyDown(KeyCode.RightArrow)){
 			
-		}else if(Input.GetKeyDown(KeyCode.Return) || Input.GetKey(KeyCode.KeypadEnter)){
+		}else if(Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter)){
 			if(CursorNum != 0){
 				thouchbox = CursorNum;
 			}
