@@ -617,6 +617,7 @@ public class CGModeScript : MonoBehaviour
 					{
 						float ox = prj_sizex * Screen.currentResolution.height;
 						float oy = ox/Screen.currentResolution.width;
+						Screen.SetResolution(prj_sizex, (int)oy, true);
 						winaspy = ((oy-prj_sizey)/2);
 					} else {
 						float ox = prj_sizey * Screen.currentResolution.width;

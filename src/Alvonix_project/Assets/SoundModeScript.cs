@@ -485,6 +485,7 @@ public class SoundModeScript : MonoBehaviour {
 					if(Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9 ){
 						float sx = prj_sizex * Screen.currentResolution.height;
 						float sy = sx/Screen.currentResolution.width;
+						Screen.SetResolution(prj_sizex, (int)sy, true);
 						winaspy = (sy - prj_sizey)/2;
 						
 						//１６：９「幅と比率」

@@ -284,6 +284,7 @@ public class EndingScript : MonoBehaviour
                     {
                         float nendotemp = prj_sizex * Screen.currentResolution.height;
                         float rec = nendotemp / Screen.currentResolution.width;
+                        Screen.SetResolution(prj_sizex, (int)rec, true);
                         winaspy = (rec - prj_sizey) / 2;
                     }
                     else
@@ -299,6 +300,7 @@ public class EndingScript : MonoBehaviour
                     {
                         float nendotemp = prj_sizex * Screen.currentResolution.height;
                         float rec = nendotemp / Screen.currentResolution.width;
+                        Screen.SetResolution(prj_sizex, (int)rec, true);
                         winaspy = (rec - prj_sizey) / 2;
                     }
                     else

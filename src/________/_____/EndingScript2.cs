@@ -292,6 +292,7 @@ public class EndingScriptasd : MonoBehaviour
                     {
                         float nendotemp = prj_sizex * Screen.currentResolution.height;
                         float rec = nendotemp / Screen.currentResolution.width;
+                        Screen.SetResolution(prj_sizex, (int)rec, true);
                         winaspy = (rec - prj_sizey) / 2;
                     }
                     else

@@ -753,6 +753,7 @@ public class SceneModeScript : MonoBehaviour
 					{
 						float wth1 = prj_sizex * Screen.currentResolution.height;
 						float wth2 = wth1 / Screen.currentResolution.width;
+						Screen.SetResolution(prj_sizex, (int)wth2, true);
 						winaspy = (wth2 - prj_sizey) / 2;
 					}
 					else
