@@ -422,7 +422,7 @@ public class CGModeScript : MonoBehaviour
 				}
 			}
 		}
-		parnum = getAll_CG_Num * 100 / MaxCgNum;
+		parnum = MaxCgNum == 0 ? 0 : getAll_CG_Num * 100 / MaxCgNum;
 	}
 	
 	void ReadThumbnail()
@@ -1085,103 +1085,103 @@ public class CGModeScript : MonoBehaviour
 					nowflg[4] = 0;
 				}
 				
-				if (hover == "5" && cgsamnesw[1] == 1){
+				if (hover == "5" && cgsamnesw[pagenum * 20 - 19] == 1){
 					nowflg[5] = 1;
 				} else{
 					nowflg[5] = 0;
 				}
 				
-				if (hover == "6" && cgsamnesw[2] == 1){
+				if (hover == "6" && cgsamnesw[pagenum * 20 - 18] == 1){
 					nowflg[6] = 1;
 				} else{
 					nowflg[6] = 0;
 				}
-				if (hover == "7" && cgsamnesw[3] == 1){
+				if (hover == "7" && cgsamnesw[pagenum * 20 - 17] == 1){
 					nowflg[7] = 1;
 				} else{
 					nowflg[7] = 0;
 				}
-				if (hover == "8" && cgsamnesw[4] == 1){
+				if (hover == "8" && cgsamnesw[pagenum * 20 - 16] == 1){
 					nowflg[8] = 1;
 				} else{
 					nowflg[8] = 0;
 				}
-				if (hover == "9" && cgsamnesw[5] == 1){
+				if (hover == "9" && cgsamnesw[pagenum * 20 - 15] == 1){
 					nowflg[9] = 1;
 				} else{
 					nowflg[9] = 0;
 				}
-				if (hover == "10" && cgsamnesw[6] == 1){
+				if (hover == "10" && cgsamnesw[pagenum * 20 - 14] == 1){
 					nowflg[10] = 1;
 				} else{
 					nowflg[10] = 0;
 				}
-				if (hover == "11" && cgsamnesw[7] == 1){
+				if (hover == "11" && cgsamnesw[pagenum * 20 - 13] == 1){
 					nowflg[11] = 1;
 				} else{
 					nowflg[11] = 0;
 				}
-				if (hover == "12" && cgsamnesw[8] == 1){
+				if (hover == "12" && cgsamnesw[pagenum * 20 - 12] == 1){
 					nowflg[12] = 1;
 				} else{
 					nowflg[12] = 0;
 				}
-				if (hover == "13" && cgsamnesw[9] == 1){
+				if (hover == "13" && cgsamnesw[pagenum * 20 - 11] == 1){
 					nowflg[13] = 1;
 				} else{
 					nowflg[13] = 0;
 				}
-				if (hover == "14" && cgsamnesw[10] == 1){
+				if (hover == "14" && cgsamnesw[pagenum * 20 - 10] == 1){
 					nowflg[14] = 1;
 				} else{
 					nowflg[14] = 0;
 				}
-				if (hover == "15" && cgsamnesw[11] == 1){
+				if (hover == "15" && cgsamnesw[pagenum * 20 - 9] == 1){
 					nowflg[15] = 1;
 				} else{
 					nowflg[15] = 0;
 				}
-				if (hover == "16" && cgsamnesw[12] == 1){
+				if (hover == "16" && cgsamnesw[pagenum * 20 - 8] == 1){
 					nowflg[16] = 1;
 				} else{
 					nowflg[16] = 0;
 				}
-				if (hover == "17" && cgsamnesw[13] == 1){
+				if (hover == "17" && cgsamnesw[pagenum * 20 - 7] == 1){
 					nowflg[17] = 1;
 				} else{
 					nowflg[17] = 0;
 				}
-				if (hover == "18" && cgsamnesw[14] == 1){
+				if (hover == "18" && cgsamnesw[pagenum * 20 - 6] == 1){
 					nowflg[18] = 1;
 				} else{
 					nowflg[18] = 0;
 				}
-				if (hover == "19" && cgsamnesw[15] == 1){
+				if (hover == "19" && cgsamnesw[pagenum * 20 - 5] == 1){
 					nowflg[19] = 1;
 				} else{
 					nowflg[19] = 0;
 				}
-				if (hover == "20" && cgsamnesw[16] == 1){
+				if (hover == "20" && cgsamnesw[pagenum * 20 - 4] == 1){
 					nowflg[20] = 1;
 				} else{
 					nowflg[20] = 0;
 				}
-				if (hover == "21" && cgsamnesw[17] == 1){
+				if (hover == "21" && cgsamnesw[pagenum * 20 - 3] == 1){
 					nowflg[21] = 1;
 				} else{
 					nowflg[21] = 0;
 				}
-				if (hover == "22" && cgsamnesw[18] == 1){
+				if (hover == "22" && cgsamnesw[pagenum * 20 - 2] == 1){
 					nowflg[22] = 1;
 				} else{
 					nowflg[22] = 0;
 				}
-				if (hover == "23" && cgsamnesw[19] == 1){
+				if (hover == "23" && cgsamnesw[pagenum * 20 - 1] == 1){
 					nowflg[23] = 1;
 				} else{
 					nowflg[23] = 0;
 				}
-				if (hover == "24" && cgsamnesw[20] == 1){
+				if (hover == "24" && cgsamnesw[pagenum * 20] == 1){
 					nowflg[24] = 1;
 				} else{
 					nowflg[24] = 0;
@@ -1257,7 +1257,7 @@ public class CGModeScript : MonoBehaviour
 					}
 				}
 				for(int i = 0; i < 20; i++){
-					if(nowflg[i + 5] != didflg[i + 5] && cgsamnesw[i+1] == 1){
+					if(nowflg[i + 5] != didflg[i + 5] && cgsamnesw[pagenum * 20 - 19 + i] == 1){
 						didflg[i + 5] = nowflg[i + 5];
 						if(hover == ""+(i+5)){
 							onSw = 1;
@@ -1558,6 +1558,7 @@ public class CGModeScript : MonoBehaviour
 			}
 		} catch (FileNotFoundException ) {
 			Debug.Log ("ファイルが見つかりません。");
+			return;
 		}
 		string[] Sdelim = {" ", "="};
 		string[] tes = soundname[1].Split(Sdelim, StringSplitOptions.RemoveEmptyEntries);

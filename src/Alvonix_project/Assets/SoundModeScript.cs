@@ -97,6 +97,9 @@ public class SoundModeScript : MonoBehaviour {
 
 	void Awake(){
 		oldFscreen = Screen.fullScreen;
+		//解像度情報を読み込む
+		prj_sizex = PlayerPrefs.GetInt("prj_sizex");
+		prj_sizey = PlayerPrefs.GetInt("prj_sizey");
 
 		//フルスク時
 		if(Screen.fullScreen == true){
@@ -571,9 +574,14 @@ public class SoundModeScript : MonoBehaviour {
 			oldFscreen = Screen.fullScreen;
 			
 			if(Screen.fullScreen == true){
+				//640x360のスケーリングで行う　SetResolution
+				if(prj_size == 2){
+					winaspx = 0;
+					winaspy = 0;
+					Screen.SetResolution(prj_sizex, prj_sizey, true);
 				//通常のプロジェクトを全画面　（アスペクト比を考慮して）setResolution
 				//９：１６「高さと比率）
-				if(Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9 ){
+				}else if(Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9 ){
 					float sx = prj_sizex * Screen.currentResolution.height;
 					float sy = sx/Screen.currentResolution.width;
 					Screen.SetResolution(prj_sizex, prj_sizey, false);//これが必要

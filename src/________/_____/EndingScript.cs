@@ -505,7 +505,7 @@ public class EndingScript : MonoBehaviour
 
             if (x == 0)
             {
-                Intervaltime = float.Parse(names[0]);
+                Intervaltime = float.Parse(names[0], System.Globalization.CultureInfo.InvariantCulture);
                 if (names.Length > 1)
                 {
                     count = int.Parse(names[1]);
@@ -567,6 +567,7 @@ public class EndingScript : MonoBehaviour
         catch (FileNotFoundException e)
         {
             Debug.Log("ファイルが見つかりません。");
+            return;
         }
 
         string[] names;

@@ -460,6 +460,7 @@ public class EndingScriptasd : MonoBehaviour
         catch (FileNotFoundException e)
         {
             Debug.Log("ファイルが見つかりません。");
+            return;
         }
 
         string[] names;

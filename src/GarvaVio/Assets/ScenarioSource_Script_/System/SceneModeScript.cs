@@ -190,7 +190,7 @@ public class SceneModeScript : MonoBehaviour
 			if (FileLoad.SarchPic("recallimage", "Scenepage1_t") && FileLoad.SarchPic("recallimage", "Scenepage1_p"))
 			{
 				FreeSW = true;
-				ClickableMapScript.instanse.SetRecallClicMap("recallimage", "Scenepage1");
+				ClickableMapScript.instanse.SetRecallClicMap("recallimage", "Scenepage" + pagenum);
 			}
 		}
 		else if (FileLoad.SarchPic("recallimage", "Scenepage_t") && FileLoad.SarchPic("recallimage", "Scenepage_p"))
@@ -205,6 +205,8 @@ public class SceneModeScript : MonoBehaviour
 		pagebutton[11] = LoadTexture2D("recallimage", "Page_btn2_on");
 		pagebutton[12] = LoadTexture2D("recallimage", "Page_btn3");
 		pagebutton[13] = LoadTexture2D("recallimage", "Page_btn3_on");
+		pagebutton[14] = LoadTexture2D("recallimage", "Page_btn4");
+		pagebutton[15] = LoadTexture2D("recallimage", "Page_btn4_on");
 
 		bgblack = new Texture2D(1, 1);
 		bgblack.SetPixel(0, 0, new Color(0, 0, 0, 1.0f));
@@ -376,7 +378,7 @@ public class SceneModeScript : MonoBehaviour
 
 	void ChackSet()
 	{
-		MaxSceneNum = texts.Length;
+		MaxSceneNum = 0;
 		AllDidNum = figtexts.Length;
 		string valueline = string.Empty;
 		string[] retexts;
@@ -388,6 +390,7 @@ public class SceneModeScript : MonoBehaviour
 		{
 			if (texts[j].IndexOf("枠") == -1)
 			{
+				MaxSceneNum++;
 				valueline = texts[j];
 				retexts = valueline.Split(array, System.StringSplitOptions.RemoveEmptyEntries);
 				numscene = int.Parse(retexts[0]);
@@ -431,7 +434,7 @@ public class SceneModeScript : MonoBehaviour
 			}
 		}
 
-		parnum = count * 100 / MaxSceneNum;
+		parnum = MaxSceneNum == 0 ? 0 : count * 100 / MaxSceneNum;
 		ClickableMapScript.instanse.GetParsent(parnum);
 	}
 
@@ -993,7 +996,7 @@ public class SceneModeScript : MonoBehaviour
 			if (typenum == 3)
 			{
 
-				if (MaxPageNum > 12)
+				if (MaxPageNum > 20)
 				{
 					if (pagenum == 2 || pagenum == 3 || pagenum == 4)
 					{
@@ -1026,7 +1029,7 @@ public class SceneModeScript : MonoBehaviour
 						GUI.DrawTexture(new Rect(buttonpos[5].x, buttonpos[5].y, pagebutton[11].width, pagebutton[11].height), pagebutton[11]);
 					}
 				}
-				if (MaxPageNum > 24)
+				if (MaxPageNum > 40)
 				{
 					if (pagenum == 1 || pagenum == 2 || pagenum == 4)
 					{
@@ -1044,7 +1047,7 @@ public class SceneModeScript : MonoBehaviour
 						GUI.DrawTexture(new Rect(buttonpos[6].x, buttonpos[6].y, pagebutton[13].width, pagebutton[13].height), pagebutton[13]);
 					}
 				}
-				if (MaxPageNum > 36)
+				if (MaxPageNum > 60)
 				{
 					//ボタン類は横を固定とする
 					if (pagenum == 1 || pagenum == 2 || pagenum == 3)
@@ -1139,7 +1142,7 @@ public class SceneModeScript : MonoBehaviour
 			}
 			if (typenum == 1 || typenum == 2 || typenum == 10 || typenum == 11)
 			{
-				if (MaxPageNum > 12)
+				if (MaxPageNum > 20)
 				{
 					if (pagenum == 2 || pagenum == 3 || pagenum == 4)
 					{
@@ -1158,7 +1161,7 @@ public class SceneModeScript : MonoBehaviour
 						GUI.DrawTexture(new Rect(buttonpos[5].x, buttonpos[5].y, pagebutton[11].width, pagebutton[11].height), pagebutton[11]);
 					}
 				}
-				if (MaxPageNum > 24)
+				if (MaxPageNum > 40)
 				{
 					if (pagenum == 1 || pagenum == 2 || pagenum == 4)
 					{
@@ -1169,7 +1172,7 @@ public class SceneModeScript : MonoBehaviour
 						GUI.DrawTexture(new Rect(buttonpos[6].x, buttonpos[6].y, pagebutton[13].width, pagebutton[13].height), pagebutton[13]);
 					}
 				}
-				if (MaxPageNum > 36)
+				if (MaxPageNum > 60)
 				{
 					if (pagenum == 1 || pagenum == 2 || pagenum == 3)
 					{
@@ -1715,6 +1718,7 @@ public class SceneModeScript : MonoBehaviour
 		catch (FileNotFoundException)
 		{
 			Debug.Log("ファイルが見つかりません。");
+			return;
 		}
 		string[] re_name;
 		char[] array = { ' ', '=' };
