@@ -284,6 +284,7 @@ public class EndingScript : MonoBehaviour
                     {
                         float nendotemp = prj_sizex * Screen.currentResolution.height;
                         float rec = nendotemp / Screen.currentResolution.width;
+                        Screen.SetResolution(prj_sizex, (int)rec, true);
                         winaspy = (rec - prj_sizey) / 2;
                     }
                     else
@@ -299,6 +300,7 @@ public class EndingScript : MonoBehaviour
                     {
                         float nendotemp = prj_sizex * Screen.currentResolution.height;
                         float rec = nendotemp / Screen.currentResolution.width;
+                        Screen.SetResolution(prj_sizex, (int)rec, true);
                         winaspy = (rec - prj_sizey) / 2;
                     }
                     else
@@ -503,7 +505,7 @@ public class EndingScript : MonoBehaviour
 
             if (x == 0)
             {
-                Intervaltime = float.Parse(names[0]);
+                Intervaltime = float.Parse(names[0], System.Globalization.CultureInfo.InvariantCulture);
                 if (names.Length > 1)
                 {
                     count = int.Parse(names[1]);
@@ -565,6 +567,7 @@ public class EndingScript : MonoBehaviour
         catch (FileNotFoundException e)
         {
             Debug.Log("ファイルが見つかりません。");
+            return;
         }
 
         string[] names;
