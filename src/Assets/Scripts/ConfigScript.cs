@@ -690,6 +690,7 @@ public class ConfigScript : MonoBehaviour
 										} else {//縦が大きい
 												float x0 = prj_sizex * Screen.currentResolution.height;
 												float y0 = x0 / Screen.currentResolution.width;
+												Screen.SetResolution (prj_sizex, (int)y0, true);
 												winaspy = (y0 - prj_sizey) / 2;
 										}
 								} else if (prj_size == 2) {

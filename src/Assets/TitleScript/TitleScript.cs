@@ -2570,6 +2570,7 @@ public class TitleScript : MonoBehaviour
         catch (System.IO.FileNotFoundException e)
         {
             Debug.Log("ファイルが見つかりません。");
+            return;
         }
 
         string[] whsplit = soundname[0].Split(new[] { ' ', '=' }, System.StringSplitOptions.RemoveEmptyEntries);

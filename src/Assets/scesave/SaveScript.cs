@@ -556,7 +556,7 @@ public class SaveScript : MonoBehaviour {
 					if(Screen.currentResolution.height*16 > Screen.currentResolution.width*9){
 						float tax = prj_sizex * Screen.currentResolution.height;
 						float tay = tax / Screen.currentResolution.width;
-
+						Screen.SetResolution(prj_sizex,(int)tay,true);
 						winaspy = ((tay - prj_sizey)/2);
 					}else{
 						float asx = prj_sizey * Screen.currentResolution.width;

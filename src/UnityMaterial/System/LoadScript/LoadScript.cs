@@ -648,6 +648,7 @@ public class LoadScript : MonoBehaviour
 					if((Screen.currentResolution.height * 16) > (Screen.currentResolution.width * 9)){
 						float var1 = prj_sizex * Screen.currentResolution.height;
 						float var2 = var1 / Screen.currentResolution.width;
+						Screen.SetResolution(prj_sizex, (int)var2, true);
 						winaspy = (var2 - prj_sizey) / 2.0f;
 					}else{
 						float var1 = prj_sizey * Screen.currentResolution.width;
