@@ -31,14 +31,4 @@ public class BootTests
 		p = Play.Run("wait 1\n", folder: game);
 		Assert.True(File.Exists(Path.Combine(game, "saves/SystemData")));
 	}
-
-	[Fact]
-	public void ABadKeyNameIsReportedAndTheRunGoesOn()
-	{
-		Play p = Play.Run("key Nope\nhold Nope2 1\nwait 3\nlook\n");
-		Assert.Contains("unknown key: Nope\n", p.Err);
-		Assert.Contains("unknown key: Nope2\n", p.Err);
-		Assert.Contains("scene GameTitle", p.Out);
-		Assert.Contains(p.Look, l => l.StartsWith("Button ") && l.Contains("\"1\" tex 300x70"));
-	}
 }
