@@ -128,9 +128,7 @@ public class SoundModeScript : MonoBehaviour {
 		//どこから来たのかを取得しておく
 		PlayerPrefs.SetString("from","SoundMode");
 		
-		//解像度情報を読み込む
-		prj_sizex = PlayerPrefs.GetInt("prj_sizex");
-		prj_sizey = PlayerPrefs.GetInt("prj_sizey");
+		//解像度情報を読み込む (幅と高さは Awake で)
 		prj_size  = PlayerPrefs.GetInt("prj_size");
 		if(prj_size == 2){
 			winaspx = 0;

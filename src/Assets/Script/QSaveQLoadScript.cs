@@ -485,7 +485,6 @@ public class QSaveQLoadScript : MonoBehaviour
 				CreateMessageWindowGUIScript.instanse.ShowName(splittext[1]);
 			}
 			
-			splittext=texts[12].Split(delimiter,System.StringSplitOptions.RemoveEmptyEntries);	
 			nowtext = texts[12].Substring(texts[12].IndexOf(' ') + 1);
 			if( texts[12].Equals("nowtext empty")){
 			}else{
@@ -950,11 +949,9 @@ Debug.Log(clflgname[0]);
 					BGMvol = float.Parse(texts[7]);
 					SEvol = float.Parse(texts[8]);
 					CVMvol = float.Parse(texts[9]);
-					if(texts.Length > 10){
-						if(texts[10] == "True") BGMvol = 0.0f;
-						if(texts[11] == "True") SEvol = 0.0f;
-						if(texts[12] == "True") CVMvol = 0.0f;
-					}
+					if(texts[10] == "True") BGMvol = 0.0f;
+					if(texts[11] == "True") SEvol = 0.0f;
+					if(texts[12] == "True") CVMvol = 0.0f;
 				}
 			}
 			catch(FileNotFoundException){  
