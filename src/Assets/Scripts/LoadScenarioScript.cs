@@ -16,7 +16,6 @@ public class LoadScenarioScript : MonoBehaviour {
 	private static int changenum = 0;
 
 	private static string LastName = string.Empty;	//名称の保存
-	private static System.Text.StringBuilder did_asd;
 
 	private static string stj = string.Empty;
 	private static string lebelname = string.Empty;
@@ -351,18 +350,15 @@ public class LoadScenarioScript : MonoBehaviour {
 		string sayoname;					//テキストの最初一文字を確認用
 
 		int f=0;							//次の行番号
-		int k=0;							//既読フラグ確認用
 
 		while(true){
 			text = texts[text_num];									//現在行取得
 			sayoname= text.Substring(0,1);							//最初の文字を切り抜き
-			string owata =text.Substring(text.Length-1,1);			//最後の文字を切り抜き
  
 			Debug.Log("num="+text_num+" t="+texts[text_num]+string.Empty);	//疎通テスト用のログ吐き
 			
 			didreadnum[text_num]=1;											//既読スキップフラグを立てておく
 			f=text_num+1;													//次の行が読まれているかチェックしてやるのじゃ
-			k=didreadnum[text_num];
 			int i=f<didreadnum.Length ? didreadnum[f] : 0;
 			CreateMessageWindowGUIScript.instanse.didc=i;	
 
@@ -1077,7 +1073,6 @@ public class LoadScenarioScript : MonoBehaviour {
 		int moving = text_num;												//エリアを拡大しないように位置記憶からカウンターをする
 		string[] ifsort;													//与えられた指定数以下や以上の場合を探すための
 		char[] SplitString = {' ', '='};									//ファイル名とコマンドを分けておくとこ
-		int num = 0;														//与えられた数字をぶち込む
 		string text = texts[text_num];										//現在読んでいる文を受け取る
 		text=text.Replace("[eval exp=\"",string.Empty);					//命令部分を除去
 		text=text.Replace("\"]",string.Empty);						//ダブルクォーテーションを除去
