@@ -110,7 +110,7 @@ public class FileLoad : MonoBehaviour {
 				}
 			}			
 		}
-		Debug.Log ("SavePath=" + SavePathsw + "/" + SavePathst + string.Empty);
+		Debug.Log ("SavePath=" + SavePathsw + "/" + SavePathst);
 	}//EnvSet
 	
 	public static string DecryptString(string sourceString, string password){
@@ -357,7 +357,7 @@ public class FileLoad : MonoBehaviour {
 	
 	public static string GamePath(){
 		var path = string.Empty;
-		path = Application.dataPath + "/../" + MaterialName + "" + string.Empty;
+		path = Application.dataPath + "/../" + MaterialName;
 		return path;
 	}//GamePath
 	

@@ -355,7 +355,7 @@ public class LoadScenarioScript : MonoBehaviour {
 			text = texts[text_num];									//現在行取得
 			sayoname= text.Substring(0,1);							//最初の文字を切り抜き
  
-			Debug.Log("num="+text_num+" t="+texts[text_num]+string.Empty);	//疎通テスト用のログ吐き
+			Debug.Log("num="+text_num+" t="+texts[text_num]);	//疎通テスト用のログ吐き
 			
 			didreadnum[text_num]=1;											//既読スキップフラグを立てておく
 			f=text_num+1;													//次の行が読まれているかチェックしてやるのじゃ
@@ -435,7 +435,7 @@ public class LoadScenarioScript : MonoBehaviour {
 						text = text.Replace(" ","　");
 						string tall = text.Replace("[r]",string.Empty);			//改行空白スペースで除去しておく
 						tall=tall.Replace (" ", "　");
-						logs [log_num] = string.Empty+LastName+string.Empty + tall;	//ログとして保存するためのもの LastNameは名前を付ける系の命令に立ち会ったら入りますよ
+						logs [log_num] = LastName + tall;	//ログとして保存するためのもの LastNameは名前を付ける系の命令に立ち会ったら入りますよ
 						if(loginset){										//ログ認識してくれていい奴だった場合のみ次に進めるテラワロス	
 							log_num++;
 							if(log_num>99){									//ログが99行いっちゃったので
