@@ -67,7 +67,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
     private int m_textPos;
     private int m_curTim = 0;
     private static int speed = 100;
-    public int didc = 0;
+    public int nextdidread = 0;
     private int WordaSpeed;
     private int AutoSpeed;
     public float waittime = 0f;
@@ -1027,14 +1027,14 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     Sprite2DBGImageScript.instanse.QChengeBGStart();
                 }
 
-                if (didc == 0 && System_show_skip && show_skip)
+                if (nextdidread == 0 && System_show_skip && show_skip)
                 {
                     show_skip = false;
                     if (clickbuttontimer == 0)
                     {
                     }
                     btn[1] = FileLoad.LoadTexture2D("sysimage", Sys_skip);
-                    didc = 1;
+                    nextdidread = 1;
                 }
                 if (!QSaveQLoadScript.instanse.VoiceBGMDown)
                 {

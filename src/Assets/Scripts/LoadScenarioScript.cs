@@ -360,7 +360,7 @@ public class LoadScenarioScript : MonoBehaviour {
 			didreadnum[text_num]=1;											//既読スキップフラグを立てておく
 			f=text_num+1;													//次の行が読まれているかチェックしてやるのじゃ
 			int i=f<didreadnum.Length ? didreadnum[f] : 0;
-			CreateMessageWindowGUIScript.instanse.didc=i;	
+			CreateMessageWindowGUIScript.instanse.nextdidread=i;	
 
 			if (sayoname.Equals(";") || sayoname.Equals("*") || sayoname.Equals("@") || sayoname.Equals ("/")){
 				//はじめがアスキーアートか選択肢の場合は通過
