@@ -1971,7 +1971,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     didflg[11] = nowflg[11];
                     if (hover == "11")
                     {
-                        OCR();
+                        ResetSelectCursor();
                         selectstyle[0].normal.textColor = Color.red;
                     }
                     else
@@ -1985,7 +1985,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     didflg[12] = nowflg[12];
                     if (hover == "12")
                     {
-                        OCR();
+                        ResetSelectCursor();
                         selectstyle[1].normal.textColor = Color.red;
                     }
                     else
@@ -1999,7 +1999,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     didflg[13] = nowflg[13];
                     if (hover == "13")
                     {
-                        OCR();
+                        ResetSelectCursor();
                         selectstyle[2].normal.textColor = Color.red;
                     }
                     else
@@ -2013,7 +2013,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     didflg[14] = nowflg[14];
                     if (hover == "14")
                     {
-                        OCR();
+                        ResetSelectCursor();
                         selectstyle[3].normal.textColor = Color.red;
                     }
                     else
@@ -2027,7 +2027,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     didflg[15] = nowflg[15];
                     if (hover == "15")
                     {
-                        OCR();
+                        ResetSelectCursor();
                         selectstyle[4].normal.textColor = Color.red;
                     }
                     else
@@ -2175,7 +2175,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
         }
     }
 
-    private void OCR()
+    private void ResetSelectCursor()
     {
         CreateSeScript.instanse.LoadSE("sys_over");
         CursorNum = 0;
