@@ -171,7 +171,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
 
     private void SetScreen()
     {
-        Camera.main.orthographicSize = (float)(prj_sizey / 2);
+        Camera.main.orthographicSize = prj_sizey / 2;
         oldFscreen = UnityEngine.Screen.fullScreen;
         if (UnityEngine.Screen.fullScreen)
         {
@@ -1123,7 +1123,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
             if (UnityEngine.Input.GetMouseButtonDown(0) || UnityEngine.Input.GetKey(KeyCode.KeypadEnter))
             {
                 LoadScenarioScript.ShowTextNumPlus();
-                string t = LoadScenarioScript.GetShowText();
+                LoadScenarioScript.GetShowText();
                 show_next_text = true;
                 clickbutton = false;
             }
@@ -2648,7 +2648,6 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
 
     public void ChengeActive(bool sw)
     {
-        bool k = sw;
     }
 
     public void LoadScenario(string wind)
