@@ -5,7 +5,7 @@ public static CreateDialogScript instanse;
 
 	string[] dialogs = new string[20];
 	static string[] SelectTexts;
-	private int redy;
+	private int readnum;
 	private int count;
 	// Use this for initialization
 	void Start () {
@@ -17,32 +17,32 @@ public static CreateDialogScript instanse;
 
 	public string[] CreateDialog(int lognum, string[] texts){
 		count = 1;
-		redy = 0;
+		readnum = 0;
 		if(dialogs.Length <= lognum){
 			dialogs = new string[lognum + 1];
 		}
 		while(true){
-			if(redy < lognum){
-				if(texts[redy].Equals("[s]")){
+			if(readnum < lognum){
+				if(texts[readnum].Equals("[s]")){
 					break;
 				}else{
-					var sub = texts[redy].Substring(0, 1);
+					var sub = texts[readnum].Substring(0, 1);
 					if(sub.Equals ("[") || sub.Equals ("*") || sub.Equals (";") || sub.Equals ("@")){
-						var subS= texts[redy].Length >= 4 ? texts[redy].Substring(0, 4) : texts[redy];
+						var subS= texts[readnum].Length >= 4 ? texts[readnum].Substring(0, 4) : texts[readnum];
 						if(subS.Equals ("[lin")){
-							var dia = texts[redy].Split(new char[]{' ','"'}, System.StringSplitOptions.RemoveEmptyEntries);
+							var dia = texts[readnum].Split(new char[]{' ','"'}, System.StringSplitOptions.RemoveEmptyEntries);
 							dialogs[count] = dia[2];
 							count += 1;
 						}
 					}else{
-							dialogs[count] = texts[redy];
+							dialogs[count] = texts[readnum];
 							count += 1;
 					}//if(sub....
 				}//[s]end if
-				redy += 1;
+				readnum += 1;
 			}else{
 				break;
-			}//if redu
+			}//if readnum
 		}//while
 		dialogs[0] = string.Empty + count;
 		return dialogs;
