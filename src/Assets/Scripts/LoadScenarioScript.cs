@@ -1083,12 +1083,12 @@ public class LoadScenarioScript : MonoBehaviour {
 		ifsort = text.Split(SplitString,System.StringSplitOptions.RemoveEmptyEntries);			//半角スペースかイコールでスプリットして余分な空白を消す
 
 		//比較という名のもとに変数名をチェックを行う
-		int curbame = VariableNamechack (ifsort [1]);
-		int curbame2 = VariableNamechack (ifsort [2]);
-		int curbame3 = VariableNamechack (ifsort [3]);
+		int varindex = VariableNamechack (ifsort [1]);
+		int varindex2 = VariableNamechack (ifsort [2]);
+		int varindex3 = VariableNamechack (ifsort [3]);
 
-		if (VariableNum [curbame2] < VariableNum [curbame3]) {
-			if(VariableNum [curbame3] < VariableNum [curbame]){
+		if (VariableNum [varindex2] < VariableNum [varindex3]) {
+			if(VariableNum [varindex3] < VariableNum [varindex]){
 				//条件が整ったので調節命令の解除まで
 			}else{
 				while(true){
@@ -1100,7 +1100,7 @@ public class LoadScenarioScript : MonoBehaviour {
 				}
 			}
 		}else{
-			if(VariableNum [curbame2] < VariableNum [curbame]){
+			if(VariableNum [varindex2] < VariableNum [varindex]){
 			}else{
 				while(true){
 					if (texts[moving].Equals("[com1]")) {			//com1を見付けたらそこで止まるするの
@@ -1150,33 +1150,33 @@ public class LoadScenarioScript : MonoBehaviour {
 
 		ifsort = text.Split(SplitString,System.StringSplitOptions.RemoveEmptyEntries);				//半角スペースかイコールでスプリットして余分な空白を消す
 
-		int curbame = VariableNamechack (ifsort [0]);						//はいっているかだけチェック
+		int varindex = VariableNamechack (ifsort [0]);						//はいっているかだけチェック
 		
 		//判定
-		if (curbame < 200) {
+		if (varindex < 200) {
 			num =int.Parse(ifsort [1]);											//イコールの後の数字が入る
 			if(texts[text_num].Contains("==")){						//＝＝が含まれていた場合のみ有効
-				if(VariableNum [curbame]==num){						//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]==num){						//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}else if(texts[text_num].Contains("<=")){				//＜＝（以下）が含まれていた場合のみ有効
-				if(VariableNum [curbame]<=num){						//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]<=num){						//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}else if(texts[text_num].Contains("<")){				//＜（未満）が含まれていた場合のみ有効
-				if(VariableNum [curbame]<num){							//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]<num){							//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}else if(texts[text_num].Contains(">=")){				//＞＝（以上）が含まれていた場合のみ有効
-				if(VariableNum [curbame]>=num){						//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]>=num){						//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}else if(texts[text_num].Contains(">")){				//＞（より大きい）が含まれていた場合のみ有効
-				if(VariableNum [curbame]>num){							//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]>num){							//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}else if(texts[text_num].Contains("=")){				//＝が含まれていた場合のみ有効
-				if(VariableNum [curbame]==num){						//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]==num){						//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}
@@ -1218,45 +1218,45 @@ public class LoadScenarioScript : MonoBehaviour {
 
 		eval = text.Split(SplitString,System.StringSplitOptions.RemoveEmptyEntries);			//半角スペースかイコールでスプリットして余分な空白を消す
 		
-		int curbame = VariableNamechack (eval [0]);						//名前がテキストテーブルか変数テーブルがきちんと返されているかチェックする
+		int varindex = VariableNamechack (eval [0]);						//名前がテキストテーブルか変数テーブルがきちんと返されているかチェックする
 		int mathset = 0;												//算数的な足し算や引き算を判定させてやるためのもの
 		
 		//ここから数を足したり引かせたりするやつ
 
 		if (texts[text_num].Contains("+=") || texts[text_num].Contains("+")) {										//＋＝か＋を含んでいたら
 			mathset = 1;												//足し算判定
-			if (curbame != 1000) {											//変数枠が見つからない場合は1000が戻ってくる
-				if(curbame<200){
+			if (varindex != 1000) {											//変数枠が見つからない場合は1000が戻ってくる
+				if(varindex<200){
 					num = int.Parse(eval [1]);								//変数が整っていてさえもらえればこっちで計算するよ
-					VariableNum [curbame] = VariableNum [curbame] + num;	//変数の今の数字に変数から渡された数字をぶち込む
+					VariableNum [varindex] = VariableNum [varindex] + num;	//変数の今の数字に変数から渡された数字をぶち込む
 				}else{
-					VariableName[curbame-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
+					VariableName[varindex-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
 					num = int.Parse(eval [1]);								//変数を格納したらとりあえず名前と放り込んだ数字を調べる
-					VariableNum[curbame-200]=num;							//格納準備が終わったら数字を格納する
+					VariableNum[varindex-200]=num;							//格納準備が終わったら数字を格納する
 				}
 			}
 		} else if (texts[text_num].Contains("-=") || texts[text_num].Contains("-")) {								//ー＝かー 算数的な引き算の判定
 			mathset = 2;													//ひき算判定
-			if (curbame != 1000) {											//変数枠が見つからない場合は1000が戻ってくる
-				if(curbame<200){
+			if (varindex != 1000) {											//変数枠が見つからない場合は1000が戻ってくる
+				if(varindex<200){
 					num = int.Parse(eval [1]);								//数字を取り出す
-					VariableNum [curbame] = VariableNum [curbame] - num;	//変数の今の数字から渡された数字を引く
+					VariableNum [varindex] = VariableNum [varindex] - num;	//変数の今の数字から渡された数字を引く
 				}else{
-					VariableName[curbame-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
+					VariableName[varindex-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
 					num = int.Parse(eval [1]);								//変数を格納したらとりあえず名前と放り込んだ数字を調べる
-					VariableNum[curbame-200]=-num;							//格納準備が終わったら数字を格納する
+					VariableNum[varindex-200]=-num;							//格納準備が終わったら数字を格納する
 				}
 			}
 		} else if (texts[text_num].Contains("=")) {	//ここから＝演算
 			mathset=5;																//とりあえず入れ物を作っといてやるぞ
-			if (curbame != 1000) {													//変数枠が見つからない場合は1000が戻ってくる
-				if(curbame<200){													//既存の変数の場合
+			if (varindex != 1000) {													//変数枠が見つからない場合は1000が戻ってくる
+				if(varindex<200){													//既存の変数の場合
 					num = int.Parse(eval [1]);								//＝だったら数字を変数に代入する
-					VariableNum [curbame] = num;							//変数に渡された数字をぶち込む
+					VariableNum [varindex] = num;							//変数に渡された数字をぶち込む
 				}else{
-					VariableName[curbame-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
+					VariableName[varindex-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
 					num = int.Parse(eval [1]);								//変数を格納したらとりあえず名前と放り込んだ数字を調べる
-					VariableNum[curbame-200]=num;							//格納準備が終わったら数字を格納する
+					VariableNum[varindex-200]=num;							//格納準備が終わったら数字を格納する
 				}
 			}
 		}
