@@ -347,13 +347,13 @@ public class LoadScenarioScript : MonoBehaviour {
 	public static string GetShowText (){
 		string text = " ";					//表示テキスト
 		string wati = "0";					//ウエイトタイム
-		string sayoname;					//テキストの最初一文字を確認用
+		string firstchar;					//テキストの最初一文字を確認用
 
 		int f=0;							//次の行番号
 
 		while(true){
 			text = texts[text_num];									//現在行取得
-			sayoname= text.Substring(0,1);							//最初の文字を切り抜き
+			firstchar= text.Substring(0,1);							//最初の文字を切り抜き
  
 			Debug.Log("num="+text_num+" t="+texts[text_num]);	//疎通テスト用のログ吐き
 			
@@ -362,7 +362,7 @@ public class LoadScenarioScript : MonoBehaviour {
 			int i=f<didreadnum.Length ? didreadnum[f] : 0;
 			CreateMessageWindowGUIScript.instanse.nextdidread=i;	
 
-			if (sayoname.Equals(";") || sayoname.Equals("*") || sayoname.Equals("@") || sayoname.Equals ("/")){
+			if (firstchar.Equals(";") || firstchar.Equals("*") || firstchar.Equals("@") || firstchar.Equals ("/")){
 				//はじめがアスキーアートか選択肢の場合は通過
 					text_num++;
 				}else{
@@ -423,7 +423,7 @@ public class LoadScenarioScript : MonoBehaviour {
 
 				//プログラム側のプロパティの場所
 				//読みに行くことで[を除去しておいてやりますよ
-				if(sayoname.Equals("[")){			//先頭が[かどうか
+				if(firstchar.Equals("[")){			//先頭が[かどうか
 					text = text.Replace("[",string.Empty);		//[を除去〜
 					text = text.Replace("]",string.Empty);		//]を除去〜
 					CheckProgram(text);				//受け取ったテキストの先頭が[]で囲んである場合プログラム側の処理に移す
