@@ -67,7 +67,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
     private int m_textPos;
     private int m_curTim = 0;
     private static int speed = 100;
-    public int didc = 0;
+    public int nextdidread = 0;
     private int WordaSpeed;
     private int AutoSpeed;
     public float waittime = 0f;
@@ -171,7 +171,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
 
     private void SetScreen()
     {
-        Camera.main.orthographicSize = (float)(prj_sizey / 2);
+        Camera.main.orthographicSize = prj_sizey / 2;
         oldFscreen = UnityEngine.Screen.fullScreen;
         if (UnityEngine.Screen.fullScreen)
         {
@@ -1027,14 +1027,14 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     Sprite2DBGImageScript.instanse.QChengeBGStart();
                 }
 
-                if (didc == 0 && System_show_skip && show_skip)
+                if (nextdidread == 0 && System_show_skip && show_skip)
                 {
                     show_skip = false;
                     if (clickbuttontimer == 0)
                     {
                     }
                     btn[1] = FileLoad.LoadTexture2D("sysimage", Sys_skip);
-                    didc = 1;
+                    nextdidread = 1;
                 }
                 if (!QSaveQLoadScript.instanse.VoiceBGMDown)
                 {
@@ -1123,7 +1123,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
             if (UnityEngine.Input.GetMouseButtonDown(0) || UnityEngine.Input.GetKey(KeyCode.KeypadEnter))
             {
                 LoadScenarioScript.ShowTextNumPlus();
-                string t = LoadScenarioScript.GetShowText();
+                LoadScenarioScript.GetShowText();
                 show_next_text = true;
                 clickbutton = false;
             }
@@ -1971,7 +1971,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     didflg[11] = nowflg[11];
                     if (hover == "11")
                     {
-                        OCR();
+                        ResetSelectCursor();
                         selectstyle[0].normal.textColor = Color.red;
                     }
                     else
@@ -1985,7 +1985,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     didflg[12] = nowflg[12];
                     if (hover == "12")
                     {
-                        OCR();
+                        ResetSelectCursor();
                         selectstyle[1].normal.textColor = Color.red;
                     }
                     else
@@ -1999,7 +1999,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     didflg[13] = nowflg[13];
                     if (hover == "13")
                     {
-                        OCR();
+                        ResetSelectCursor();
                         selectstyle[2].normal.textColor = Color.red;
                     }
                     else
@@ -2013,7 +2013,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     didflg[14] = nowflg[14];
                     if (hover == "14")
                     {
-                        OCR();
+                        ResetSelectCursor();
                         selectstyle[3].normal.textColor = Color.red;
                     }
                     else
@@ -2027,7 +2027,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
                     didflg[15] = nowflg[15];
                     if (hover == "15")
                     {
-                        OCR();
+                        ResetSelectCursor();
                         selectstyle[4].normal.textColor = Color.red;
                     }
                     else
@@ -2175,7 +2175,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
         }
     }
 
-    private void OCR()
+    private void ResetSelectCursor()
     {
         CreateSeScript.instanse.LoadSE("sys_over");
         CursorNum = 0;
@@ -2648,7 +2648,6 @@ public class CreateMessageWindowGUIScript : MonoBehaviour
 
     public void ChengeActive(bool sw)
     {
-        bool k = sw;
     }
 
     public void LoadScenario(string wind)

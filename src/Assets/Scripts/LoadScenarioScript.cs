@@ -16,7 +16,6 @@ public class LoadScenarioScript : MonoBehaviour {
 	private static int changenum = 0;
 
 	private static string LastName = string.Empty;	//名称の保存
-	private static System.Text.StringBuilder did_asd;
 
 	private static string stj = string.Empty;
 	private static string lebelname = string.Empty;
@@ -348,25 +347,22 @@ public class LoadScenarioScript : MonoBehaviour {
 	public static string GetShowText (){
 		string text = " ";					//表示テキスト
 		string wati = "0";					//ウエイトタイム
-		string sayoname;					//テキストの最初一文字を確認用
+		string firstchar;					//テキストの最初一文字を確認用
 
 		int f=0;							//次の行番号
-		int k=0;							//既読フラグ確認用
 
 		while(true){
 			text = texts[text_num];									//現在行取得
-			sayoname= text.Substring(0,1);							//最初の文字を切り抜き
-			string owata =text.Substring(text.Length-1,1);			//最後の文字を切り抜き
+			firstchar= text.Substring(0,1);							//最初の文字を切り抜き
  
-			Debug.Log("num="+text_num+" t="+texts[text_num]+string.Empty);	//疎通テスト用のログ吐き
+			Debug.Log("num="+text_num+" t="+texts[text_num]);	//疎通テスト用のログ吐き
 			
 			didreadnum[text_num]=1;											//既読スキップフラグを立てておく
 			f=text_num+1;													//次の行が読まれているかチェックしてやるのじゃ
-			k=didreadnum[text_num];
 			int i=f<didreadnum.Length ? didreadnum[f] : 0;
-			CreateMessageWindowGUIScript.instanse.didc=i;	
+			CreateMessageWindowGUIScript.instanse.nextdidread=i;	
 
-			if (sayoname.Equals(";") || sayoname.Equals("*") || sayoname.Equals("@") || sayoname.Equals ("/")){
+			if (firstchar.Equals(";") || firstchar.Equals("*") || firstchar.Equals("@") || firstchar.Equals ("/")){
 				//はじめがアスキーアートか選択肢の場合は通過
 					text_num++;
 				}else{
@@ -427,7 +423,7 @@ public class LoadScenarioScript : MonoBehaviour {
 
 				//プログラム側のプロパティの場所
 				//読みに行くことで[を除去しておいてやりますよ
-				if(sayoname.Equals("[")){			//先頭が[かどうか
+				if(firstchar.Equals("[")){			//先頭が[かどうか
 					text = text.Replace("[",string.Empty);		//[を除去〜
 					text = text.Replace("]",string.Empty);		//]を除去〜
 					CheckProgram(text);				//受け取ったテキストの先頭が[]で囲んである場合プログラム側の処理に移す
@@ -439,7 +435,7 @@ public class LoadScenarioScript : MonoBehaviour {
 						text = text.Replace(" ","　");
 						string tall = text.Replace("[r]",string.Empty);			//改行空白スペースで除去しておく
 						tall=tall.Replace (" ", "　");
-						logs [log_num] = string.Empty+LastName+string.Empty + tall;	//ログとして保存するためのもの LastNameは名前を付ける系の命令に立ち会ったら入りますよ
+						logs [log_num] = LastName + tall;	//ログとして保存するためのもの LastNameは名前を付ける系の命令に立ち会ったら入りますよ
 						if(loginset){										//ログ認識してくれていい奴だった場合のみ次に進めるテラワロス	
 							log_num++;
 							if(log_num>99){									//ログが99行いっちゃったので
@@ -1077,7 +1073,6 @@ public class LoadScenarioScript : MonoBehaviour {
 		int moving = text_num;												//エリアを拡大しないように位置記憶からカウンターをする
 		string[] ifsort;													//与えられた指定数以下や以上の場合を探すための
 		char[] SplitString = {' ', '='};									//ファイル名とコマンドを分けておくとこ
-		int num = 0;														//与えられた数字をぶち込む
 		string text = texts[text_num];										//現在読んでいる文を受け取る
 		text=text.Replace("[eval exp=\"",string.Empty);					//命令部分を除去
 		text=text.Replace("\"]",string.Empty);						//ダブルクォーテーションを除去
@@ -1088,12 +1083,12 @@ public class LoadScenarioScript : MonoBehaviour {
 		ifsort = text.Split(SplitString,System.StringSplitOptions.RemoveEmptyEntries);			//半角スペースかイコールでスプリットして余分な空白を消す
 
 		//比較という名のもとに変数名をチェックを行う
-		int curbame = VariableNamechack (ifsort [1]);
-		int curbame2 = VariableNamechack (ifsort [2]);
-		int curbame3 = VariableNamechack (ifsort [3]);
+		int varindex = VariableNamechack (ifsort [1]);
+		int varindex2 = VariableNamechack (ifsort [2]);
+		int varindex3 = VariableNamechack (ifsort [3]);
 
-		if (VariableNum [curbame2] < VariableNum [curbame3]) {
-			if(VariableNum [curbame3] < VariableNum [curbame]){
+		if (VariableNum [varindex2] < VariableNum [varindex3]) {
+			if(VariableNum [varindex3] < VariableNum [varindex]){
 				//条件が整ったので調節命令の解除まで
 			}else{
 				while(true){
@@ -1105,7 +1100,7 @@ public class LoadScenarioScript : MonoBehaviour {
 				}
 			}
 		}else{
-			if(VariableNum [curbame2] < VariableNum [curbame]){
+			if(VariableNum [varindex2] < VariableNum [varindex]){
 			}else{
 				while(true){
 					if (texts[moving].Equals("[com1]")) {			//com1を見付けたらそこで止まるするの
@@ -1155,33 +1150,33 @@ public class LoadScenarioScript : MonoBehaviour {
 
 		ifsort = text.Split(SplitString,System.StringSplitOptions.RemoveEmptyEntries);				//半角スペースかイコールでスプリットして余分な空白を消す
 
-		int curbame = VariableNamechack (ifsort [0]);						//はいっているかだけチェック
+		int varindex = VariableNamechack (ifsort [0]);						//はいっているかだけチェック
 		
 		//判定
-		if (curbame < 200) {
+		if (varindex < 200) {
 			num =int.Parse(ifsort [1]);											//イコールの後の数字が入る
 			if(texts[text_num].Contains("==")){						//＝＝が含まれていた場合のみ有効
-				if(VariableNum [curbame]==num){						//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]==num){						//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}else if(texts[text_num].Contains("<=")){				//＜＝（以下）が含まれていた場合のみ有効
-				if(VariableNum [curbame]<=num){						//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]<=num){						//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}else if(texts[text_num].Contains("<")){				//＜（未満）が含まれていた場合のみ有効
-				if(VariableNum [curbame]<num){							//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]<num){							//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}else if(texts[text_num].Contains(">=")){				//＞＝（以上）が含まれていた場合のみ有効
-				if(VariableNum [curbame]>=num){						//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]>=num){						//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}else if(texts[text_num].Contains(">")){				//＞（より大きい）が含まれていた場合のみ有効
-				if(VariableNum [curbame]>num){							//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]>num){							//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}else if(texts[text_num].Contains("=")){				//＝が含まれていた場合のみ有効
-				if(VariableNum [curbame]==num){						//変数語の内容とあたいを比べておいてやるぞ
+				if(VariableNum [varindex]==num){						//変数語の内容とあたいを比べておいてやるぞ
 					chanse=true;
 				}
 			}
@@ -1223,45 +1218,45 @@ public class LoadScenarioScript : MonoBehaviour {
 
 		eval = text.Split(SplitString,System.StringSplitOptions.RemoveEmptyEntries);			//半角スペースかイコールでスプリットして余分な空白を消す
 		
-		int curbame = VariableNamechack (eval [0]);						//名前がテキストテーブルか変数テーブルがきちんと返されているかチェックする
+		int varindex = VariableNamechack (eval [0]);						//名前がテキストテーブルか変数テーブルがきちんと返されているかチェックする
 		int mathset = 0;												//算数的な足し算や引き算を判定させてやるためのもの
 		
 		//ここから数を足したり引かせたりするやつ
 
 		if (texts[text_num].Contains("+=") || texts[text_num].Contains("+")) {										//＋＝か＋を含んでいたら
 			mathset = 1;												//足し算判定
-			if (curbame != 1000) {											//変数枠が見つからない場合は1000が戻ってくる
-				if(curbame<200){
+			if (varindex != 1000) {											//変数枠が見つからない場合は1000が戻ってくる
+				if(varindex<200){
 					num = int.Parse(eval [1]);								//変数が整っていてさえもらえればこっちで計算するよ
-					VariableNum [curbame] = VariableNum [curbame] + num;	//変数の今の数字に変数から渡された数字をぶち込む
+					VariableNum [varindex] = VariableNum [varindex] + num;	//変数の今の数字に変数から渡された数字をぶち込む
 				}else{
-					VariableName[curbame-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
+					VariableName[varindex-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
 					num = int.Parse(eval [1]);								//変数を格納したらとりあえず名前と放り込んだ数字を調べる
-					VariableNum[curbame-200]=num;							//格納準備が終わったら数字を格納する
+					VariableNum[varindex-200]=num;							//格納準備が終わったら数字を格納する
 				}
 			}
 		} else if (texts[text_num].Contains("-=") || texts[text_num].Contains("-")) {								//ー＝かー 算数的な引き算の判定
 			mathset = 2;													//ひき算判定
-			if (curbame != 1000) {											//変数枠が見つからない場合は1000が戻ってくる
-				if(curbame<200){
+			if (varindex != 1000) {											//変数枠が見つからない場合は1000が戻ってくる
+				if(varindex<200){
 					num = int.Parse(eval [1]);								//数字を取り出す
-					VariableNum [curbame] = VariableNum [curbame] - num;	//変数の今の数字から渡された数字を引く
+					VariableNum [varindex] = VariableNum [varindex] - num;	//変数の今の数字から渡された数字を引く
 				}else{
-					VariableName[curbame-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
+					VariableName[varindex-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
 					num = int.Parse(eval [1]);								//変数を格納したらとりあえず名前と放り込んだ数字を調べる
-					VariableNum[curbame-200]=-num;							//格納準備が終わったら数字を格納する
+					VariableNum[varindex-200]=-num;							//格納準備が終わったら数字を格納する
 				}
 			}
 		} else if (texts[text_num].Contains("=")) {	//ここから＝演算
 			mathset=5;																//とりあえず入れ物を作っといてやるぞ
-			if (curbame != 1000) {													//変数枠が見つからない場合は1000が戻ってくる
-				if(curbame<200){													//既存の変数の場合
+			if (varindex != 1000) {													//変数枠が見つからない場合は1000が戻ってくる
+				if(varindex<200){													//既存の変数の場合
 					num = int.Parse(eval [1]);								//＝だったら数字を変数に代入する
-					VariableNum [curbame] = num;							//変数に渡された数字をぶち込む
+					VariableNum [varindex] = num;							//変数に渡された数字をぶち込む
 				}else{
-					VariableName[curbame-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
+					VariableName[varindex-200]=eval[0];						//変数が見付からないようなら新しい変数用のテーブルに格納する
 					num = int.Parse(eval [1]);								//変数を格納したらとりあえず名前と放り込んだ数字を調べる
-					VariableNum[curbame-200]=num;							//格納準備が終わったら数字を格納する
+					VariableNum[varindex-200]=num;							//格納準備が終わったら数字を格納する
 				}
 			}
 		}
