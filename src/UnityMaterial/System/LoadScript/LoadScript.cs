@@ -135,25 +135,25 @@ public class LoadScript : MonoBehaviour
 		if(Screen.fullScreen){
 			if(prj_size == 1){
 				if((Screen.currentResolution.height * 16) > (Screen.currentResolution.width * 9)){
-					float var1 = prj_sizex * Screen.currentResolution.height;
-					float var2 = var1 / Screen.currentResolution.width;
-					winaspy = (var2 - prj_sizey)/2.0f;
+					float tax = prj_sizex * Screen.currentResolution.height;
+					float tay = tax / Screen.currentResolution.width;
+					winaspy = (tay - prj_sizey)/2.0f;
 				}else{
-					float var1 = prj_sizey * Screen.currentResolution.width;
-					float var2 = var1 / Screen.currentResolution.height;
-					winaspx = (var2 - prj_sizex)/2.0f;
+					float asx = prj_sizey * Screen.currentResolution.width;
+					float asy = asx / Screen.currentResolution.height;
+					winaspx = (asy - prj_sizex)/2.0f;
 				}
 				return;
 			}
 			if(prj_size == 2){
 				if((Screen.currentResolution.height * 4) > (Screen.currentResolution.width * 3)){
-					float var1 = prj_sizex * Screen.currentResolution.height;
-					float var2 = var1 / Screen.currentResolution.width;
-					winaspy = (var2 - prj_sizey)/2.0f;
+					float tax = prj_sizex * Screen.currentResolution.height;
+					float tay = tax / Screen.currentResolution.width;
+					winaspy = (tay - prj_sizey)/2.0f;
 				}else{
-					float var1 = prj_sizey * Screen.currentResolution.width;
-					float var2 = var1 / Screen.currentResolution.height;
-					winaspx = (var2 - prj_sizex)/2.0f;
+					float asx = prj_sizey * Screen.currentResolution.width;
+					float asy = asx / Screen.currentResolution.height;
+					winaspx = (asy - prj_sizex)/2.0f;
 				}
 			}
 		}
@@ -646,29 +646,29 @@ public class LoadScript : MonoBehaviour
 				if(prj_size == 1){
 
 					if((Screen.currentResolution.height * 16) > (Screen.currentResolution.width * 9)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
-						Screen.SetResolution(prj_sizex, (int)var2, true);
-						winaspy = (var2 - prj_sizey) / 2.0f;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
+						Screen.SetResolution(prj_sizex, (int)tay, true);
+						winaspy = (tay - prj_sizey) / 2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
-						Screen.SetResolution((int)var2, prj_sizey, true);
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
+						Screen.SetResolution((int)asy, prj_sizey, true);
 
-						winaspx = (var2 - prj_sizex) / 2.0f;
+						winaspx = (asy - prj_sizex) / 2.0f;
 					}
 				}else if(prj_size == 2){
 
 					if((Screen.currentResolution.height * 4) > (Screen.currentResolution.width * 3)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
-						winaspy = (var2 - prj_sizey)/2.0f;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
+						winaspy = (tay - prj_sizey)/2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
-						Screen.SetResolution((int)var2, prj_sizey, true);
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
+						Screen.SetResolution((int)asy, prj_sizey, true);
 
-						winaspx = (var2 - prj_sizex)/2.0f;
+						winaspx = (asy - prj_sizex)/2.0f;
 					}
 				}
 				SetPos();
@@ -695,27 +695,27 @@ public class LoadScript : MonoBehaviour
 			}else{
 				if(prj_size == 1){
 					if((Screen.currentResolution.height * 16) > (Screen.currentResolution.width * 9)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
-						Screen.SetResolution(prj_sizex, (int)var2, true);
-						winaspy = (var2 - prj_sizey)/2.0f;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
+						Screen.SetResolution(prj_sizex, (int)tay, true);
+						winaspy = (tay - prj_sizey)/2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
-						Screen.SetResolution((int)var2, prj_sizey, true);
-						winaspx = (var2 - prj_sizex)/2.0f;
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
+						Screen.SetResolution((int)asy, prj_sizey, true);
+						winaspx = (asy - prj_sizex)/2.0f;
 					}
 				}else if(prj_size == 2){
 					if((Screen.currentResolution.height * 4) > (Screen.currentResolution.width * 3)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
-						Screen.SetResolution(prj_sizex, (int)var2, true);
-						winaspy = (var2 - prj_sizey)/2.0f;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
+						Screen.SetResolution(prj_sizex, (int)tay, true);
+						winaspy = (tay - prj_sizey)/2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
-						Screen.SetResolution((int)var2, prj_sizey, true);
-						winaspx = (var2 - prj_sizex)/2.0f;
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
+						Screen.SetResolution((int)asy, prj_sizey, true);
+						winaspx = (asy - prj_sizex)/2.0f;
 					}
 				}
 			}
@@ -734,31 +734,31 @@ public class LoadScript : MonoBehaviour
 			if(Screen.fullScreen){
 				if(prj_size == 1){
 					if((Screen.currentResolution.height * 16) > (Screen.currentResolution.width * 9)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
 						Screen.SetResolution(prj_sizex, prj_sizey, false);
-						Screen.SetResolution(prj_sizex, (int)var2, true);
-						winaspy = (var2 - prj_sizey)/2.0f;
+						Screen.SetResolution(prj_sizex, (int)tay, true);
+						winaspy = (tay - prj_sizey)/2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
 						Screen.SetResolution(prj_sizex, prj_sizey, false);
-						Screen.SetResolution((int)var2, prj_sizey, true);
-						winaspx = (var2 - prj_sizex)/2.0f;
+						Screen.SetResolution((int)asy, prj_sizey, true);
+						winaspx = (asy - prj_sizex)/2.0f;
 					}
 				}else if(prj_size == 2){
 					if((Screen.currentResolution.height * 4) > (Screen.currentResolution.width * 3)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
 						Screen.SetResolution(prj_sizex, prj_sizey, false);
-						Screen.SetResolution(prj_sizex, (int)var2, true);
-						winaspy = (var2 - prj_sizey)/2.0f;
+						Screen.SetResolution(prj_sizex, (int)tay, true);
+						winaspy = (tay - prj_sizey)/2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
 						Screen.SetResolution(prj_sizex, prj_sizey, false);
-						Screen.SetResolution((int)var2, prj_sizey, true);
-						winaspx = (var2 - prj_sizex)/2.0f;
+						Screen.SetResolution((int)asy, prj_sizey, true);
+						winaspx = (asy - prj_sizex)/2.0f;
 					}
 				}
 
