@@ -305,8 +305,8 @@ public class LoadScript : MonoBehaviour
 		ResetPage();
 
 		System.Random rnd = new System.Random();
-		int ras = rnd.Next(3)+1;
-		CreateVoiceScript.instanse.LoadSound("sys_lo00"+ras);
+		int voicenum = rnd.Next(3)+1;
+		CreateVoiceScript.instanse.LoadSound("sys_lo00"+voicenum);
 	}
 
 	void SetPos(){
@@ -423,7 +423,7 @@ public class LoadScript : MonoBehaviour
 		}
 	}
 	void ReadSaveData(){
-		string[] save = Directory.GetFiles(@FileLoad.SavePath(), "*",SearchOption.AllDirectories);
+		string[] save = Directory.GetFiles(FileLoad.SavePath(), "*",SearchOption.AllDirectories);
 		if(save != null){
 			for(int i = 0;i < save.Length;i++){
 				for(int j = 1;j < 99;j++){
@@ -970,7 +970,7 @@ public class LoadScript : MonoBehaviour
 			}
 			if(typenum == 3 || typenum == 10 || typenum == 11){
 				if(GameFrom.Equals("GameMain") || GameFrom.Equals("SaveScene")){
-					if(GUI.Button( new Rect(pos[3].x ,pos[3].y, t2d[3].width, t2d[3].height),new GUIContent(t2d[3], 3.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+					if(GUI.Button( new Rect(pos[3].x ,pos[3].y, t2d[3].width, t2d[3].height),new GUIContent(t2d[3], "3"),gstyle) && Input.GetMouseButtonUp(0)){
 						typenum = 4;
 						acmv = 3;
 						
@@ -978,7 +978,7 @@ public class LoadScript : MonoBehaviour
 						t2d[3] = LoadTexture2D("saveloadimage",btn_back_on);
 						CreateSeScript.instanse.LoadSE("sys_yes");
 					}
-					if( GUI.Button( new Rect(pos[2].x ,pos[2].y, t2d[2].width, t2d[2].height),new GUIContent(t2d[2], 2.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+					if( GUI.Button( new Rect(pos[2].x ,pos[2].y, t2d[2].width, t2d[2].height),new GUIContent(t2d[2], "2"),gstyle) && Input.GetMouseButtonUp(0)){
 						typenum = 4;
 						acmv = 2;
 						
@@ -987,7 +987,7 @@ public class LoadScript : MonoBehaviour
 						CreateSeScript.instanse.LoadSE("sys_yes");
 					}
 				}
-				if( GUI.Button( new Rect(pos[1].x ,pos[1].y, t2d[1].width, t2d[1].height),new GUIContent(t2d[1], 1.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+				if( GUI.Button( new Rect(pos[1].x ,pos[1].y, t2d[1].width, t2d[1].height),new GUIContent(t2d[1], "1"),gstyle) && Input.GetMouseButtonUp(0)){
 					typenum = 4;
 					t2d[1] = LoadTexture2D("saveloadimage",btn_start_on);
 					acmv = 1;
@@ -995,16 +995,16 @@ public class LoadScript : MonoBehaviour
 				}
 				
 				// 保存枠
-				if(GUI.Button(new Rect(pos[9].x, pos[9].y, 720, 108),new GUIContent(string.Empty, 9.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+				if(GUI.Button(new Rect(pos[9].x, pos[9].y, 720, 108),new GUIContent(string.Empty, "9"),gstyle) && Input.GetMouseButtonUp(0)){
 					thouchbox = 1;
 				}
-				if(GUI.Button(new Rect(pos[10].x, pos[10].y, 720, 108),new GUIContent(string.Empty, 10.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+				if(GUI.Button(new Rect(pos[10].x, pos[10].y, 720, 108),new GUIContent(string.Empty, "10"),gstyle) && Input.GetMouseButtonUp(0)){
 					thouchbox = 2;
 				}
-				if(GUI.Button(new Rect(pos[11].x, pos[11].y, 720, 108),new GUIContent(string.Empty, 11.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+				if(GUI.Button(new Rect(pos[11].x, pos[11].y, 720, 108),new GUIContent(string.Empty, "11"),gstyle) && Input.GetMouseButtonUp(0)){
 					thouchbox = 3;
 				}
-				if(GUI.Button(new Rect(pos[12].x, pos[12].y, 720, 108),new GUIContent(string.Empty, 12.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+				if(GUI.Button(new Rect(pos[12].x, pos[12].y, 720, 108),new GUIContent(string.Empty, "12"),gstyle) && Input.GetMouseButtonUp(0)){
 					thouchbox = 4;
 				}
 				GUI.DrawTexture(new Rect(pos[9].x + pos[13].x, pos[9].y + pos[13].y, t2d[18].width, t2d[18].height),t2d[12]);
@@ -1559,10 +1559,9 @@ public class LoadScript : MonoBehaviour
 			Debug.Log("シナリオファイルが見つかりません。");
 			return string.Empty;
 		}
-		string test = string.Empty;
-		test = texts[12];
-		test = test.Replace( "[r]"," ");
-		test = test.Replace( "nowtext ",string.Empty);
-		return test;
+		string tmptxt = texts[12];
+		tmptxt = tmptxt.Replace( "[r]"," ");
+		tmptxt = tmptxt.Replace( "nowtext ",string.Empty);
+		return tmptxt;
 	}
 }
