@@ -2129,10 +2129,7 @@ public class ConfigScript : MonoBehaviour
 
     public Texture2D LoadTexture2D(string folder_name, string file_name)
     {
-        Texture2D t2d = new Texture2D(0, 0);
-        t2d = FileLoad.LoadTexture2D(folder_name, file_name);
-        return t2d;
-
+        return FileLoad.LoadTexture2D(folder_name, file_name);
     }
 
 

@@ -1388,11 +1388,7 @@ public class SaveScript : MonoBehaviour {
 	}
 	// 画像読み込み
 	public Texture2D LoadTexture2D(string folder_name,string file_name) { 
-		Texture2D tex = new Texture2D (0, 0);
-		string FilePath=string.Empty;
-
-		tex = FileLoad.LoadTexture2D (folder_name, file_name);
-		return (tex);
+		return FileLoad.LoadTexture2D (folder_name, file_name);
 	}
 
 	//セーブデータロード
@@ -1419,7 +1415,6 @@ public class SaveScript : MonoBehaviour {
 
 	Texture2D LoadThumpic(int pas){
 		Texture2D tex = new Texture2D (0, 0);
-		string FilePath=string.Empty;
 		string[] texts = new string[1];
 		string savedatadname = "savedata"+pas.ToString("D2")+"d";
 		if (pas == 99) {

@@ -1535,13 +1535,7 @@ public class LoadScript : MonoBehaviour
 		return values;
 	}
 	public Texture2D LoadTexture2D(string folder_name,string file_name){
-		Texture2D texture;
-		texture = new Texture2D(0,0);
-		string patch = string.Empty;
-
-		texture=FileLoad.LoadTexture2D(folder_name,file_name);
-		
-		return texture;
+		return FileLoad.LoadTexture2D(folder_name,file_name);
 	}
 	
 	string LoadSaveData(string pas){
