@@ -50,10 +50,10 @@ public class QSaveQLoadScript : MonoBehaviour
 	private static string[] cgtext;
 	private static string[] scenetext;
 	private static int[] scenenum;
-	private static int bli1;
-	private static int[] bli2 = new int[100];
-	private static string[] blst = new string[100];
-	private static string[] blsv = new string[100];
+	private static int backlog_num;
+	private static int[] backlog_vs = new int[100];
+	private static string[] backlog_logs = new string[100];
+	private static string[] backlog_voice = new string[100];
 	public bool NonReadSkip = false;
 	
 	void Awake()
@@ -523,7 +523,7 @@ public class QSaveQLoadScript : MonoBehaviour
 	{
 		int flgnum = 0;
 		bool aru = false;
-		bool nani = false;
+		bool nofile = false;
 		FileInfo fi = new FileInfo(FileLoad.SavePath()+"/DidCG");
 		try{
 			using( StreamReader sr= new StreamReader(fi.OpenRead(),System.Text.Encoding.UTF8)) {
@@ -533,9 +533,9 @@ public class QSaveQLoadScript : MonoBehaviour
 		}
 		catch(FileNotFoundException){  
 			Debug.Log("ファイルが見つかりません。");
-			nani = true;
+			nofile = true;
 		}
-		if(!nani){
+		if(!nofile){
 			flgnum = cgtext.Length;
 			if(flgnum != 0){
 				for(int i=0;i<cgtext.Length;++i){
@@ -547,7 +547,7 @@ public class QSaveQLoadScript : MonoBehaviour
 			}
 		}
 		StreamWriter streamWriter = new StreamWriter(FileLoad.SavePath()+"/DidCG", false, System.Text.Encoding.UTF8);
-		if(!nani){
+		if(!nofile){
 			if(flgnum == 0){
 				streamWriter.WriteLine(cgname);
 			}else{
@@ -567,7 +567,7 @@ public class QSaveQLoadScript : MonoBehaviour
 
 	public void SaveDidScene(string scenename)
 	{
-		bool nani = false;
+		bool nofile = false;
 		string[] scenetexts = new string[1000];
 		FileInfo fi = new FileInfo(FileLoad.SavePath()+"/DidScene");
 		try{
@@ -578,7 +578,7 @@ public class QSaveQLoadScript : MonoBehaviour
 		}
 		catch(FileNotFoundException){  
 			Debug.Log("ファイルが見つかりません。");
-			nani = true;
+			nofile = true;
 			for(int j=0;j<1000;j++){
 				scenetexts[j] = "0";
 			}
@@ -588,7 +588,7 @@ public class QSaveQLoadScript : MonoBehaviour
 		SecnarioTextName = LoadScenarioScript.StnReturn();
 
 		StreamWriter streamWriter = new StreamWriter(FileLoad.SavePath()+"/DidScene", false, System.Text.Encoding.UTF8);
-		if(nani){
+		if(nofile){
 			for(int i=0;i<scenetexts.Length;++i){
 				if(i+1 == int.Parse(scenenames)){
 					streamWriter.WriteLine("1 "+SecnarioTextName);
@@ -793,16 +793,16 @@ public class QSaveQLoadScript : MonoBehaviour
 	
 		StreamWriter streamWriter = new StreamWriter(FileLoad.SavePath()+"/BackLog", false, System.Text.Encoding.UTF8);
 		String JoinedStr;
-		bli1 = LoadScenarioScript.log_num;
-		bli2 = LoadScenarioScript.logs_vs;
-		blst = LoadScenarioScript.logs;
-		blsv = LoadScenarioScript.log_voice;
+		backlog_num = LoadScenarioScript.log_num;
+		backlog_vs = LoadScenarioScript.logs_vs;
+		backlog_logs = LoadScenarioScript.logs;
+		backlog_voice = LoadScenarioScript.log_voice;
 		for(int i=0;i<100;++i){
-			blst[i] = blst[i].Replace("\n"," ");
-			JoinedStr = bli2[i]+" "+blst[i]+" "+blsv[i];
+			backlog_logs[i] = backlog_logs[i].Replace("\n"," ");
+			JoinedStr = backlog_vs[i]+" "+backlog_logs[i]+" "+backlog_voice[i];
 			streamWriter.WriteLine(JoinedStr);
 		}
-		streamWriter.WriteLine(bli1);
+		streamWriter.WriteLine(backlog_num);
 		streamWriter.Flush();
 		streamWriter.Close(); 
 	}
@@ -821,37 +821,37 @@ public class QSaveQLoadScript : MonoBehaviour
 			Debug.Log("ファイルが見つかりません。");	
 			return;
 		}
-		bli1 = int.Parse(backlogtext[100]);
+		backlog_num = int.Parse(backlogtext[100]);
 		string[] splittext= new string[]{};
 		char[] delimiter= {' ','='};	
 		for(int i=0;i<100;++i){
-			bli2[i] = 0;
-			blst[i] = "empty";
-			blsv[i] = "empty";
+			backlog_vs[i] = 0;
+			backlog_logs[i] = "empty";
+			backlog_voice[i] = "empty";
 		}
 
 		for(int i=0;i<100;++i){
-			if(i == bli1){
-				bli2[i] = 0;
-				blst[i] = "empty";
-				blsv[i] = "empty";
+			if(i == backlog_num){
+				backlog_vs[i] = 0;
+				backlog_logs[i] = "empty";
+				backlog_voice[i] = "empty";
 			}
 			splittext=backlogtext[i].Split(delimiter,System.StringSplitOptions.RemoveEmptyEntries);
 			if(splittext.Length == 3){
-				bli2[i] = int.Parse(splittext[0]);
-				blst[i] = splittext[1];
-				blsv[i] = splittext[2];
+				backlog_vs[i] = int.Parse(splittext[0]);
+				backlog_logs[i] = splittext[1];
+				backlog_voice[i] = splittext[2];
 			}else{
-				bli2[i] = int.Parse(splittext[0]);
-				blsv[i] = splittext[splittext.Length-1];
-				blst[i] = backlogtext[i].Substring(backlogtext[i].IndexOf(' ') + 1);
-				blst[i] = blst[i].Substring(0, blst[i].LastIndexOf(' '));
+				backlog_vs[i] = int.Parse(splittext[0]);
+				backlog_voice[i] = splittext[splittext.Length-1];
+				backlog_logs[i] = backlogtext[i].Substring(backlogtext[i].IndexOf(' ') + 1);
+				backlog_logs[i] = backlog_logs[i].Substring(0, backlog_logs[i].LastIndexOf(' '));
 			}
 		}
-		LoadScenarioScript.log_num = bli1;
-		LoadScenarioScript.logs_vs = bli2;
-		LoadScenarioScript.logs = blst;
-		LoadScenarioScript.log_voice = blsv;
+		LoadScenarioScript.log_num = backlog_num;
+		LoadScenarioScript.logs_vs = backlog_vs;
+		LoadScenarioScript.logs = backlog_logs;
+		LoadScenarioScript.log_voice = backlog_voice;
 	}
 	
 	public void EndingFlgSave(string name){
@@ -886,7 +886,7 @@ Debug.Log(clflgname[0]);
 	
 	public bool ChackEndingFlg(string name){
 		string str = string.Empty;
-		bool nani = false;		
+		bool found = false;		
 		str = FileLoad.SavePath()+"/CLF"; 
 		if(File.Exists(str)){
 			FileInfo fi = new FileInfo(str);
@@ -902,11 +902,11 @@ Debug.Log(clflgname[0]);
 			
 			for(int i=0;i<clflgname.Length;++i){
 				if(name == clflgname[i]){
-					nani = true;
+					found = true;
 				}
 			}
 		}
-		return nani;
+		return found;
 	}
 	
 	public void LoadSystem() {
