@@ -333,11 +333,11 @@ public class CreateScrollViewGUIScript : MonoBehaviour
 	
 	//マウスオーバーチェック
 	void HoverChack(){
-		string i = GUI.tooltip;
-		if (i != string.Empty) {
+		string tooltip = GUI.tooltip;
+		if (tooltip != string.Empty) {
 			timecount = 0.3f;
 			for(int n=0;n<110;n++){
-				if(i==string.Empty+n){
+				if(tooltip==string.Empty+n){
 					nowflg[n]=1;
 				}else{
 					nowflg[n]=0;
@@ -383,21 +383,21 @@ public class CreateScrollViewGUIScript : MonoBehaviour
 				Sys_speaker = sArray[1];
 				Sys_speaker_on = sArray[2];
 				}else if(sArray[0]=="backLogColor"){
-					float x = 0;
-					float y = 0;
-					float z = 0;
-					x = float.Parse(sArray[1]);
-					y = float.Parse(sArray[2]);
-					z = float.Parse(sArray[3]);
-					FontColorb = new Color((float)x/255,(float)y/255,(float)z/255,1f);
+					float r = 0;
+					float g = 0;
+					float b = 0;
+					r = float.Parse(sArray[1]);
+					g = float.Parse(sArray[2]);
+					b = float.Parse(sArray[3]);
+					FontColorb = new Color(r/255,g/255,b/255,1f);
 				}else if(sArray[0]=="backLogColorVoice"){
-					float x = 0;
-					float y = 0;
-					float z = 0;
-					x = float.Parse(sArray[1]);
-					y = float.Parse(sArray[2]);
-					z = float.Parse(sArray[3]);
-					FontColorv = new Color((float)x/255,(float)y/255,(float)z/255,1f);
+					float r = 0;
+					float g = 0;
+					float b = 0;
+					r = float.Parse(sArray[1]);
+					g = float.Parse(sArray[2]);
+					b = float.Parse(sArray[3]);
+					FontColorv = new Color(r/255,g/255,b/255,1f);
 				}
 		}
 	}

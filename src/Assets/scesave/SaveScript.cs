@@ -1366,14 +1366,14 @@ public class SaveScript : MonoBehaviour {
 			}else if(splt[0]=="num9"){
 				number_9 = splt[1];
 			}else if(splt[0]=="FontColor"){
-				float aa = 0;
-				float bb = 0;
-				float cc = 0;
-				aa = float.Parse(splt[1]);
-				bb = float.Parse(splt[2]);
-				cc = float.Parse(splt[3]);
+				float r = 0;
+				float g = 0;
+				float b = 0;
+				r = float.Parse(splt[1]);
+				g = float.Parse(splt[2]);
+				b = float.Parse(splt[3]);
 				
-				FontColor = new Color(aa/255,bb/255,cc/255,1);
+				FontColor = new Color(r/255,g/255,b/255,1);
 			}
 		}
 	}
