@@ -127,7 +127,7 @@ public class ConfigScript : MonoBehaviour
 		{
 				FileName = FileLoad.MaterialName;
 				oldFscreen = Screen.fullScreen;
-				ScreenWindow = Screen.fullScreen ? false : true;
+				ScreenWindow = !Screen.fullScreen;
 				prj_sizex = PlayerPrefs.GetInt ("prj_sizex");
 				prj_sizey = PlayerPrefs.GetInt ("prj_sizey");
 				prj_size = PlayerPrefs.GetInt ("prj_size");
@@ -492,8 +492,7 @@ public class ConfigScript : MonoBehaviour
 				}
 				if (typenum == 3) {
 						if (Input.GetMouseButtonDown (0)) {
-								int clicchack = 0;
-								clicchack = ClickableMapScript.instanse.RetMapnum ();
+								int clicchack = ClickableMapScript.instanse.RetMapnum ();
 								Debug.Log ("Click this" + typenum + " num=" + clicchack);
 								if (clicchack == 1) {
 									asn = 2;
