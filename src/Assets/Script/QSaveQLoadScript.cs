@@ -696,33 +696,33 @@ public class QSaveQLoadScript : MonoBehaviour
 			dire.Create();
 		}
 
-		string typestr2 = string.Empty;
+		string typefolder = string.Empty;
 		string typestr = PlayerPrefs.GetString("ScenarioTypeName");
 		if(typestr == "main"){
-			typestr2 = "main";
+			typefolder = "main";
 		}else if(typestr == "ana0"){
-			typestr2 = "0";
+			typefolder = "0";
 		}else if(typestr == "ana1"){
-			typestr2 = "1";
+			typefolder = "1";
 		}else if(typestr == "ana2"){
-			typestr2 = "2";
+			typefolder = "2";
 		}else if(typestr == "ana3"){
-			typestr2 = "3";
+			typefolder = "3";
 		}else if(typestr == "ana4"){
-			typestr2 = "4";
+			typefolder = "4";
 		}else if(typestr == "ana5"){
-			typestr2 = "5";
+			typefolder = "5";
 		}else if(typestr == "ana6"){
-			typestr2 = "6";
+			typefolder = "6";
 		}else if(typestr == "ana7"){
-			typestr2 = "7";
+			typefolder = "7";
 		}else if(typestr == "ana8"){
-			typestr2 = "8";
+			typefolder = "8";
 		}else if(typestr == "ana9"){
-			typestr2 = "9";
+			typefolder = "9";
 		}
 
-		str = str+"/"+typestr2;
+		str = str+"/"+typefolder;
 		if(!Directory.Exists(str))
 		{
 			DirectoryInfo dire = new DirectoryInfo(str);
@@ -744,32 +744,32 @@ public class QSaveQLoadScript : MonoBehaviour
 		SecnarioTextName = LoadScenarioScript.SecnarioTextName;
 
 		string str = string.Empty;
-		string typestr1 = string.Empty;
+		string typefolder = string.Empty;
 		string typestr = PlayerPrefs.GetString("ScenarioTypeName");
 		if(typestr == "main"){
-			typestr1 = "main";
+			typefolder = "main";
 		}else if(typestr == "ana0"){
-			typestr1 = "0";
+			typefolder = "0";
 		}else if(typestr == "ana1"){
-			typestr1 = "1";
+			typefolder = "1";
 		}else if(typestr == "ana2"){
-			typestr1 = "2";
+			typefolder = "2";
 		}else if(typestr == "ana3"){
-			typestr1 = "3";
+			typefolder = "3";
 		}else if(typestr == "ana4"){
-			typestr1 = "4";
+			typefolder = "4";
 		}else if(typestr == "ana5"){
-			typestr1 = "5";
+			typefolder = "5";
 		}else if(typestr == "ana6"){
-			typestr1 = "6";
+			typefolder = "6";
 		}else if(typestr == "ana7"){
-			typestr1 = "7";
+			typefolder = "7";
 		}else if(typestr == "ana8"){
-			typestr1 = "8";
+			typefolder = "8";
 		}else if(typestr == "ana9"){
-			typestr1 = "9";
+			typefolder = "9";
 		}
-		str = FileLoad.SavePath()+"/Histry/"+typestr1+"/"+SecnarioTextName;
+		str = FileLoad.SavePath()+"/Histry/"+typefolder+"/"+SecnarioTextName;
 		if(File.Exists(str)){
 			FileInfo fi = new FileInfo(str);
 			try{
