@@ -70,26 +70,26 @@ public class CreateScrollViewGUIScript : MonoBehaviour
 			if(prj_size==1){
 				
 				if(Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9){
-					float oldmx = prj_sizex * Screen.currentResolution.height ;
-					float oldy = oldmx / Screen.currentResolution.width;
-					winaspy = (oldy - prj_sizey)/2;
+					float tax = prj_sizex * Screen.currentResolution.height ;
+					float tay = tax / Screen.currentResolution.width;
+					winaspy = (tay - prj_sizey)/2;
 					
 				}else{
 					
-					float oldmy = prj_sizey * Screen.currentResolution.width;
-					float oldx = oldmy / Screen.currentResolution.height ;
-					winaspx = (oldx - prj_sizex)/2;
+					float asx = prj_sizey * Screen.currentResolution.width;
+					float asy = asx / Screen.currentResolution.height ;
+					winaspx = (asy - prj_sizex)/2;
 				}
 				
 			}else if(prj_size==2){
 				if(Screen.currentResolution.height * 4 > Screen.currentResolution.width * 3){
-					float oldmx = prj_sizex * Screen.currentResolution.height ;
-					float oldy = oldmx / Screen.currentResolution.width;
-					winaspy = (oldy - prj_sizey)/2;
+					float tax = prj_sizex * Screen.currentResolution.height ;
+					float tay = tax / Screen.currentResolution.width;
+					winaspy = (tay - prj_sizey)/2;
 				}else{
-					float oldmy = prj_sizey * Screen.currentResolution.width;
-					float oldx = oldmy / Screen.currentResolution.height ;
-					winaspx = (oldx - prj_sizex)/2;
+					float asx = prj_sizey * Screen.currentResolution.width;
+					float asy = asx / Screen.currentResolution.height ;
+					winaspx = (asy - prj_sizex)/2;
 					
 					
 				}
@@ -236,26 +236,26 @@ public class CreateScrollViewGUIScript : MonoBehaviour
 				if(prj_size==1){
 					
 					if(Screen.currentResolution.height*16 > Screen.currentResolution.width*9){
-						float oldmx= prj_sizex * Screen.currentResolution.height ;
-						float oldy= oldmx/ Screen.currentResolution.width;
-						winaspy =  (oldy-prj_sizey)/2;
+						float tax= prj_sizex * Screen.currentResolution.height ;
+						float tay= tax/ Screen.currentResolution.width;
+						winaspy =  (tay-prj_sizey)/2;
 						
 					}else{
 						
-						float oldmy= prj_sizey * Screen.currentResolution.width;
-						float oldx= oldmy/ Screen.currentResolution.height ;
-						winaspx = (oldx-prj_sizex)/2;
+						float asx= prj_sizey * Screen.currentResolution.width;
+						float asy= asx/ Screen.currentResolution.height ;
+						winaspx = (asy-prj_sizex)/2;
 					}
 					
 				}else if(prj_size==2){
 					if(Screen.currentResolution.height*4 > Screen.currentResolution.width*3){
-						float oldmx= prj_sizex * Screen.currentResolution.height ;
-						float oldy= oldmx/ Screen.currentResolution.width;
-						winaspy = (oldy-prj_sizey)/2;
+						float tax= prj_sizex * Screen.currentResolution.height ;
+						float tay= tax/ Screen.currentResolution.width;
+						winaspy = (tay-prj_sizey)/2;
 					}else{
-						float oldmy= prj_sizey * Screen.currentResolution.width;
-						float oldx= oldmy/ Screen.currentResolution.height ;
-						winaspx = (oldx-prj_sizex)/2;
+						float asx= prj_sizey * Screen.currentResolution.width;
+						float asy= asx/ Screen.currentResolution.height ;
+						winaspx = (asy-prj_sizex)/2;
 						
 						
 					}
