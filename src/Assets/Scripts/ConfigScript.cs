@@ -127,7 +127,7 @@ public class ConfigScript : MonoBehaviour
 		{
 				FileName = FileLoad.MaterialName;
 				oldFscreen = Screen.fullScreen;
-				ScreenWindow = Screen.fullScreen ? false : true;
+				ScreenWindow = !Screen.fullScreen;
 				prj_sizex = PlayerPrefs.GetInt ("prj_sizex");
 				prj_sizey = PlayerPrefs.GetInt ("prj_sizey");
 				prj_size = PlayerPrefs.GetInt ("prj_size");
@@ -492,8 +492,7 @@ public class ConfigScript : MonoBehaviour
 				}
 				if (typenum == 3) {
 						if (Input.GetMouseButtonDown (0)) {
-								int clicchack = 0;
-								clicchack = ClickableMapScript.instanse.RetMapnum ();
+								int clicchack = ClickableMapScript.instanse.RetMapnum ();
 								Debug.Log ("Click this" + typenum + " num=" + clicchack);
 								if (clicchack == 1) {
 									asn = 2;
@@ -2129,10 +2128,7 @@ public class ConfigScript : MonoBehaviour
 
     public Texture2D LoadTexture2D(string folder_name, string file_name)
     {
-        Texture2D t2d = new Texture2D(0, 0);
-        t2d = FileLoad.LoadTexture2D(folder_name, file_name);
-        return t2d;
-
+        return FileLoad.LoadTexture2D(folder_name, file_name);
     }
 
 

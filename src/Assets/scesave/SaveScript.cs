@@ -1366,14 +1366,14 @@ public class SaveScript : MonoBehaviour {
 			}else if(splt[0]=="num9"){
 				number_9 = splt[1];
 			}else if(splt[0]=="FontColor"){
-				float aa = 0;
-				float bb = 0;
-				float cc = 0;
-				aa = float.Parse(splt[1]);
-				bb = float.Parse(splt[2]);
-				cc = float.Parse(splt[3]);
+				float r = 0;
+				float g = 0;
+				float b = 0;
+				r = float.Parse(splt[1]);
+				g = float.Parse(splt[2]);
+				b = float.Parse(splt[3]);
 				
-				FontColor = new Color(aa/255,bb/255,cc/255,1);
+				FontColor = new Color(r/255,g/255,b/255,1);
 			}
 		}
 	}
@@ -1388,11 +1388,7 @@ public class SaveScript : MonoBehaviour {
 	}
 	// 画像読み込み
 	public Texture2D LoadTexture2D(string folder_name,string file_name) { 
-		Texture2D tex = new Texture2D (0, 0);
-		string FilePath=string.Empty;
-
-		tex = FileLoad.LoadTexture2D (folder_name, file_name);
-		return (tex);
+		return FileLoad.LoadTexture2D (folder_name, file_name);
 	}
 
 	//セーブデータロード
@@ -1419,7 +1415,6 @@ public class SaveScript : MonoBehaviour {
 
 	Texture2D LoadThumpic(int pas){
 		Texture2D tex = new Texture2D (0, 0);
-		string FilePath=string.Empty;
 		string[] texts = new string[1];
 		string savedatadname = "savedata"+pas.ToString("D2")+"d";
 		if (pas == 99) {

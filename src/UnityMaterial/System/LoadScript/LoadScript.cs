@@ -135,25 +135,25 @@ public class LoadScript : MonoBehaviour
 		if(Screen.fullScreen){
 			if(prj_size == 1){
 				if((Screen.currentResolution.height * 16) > (Screen.currentResolution.width * 9)){
-					float var1 = prj_sizex * Screen.currentResolution.height;
-					float var2 = var1 / Screen.currentResolution.width;
-					winaspy = (var2 - prj_sizey)/2.0f;
+					float tax = prj_sizex * Screen.currentResolution.height;
+					float tay = tax / Screen.currentResolution.width;
+					winaspy = (tay - prj_sizey)/2.0f;
 				}else{
-					float var1 = prj_sizey * Screen.currentResolution.width;
-					float var2 = var1 / Screen.currentResolution.height;
-					winaspx = (var2 - prj_sizex)/2.0f;
+					float asx = prj_sizey * Screen.currentResolution.width;
+					float asy = asx / Screen.currentResolution.height;
+					winaspx = (asy - prj_sizex)/2.0f;
 				}
 				return;
 			}
 			if(prj_size == 2){
 				if((Screen.currentResolution.height * 4) > (Screen.currentResolution.width * 3)){
-					float var1 = prj_sizex * Screen.currentResolution.height;
-					float var2 = var1 / Screen.currentResolution.width;
-					winaspy = (var2 - prj_sizey)/2.0f;
+					float tax = prj_sizex * Screen.currentResolution.height;
+					float tay = tax / Screen.currentResolution.width;
+					winaspy = (tay - prj_sizey)/2.0f;
 				}else{
-					float var1 = prj_sizey * Screen.currentResolution.width;
-					float var2 = var1 / Screen.currentResolution.height;
-					winaspx = (var2 - prj_sizex)/2.0f;
+					float asx = prj_sizey * Screen.currentResolution.width;
+					float asy = asx / Screen.currentResolution.height;
+					winaspx = (asy - prj_sizex)/2.0f;
 				}
 			}
 		}
@@ -305,8 +305,8 @@ public class LoadScript : MonoBehaviour
 		ResetPage();
 
 		System.Random rnd = new System.Random();
-		int ras = rnd.Next(3)+1;
-		CreateVoiceScript.instanse.LoadSound("sys_lo00"+ras);
+		int voicenum = rnd.Next(3)+1;
+		CreateVoiceScript.instanse.LoadSound("sys_lo00"+voicenum);
 	}
 
 	void SetPos(){
@@ -423,7 +423,7 @@ public class LoadScript : MonoBehaviour
 		}
 	}
 	void ReadSaveData(){
-		string[] save = Directory.GetFiles(@FileLoad.SavePath(), "*",SearchOption.AllDirectories);
+		string[] save = Directory.GetFiles(FileLoad.SavePath(), "*",SearchOption.AllDirectories);
 		if(save != null){
 			for(int i = 0;i < save.Length;i++){
 				for(int j = 1;j < 99;j++){
@@ -646,29 +646,29 @@ public class LoadScript : MonoBehaviour
 				if(prj_size == 1){
 
 					if((Screen.currentResolution.height * 16) > (Screen.currentResolution.width * 9)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
-						Screen.SetResolution(prj_sizex, (int)var2, true);
-						winaspy = (var2 - prj_sizey) / 2.0f;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
+						Screen.SetResolution(prj_sizex, (int)tay, true);
+						winaspy = (tay - prj_sizey) / 2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
-						Screen.SetResolution((int)var2, prj_sizey, true);
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
+						Screen.SetResolution((int)asy, prj_sizey, true);
 
-						winaspx = (var2 - prj_sizex) / 2.0f;
+						winaspx = (asy - prj_sizex) / 2.0f;
 					}
 				}else if(prj_size == 2){
 
 					if((Screen.currentResolution.height * 4) > (Screen.currentResolution.width * 3)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
-						winaspy = (var2 - prj_sizey)/2.0f;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
+						winaspy = (tay - prj_sizey)/2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
-						Screen.SetResolution((int)var2, prj_sizey, true);
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
+						Screen.SetResolution((int)asy, prj_sizey, true);
 
-						winaspx = (var2 - prj_sizex)/2.0f;
+						winaspx = (asy - prj_sizex)/2.0f;
 					}
 				}
 				SetPos();
@@ -695,27 +695,27 @@ public class LoadScript : MonoBehaviour
 			}else{
 				if(prj_size == 1){
 					if((Screen.currentResolution.height * 16) > (Screen.currentResolution.width * 9)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
-						Screen.SetResolution(prj_sizex, (int)var2, true);
-						winaspy = (var2 - prj_sizey)/2.0f;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
+						Screen.SetResolution(prj_sizex, (int)tay, true);
+						winaspy = (tay - prj_sizey)/2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
-						Screen.SetResolution((int)var2, prj_sizey, true);
-						winaspx = (var2 - prj_sizex)/2.0f;
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
+						Screen.SetResolution((int)asy, prj_sizey, true);
+						winaspx = (asy - prj_sizex)/2.0f;
 					}
 				}else if(prj_size == 2){
 					if((Screen.currentResolution.height * 4) > (Screen.currentResolution.width * 3)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
-						Screen.SetResolution(prj_sizex, (int)var2, true);
-						winaspy = (var2 - prj_sizey)/2.0f;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
+						Screen.SetResolution(prj_sizex, (int)tay, true);
+						winaspy = (tay - prj_sizey)/2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
-						Screen.SetResolution((int)var2, prj_sizey, true);
-						winaspx = (var2 - prj_sizex)/2.0f;
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
+						Screen.SetResolution((int)asy, prj_sizey, true);
+						winaspx = (asy - prj_sizex)/2.0f;
 					}
 				}
 			}
@@ -734,31 +734,31 @@ public class LoadScript : MonoBehaviour
 			if(Screen.fullScreen){
 				if(prj_size == 1){
 					if((Screen.currentResolution.height * 16) > (Screen.currentResolution.width * 9)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
 						Screen.SetResolution(prj_sizex, prj_sizey, false);
-						Screen.SetResolution(prj_sizex, (int)var2, true);
-						winaspy = (var2 - prj_sizey)/2.0f;
+						Screen.SetResolution(prj_sizex, (int)tay, true);
+						winaspy = (tay - prj_sizey)/2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
 						Screen.SetResolution(prj_sizex, prj_sizey, false);
-						Screen.SetResolution((int)var2, prj_sizey, true);
-						winaspx = (var2 - prj_sizex)/2.0f;
+						Screen.SetResolution((int)asy, prj_sizey, true);
+						winaspx = (asy - prj_sizex)/2.0f;
 					}
 				}else if(prj_size == 2){
 					if((Screen.currentResolution.height * 4) > (Screen.currentResolution.width * 3)){
-						float var1 = prj_sizex * Screen.currentResolution.height;
-						float var2 = var1 / Screen.currentResolution.width;
+						float tax = prj_sizex * Screen.currentResolution.height;
+						float tay = tax / Screen.currentResolution.width;
 						Screen.SetResolution(prj_sizex, prj_sizey, false);
-						Screen.SetResolution(prj_sizex, (int)var2, true);
-						winaspy = (var2 - prj_sizey)/2.0f;
+						Screen.SetResolution(prj_sizex, (int)tay, true);
+						winaspy = (tay - prj_sizey)/2.0f;
 					}else{
-						float var1 = prj_sizey * Screen.currentResolution.width;
-						float var2 = var1 / Screen.currentResolution.height;
+						float asx = prj_sizey * Screen.currentResolution.width;
+						float asy = asx / Screen.currentResolution.height;
 						Screen.SetResolution(prj_sizex, prj_sizey, false);
-						Screen.SetResolution((int)var2, prj_sizey, true);
-						winaspx = (var2 - prj_sizex)/2.0f;
+						Screen.SetResolution((int)asy, prj_sizey, true);
+						winaspx = (asy - prj_sizex)/2.0f;
 					}
 				}
 
@@ -970,7 +970,7 @@ public class LoadScript : MonoBehaviour
 			}
 			if(typenum == 3 || typenum == 10 || typenum == 11){
 				if(GameFrom.Equals("GameMain") || GameFrom.Equals("SaveScene")){
-					if(GUI.Button( new Rect(pos[3].x ,pos[3].y, t2d[3].width, t2d[3].height),new GUIContent(t2d[3], 3.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+					if(GUI.Button( new Rect(pos[3].x ,pos[3].y, t2d[3].width, t2d[3].height),new GUIContent(t2d[3], "3"),gstyle) && Input.GetMouseButtonUp(0)){
 						typenum = 4;
 						acmv = 3;
 						
@@ -978,7 +978,7 @@ public class LoadScript : MonoBehaviour
 						t2d[3] = LoadTexture2D("saveloadimage",btn_back_on);
 						CreateSeScript.instanse.LoadSE("sys_yes");
 					}
-					if( GUI.Button( new Rect(pos[2].x ,pos[2].y, t2d[2].width, t2d[2].height),new GUIContent(t2d[2], 2.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+					if( GUI.Button( new Rect(pos[2].x ,pos[2].y, t2d[2].width, t2d[2].height),new GUIContent(t2d[2], "2"),gstyle) && Input.GetMouseButtonUp(0)){
 						typenum = 4;
 						acmv = 2;
 						
@@ -987,7 +987,7 @@ public class LoadScript : MonoBehaviour
 						CreateSeScript.instanse.LoadSE("sys_yes");
 					}
 				}
-				if( GUI.Button( new Rect(pos[1].x ,pos[1].y, t2d[1].width, t2d[1].height),new GUIContent(t2d[1], 1.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+				if( GUI.Button( new Rect(pos[1].x ,pos[1].y, t2d[1].width, t2d[1].height),new GUIContent(t2d[1], "1"),gstyle) && Input.GetMouseButtonUp(0)){
 					typenum = 4;
 					t2d[1] = LoadTexture2D("saveloadimage",btn_start_on);
 					acmv = 1;
@@ -995,16 +995,16 @@ public class LoadScript : MonoBehaviour
 				}
 				
 				// 保存枠
-				if(GUI.Button(new Rect(pos[9].x, pos[9].y, 720, 108),new GUIContent(string.Empty, 9.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+				if(GUI.Button(new Rect(pos[9].x, pos[9].y, 720, 108),new GUIContent(string.Empty, "9"),gstyle) && Input.GetMouseButtonUp(0)){
 					thouchbox = 1;
 				}
-				if(GUI.Button(new Rect(pos[10].x, pos[10].y, 720, 108),new GUIContent(string.Empty, 10.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+				if(GUI.Button(new Rect(pos[10].x, pos[10].y, 720, 108),new GUIContent(string.Empty, "10"),gstyle) && Input.GetMouseButtonUp(0)){
 					thouchbox = 2;
 				}
-				if(GUI.Button(new Rect(pos[11].x, pos[11].y, 720, 108),new GUIContent(string.Empty, 11.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+				if(GUI.Button(new Rect(pos[11].x, pos[11].y, 720, 108),new GUIContent(string.Empty, "11"),gstyle) && Input.GetMouseButtonUp(0)){
 					thouchbox = 3;
 				}
-				if(GUI.Button(new Rect(pos[12].x, pos[12].y, 720, 108),new GUIContent(string.Empty, 12.ToString() ),gstyle) && Input.GetMouseButtonUp(0)){
+				if(GUI.Button(new Rect(pos[12].x, pos[12].y, 720, 108),new GUIContent(string.Empty, "12"),gstyle) && Input.GetMouseButtonUp(0)){
 					thouchbox = 4;
 				}
 				GUI.DrawTexture(new Rect(pos[9].x + pos[13].x, pos[9].y + pos[13].y, t2d[18].width, t2d[18].height),t2d[12]);
@@ -1535,13 +1535,7 @@ public class LoadScript : MonoBehaviour
 		return values;
 	}
 	public Texture2D LoadTexture2D(string folder_name,string file_name){
-		Texture2D texture;
-		texture = new Texture2D(0,0);
-		string patch = string.Empty;
-
-		texture=FileLoad.LoadTexture2D(folder_name,file_name);
-		
-		return texture;
+		return FileLoad.LoadTexture2D(folder_name,file_name);
 	}
 	
 	string LoadSaveData(string pas){
@@ -1559,10 +1553,9 @@ public class LoadScript : MonoBehaviour
 			Debug.Log("シナリオファイルが見つかりません。");
 			return string.Empty;
 		}
-		string test = string.Empty;
-		test = texts[12];
-		test = test.Replace( "[r]"," ");
-		test = test.Replace( "nowtext ",string.Empty);
-		return test;
+		string tmptxt = texts[12];
+		tmptxt = tmptxt.Replace( "[r]"," ");
+		tmptxt = tmptxt.Replace( "nowtext ",string.Empty);
+		return tmptxt;
 	}
 }
