@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public class EndingScriptasd : MonoBehaviour
+public class EndingScript2 : MonoBehaviour
 {
     private Texture2D bgblack;
 
