@@ -96,7 +96,6 @@ public class EndingScript : MonoBehaviour
 
         systemRead();
 
-        bgblack = new Texture2D(0, 0);
         bgblack = this.LoadTexture2D("bgimage", "black");
 
         SoundNameRead();
@@ -469,7 +468,7 @@ public class EndingScript : MonoBehaviour
 
     private void OnGUI()
     {
-        GUI.Label(new Rect(0 + winaspx, 0 + winaspy, ((Texture2D)t2d[0]).width, ((Texture2D)t2d[0]).height), t2d[titlenum], gstyle);
+        GUI.Label(new Rect(0 + winaspx, 0 + winaspy, t2d[0].width, t2d[0].height), t2d[titlenum], gstyle);
 
 
 
@@ -530,7 +529,6 @@ public class EndingScript : MonoBehaviour
 
         for (int x = 0; x < bgnum; x++)
         {
-            t2d[x] = new Texture2D(0, 0);
             t2d[x] = this.LoadTexture2D("endingdata", edname[x]);
         }
     }
@@ -546,11 +544,7 @@ public class EndingScript : MonoBehaviour
 
     public Texture2D LoadTexture2D(string folder_name, string file_name)
     {
-        var t2d = new Texture2D(0, 0);
-
-        t2d = FileLoad.LoadTexture2D(folder_name, file_name);
-
-        return t2d;
+        return FileLoad.LoadTexture2D(folder_name, file_name);
     }
 
     private void SoundNameRead()

@@ -82,7 +82,6 @@ public class EndingScript2 : MonoBehaviour
             t2d[x] = new Texture2D(0, 0);
         }
 
-        bgblack = new Texture2D(0, 0);
         bgblack = this.LoadTexture2D("bgimage", "black");
 
         t2d[0] = this.LoadTexture2D("endingdata", "ED00");
@@ -408,11 +407,11 @@ public class EndingScript2 : MonoBehaviour
     {
         if (typenum < 5)
         {
-            GUI.Label(new Rect(0 + winaspx, 0 + winaspy, ((Texture2D)t2d[0]).width, ((Texture2D)t2d[0]).height), t2d[0], gstyle);
+            GUI.Label(new Rect(0 + winaspx, 0 + winaspy, t2d[0].width, t2d[0].height), t2d[0], gstyle);
         }
         else
         {
-            GUI.Label(new Rect(0 + winaspx, 0 + winaspy, ((Texture2D)t2d[1]).width, ((Texture2D)t2d[1]).height), t2d[1], gstyle);
+            GUI.Label(new Rect(0 + winaspx, 0 + winaspy, t2d[1].width, t2d[1].height), t2d[1], gstyle);
         }
 
 
@@ -435,21 +434,16 @@ public class EndingScript2 : MonoBehaviour
 
     public Texture2D LoadTexture2D(string folder_name, string file_name)
     {
-        var t2d = new Texture2D(0, 0);
-
-        t2d = FileLoad.LoadTexture2D(folder_name, file_name);
-
-        return t2d;
+        return FileLoad.LoadTexture2D(folder_name, file_name);
     }
 
     private void SoundNameRead()
     {
         //素材テスト用にファイル名付きパスの作成
-        string kanso = "GameMaterial";
-        kanso = FileLoad.MaterialName;
+        string materialName = FileLoad.MaterialName;
 
         //ファイルの読み込み
-        System.IO.FileInfo fi = new System.IO.FileInfo(Application.dataPath + "/../" + kanso + "/system/bgm");
+        System.IO.FileInfo fi = new System.IO.FileInfo(Application.dataPath + "/../" + materialName + "/system/bgm");
         try
         {
             using (var sr = new StreamReader(fi.OpenRead(), Encoding.UTF8))
