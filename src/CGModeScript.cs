@@ -388,10 +388,10 @@ public class CGModeScript : MonoBehaviour
 					if(tex[1] == figtexts[j]){
 						getAll_CG_Num++;
 						cgsamnesw[ar0num[i]] = 1;
-						int nnn = int.Parse(tex[0]);
-						cgfname[nnn,cgfcnt[nnn]] = figtexts[j];
-						cgsubfname[nnn,cgfcnt[nnn]] = String.Empty;
-						cgfcnt[nnn]++;
+						int cgnum = int.Parse(tex[0]);
+						cgfname[cgnum,cgfcnt[cgnum]] = figtexts[j];
+						cgsubfname[cgnum,cgfcnt[cgnum]] = String.Empty;
+						cgfcnt[cgnum]++;
 					}
 				}else{
 					Debug.Log("1="+tex[1]+" 2="+tex[2]+" j="+figtexts[j]);
@@ -399,10 +399,10 @@ public class CGModeScript : MonoBehaviour
 						Debug.Log("GetCutin");
 						getAll_CG_Num++;
 						cgsamnesw[ar0num[i]] = 1;
-						int nnn = int.Parse(tex[0]);
-						cgfname[nnn,cgfcnt[nnn]] = tex[1];
-						cgsubfname[nnn,cgfcnt[nnn]] = tex[2];
-						cgfcnt[nnn]++;
+						int cgnum = int.Parse(tex[0]);
+						cgfname[cgnum,cgfcnt[cgnum]] = tex[1];
+						cgsubfname[cgnum,cgfcnt[cgnum]] = tex[2];
+						cgfcnt[cgnum]++;
 					}
 				}
 			}
@@ -445,7 +445,7 @@ public class CGModeScript : MonoBehaviour
 	void Update()
 	{
 		if(Input.GetKeyDown(KeyCode.C)){
-			tto();
+			TextTestOut();
 		}
 		
 		if (typenum == 1) {
@@ -1399,9 +1399,9 @@ public class CGModeScript : MonoBehaviour
 				string[] Delimiters = {"\r", "\n"};
 				string[] temp = sr.ReadToEnd().Split(Delimiters, StringSplitOptions.RemoveEmptyEntries);
 				string[] temp2;
-				string[] sss = { " ", "=" };
+				string[] Sdelim = { " ", "=" };
 				for(int i = 0; i < temp.Length; i++){
-					temp2 = temp[i].Split(sss, StringSplitOptions.RemoveEmptyEntries);
+					temp2 = temp[i].Split(Sdelim, StringSplitOptions.RemoveEmptyEntries);
 					if(temp2[0] == "cg"){
 						pos[1] = new Vector2(int.Parse(temp2[1]), int.Parse(temp2[2]));
 					}else if(temp2[0] == "scene"){
@@ -1565,7 +1565,7 @@ public class CGModeScript : MonoBehaviour
 		bgmname = tes[1];
 	}
 	
-	void tto()
+	void TextTestOut()
 	{
 		Debug.Log("Length=" + cgfname.Length + " :Rank=" + cgfname.Rank);
 		StreamWriter txt01 = new StreamWriter (Application.dataPath + "/../"+ FileName +"/SaveData/TextTestOut.txt",false, System.Text.Encoding.UTF8);
