@@ -427,7 +427,6 @@ public class CGModeScript : MonoBehaviour
 	
 	void ReadThumbnail()
 	{
-		string tes = string.Empty;
 		int count1 = 0;
 		for(int i = pagenum * 20 - 19; i < pagenum * 20 + 1; i++){
 			if(cgsamnesw[i] == 1){
@@ -870,7 +869,7 @@ public class CGModeScript : MonoBehaviour
 	{
 		GUI.depth = 3;
 		if(FreeSW == false){
-		GUI.DrawTexture(new Rect(winaspx, winaspy, (float)t2d[0].width, (float)t2d[0].height), t2d[0]);
+		GUI.DrawTexture(new Rect(winaspx, winaspy, t2d[0].width, t2d[0].height), t2d[0]);
 		if(typenum == 3){
 			if(pagenum == 2 || pagenum == 3 || pagenum == 4){
 				if (GUI.Button(new Rect(buttonpos[4].x, buttonpos[4].y, pagebutton[8].width, pagebutton[8].height), new GUIContent(pagebutton[8], "29"), Buttonstyle) && Input.GetMouseButtonUp(0)) {
@@ -1381,11 +1380,7 @@ public class CGModeScript : MonoBehaviour
 	}
 	
 	private Texture2D LoadTexture2D(string folder_name, string file_name) {
-		Texture2D t2d = new Texture2D(0, 0);
-		string dir_name;
-		
-		t2d = FileLoad.LoadTexture2D(folder_name, file_name);
-		return t2d;
+		return FileLoad.LoadTexture2D(folder_name, file_name);
 	}
 
 	void ReadCGpos()
