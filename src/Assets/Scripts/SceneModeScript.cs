@@ -440,7 +440,6 @@ public class SceneModeScript : MonoBehaviour
 
 	void ReadThumbnail()
 	{
-		string readname = string.Empty;
 		//画像入れ替え			
 		for (int i = 1; i < 21; i++)
 		{
@@ -456,8 +455,7 @@ public class SceneModeScript : MonoBehaviour
 		}
 		if (FreeSW)
 		{
-			int[] setnum = Scenesamnesw;
-			ClickableMapScript.instanse.GetThumSet(setnum, pagenum);
+			ClickableMapScript.instanse.GetThumSet(Scenesamnesw, pagenum);
 		}
 	}
 
@@ -1654,11 +1652,7 @@ public class SceneModeScript : MonoBehaviour
 	// 例文：text = LoadTexture2D("savepic", savename);
 	private Texture2D LoadTexture2D(string folder_name, string file_name)//指定フォルダ、ファイル名の画像を読み込む
 	{
-		Texture2D text = new Texture2D(0, 0);
-
-		string path = string.Empty;
-		text = FileLoad.LoadTexture2D(folder_name, file_name);
-		return text;
+		return FileLoad.LoadTexture2D(folder_name, file_name);
 	}
 
 	void LoadSceneConfig()//シーンコンフィグ読み出し
