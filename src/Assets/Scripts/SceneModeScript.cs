@@ -1438,7 +1438,7 @@ public class SceneModeScript : MonoBehaviour
 
 	}
 	#endregion
-	#region ファイル読み込み(割愛)
+	#region ファイル読み込み
 
 	private void ReadScenepos()//各ボタンの配置を読み込む
 	{
