@@ -346,8 +346,7 @@ public class SoundModeScript : MonoBehaviour {
 
 
 		if(  typenum == 3 && FreeSW == true && Input.GetMouseButtonDown(0)){
-			int num = 0;
-			num = ClickableMapScript.instanse.RetMapnum();
+			int num = ClickableMapScript.instanse.RetMapnum();
 			//ボタンを左クリックした時の判定処理
 			Debug.Log(" num="+num);
 				//どのボタンボタンを左クリックしたのか（ボタン１の時）
@@ -1303,9 +1302,7 @@ public class SoundModeScript : MonoBehaviour {
 	}
 	
 	public Texture2D LoadTexture2D(string folder_name, string file_name){
-		Texture2D tes = new Texture2D(0 , 0);
-		tes = FileLoad.LoadTexture2D(folder_name , file_name);
-		return tes;
+		return FileLoad.LoadTexture2D(folder_name , file_name);
 	}
 	
 	//回想の曲名のファイル設定を読み込む
