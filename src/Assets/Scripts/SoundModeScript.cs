@@ -1306,7 +1306,7 @@ public class SoundModeScript : MonoBehaviour {
 	}
 	
 	//回想の曲名のファイル設定を読み込む
-	private void SoundmNameRead(){
+	private void SoundSetRead(){
 		FileInfo fi = FileLoad.Filepathinfo("recallimage" , "Soundset");
 		//テキストデータ取得
 		//配列を200に設定
