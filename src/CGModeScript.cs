@@ -481,83 +481,83 @@ public class CGModeScript : MonoBehaviour
 		}
 		if(typenum == 3 && FreeSW){
 			if(Input.GetMouseButtonDown(0)){
-				int a = ClickableMapScript.instanse.RetMapnum();
-				if(a == 2){
+				int mapnum = ClickableMapScript.instanse.RetMapnum();
+				if(mapnum == 2){
 					asn = 2;
 					typenum = 10;
 					CreateSeScript.instanse.LoadSE("sys_yes");
-				}else if(a == 3){
+				}else if(mapnum == 3){
 					asn = 3;
 					typenum = 10;
 					CreateSeScript.instanse.LoadSE("sys_yes");
-				}else if(a == 4){
+				}else if(mapnum == 4){
 					asn = 4;
 					typenum = 10;
 					CreateSeScript.instanse.LoadSE("sys_yes");
-				}else if(a == 5){
+				}else if(mapnum == 5){
 					if(pagenum != 1){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage1");
 						pagenum = 1;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 6){
+				}else if(mapnum == 6){
 					if(pagenum != 2){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage2");
 						pagenum = 2;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 7){
+				}else if(mapnum == 7){
 					if(pagenum != 3){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage3");
 						pagenum = 3;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 8){
+				}else if(mapnum == 8){
 					if(pagenum != 4){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage4");
 						pagenum = 4;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 9){
+				}else if(mapnum == 9){
 					if(pagenum != 5){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage5");
 						pagenum = 5;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 10){
+				}else if(mapnum == 10){
 					if(pagenum != 6){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage6");
 						pagenum = 6;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 11){
+				}else if(mapnum == 11){
 					if(pagenum != 7){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage7");
 						pagenum = 7;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 12){
+				}else if(mapnum == 12){
 					if(pagenum != 8){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage8");
 						pagenum = 8;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 13){
+				}else if(mapnum == 13){
 					if(pagenum != 9){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage9");
 						pagenum = 9;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 14){
+				}else if(mapnum == 14){
 					if(pagenum != 10){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage10");
 						pagenum = 10;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(15 <= a && a <= 34){
-					if(countofcg[pagenum * 20 - 34 + a] != 0){
+				}else if(15 <= mapnum && mapnum <= 34){
+					if(countofcg[pagenum * 20 - 34 + mapnum] != 0){
 						typenum = 11;
-						callCG = pagenum * 20 - 34 + a;
+						callCG = pagenum * 20 - 34 + mapnum;
 					}
 				}
 			}
