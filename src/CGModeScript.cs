@@ -388,10 +388,10 @@ public class CGModeScript : MonoBehaviour
 					if(tex[1] == figtexts[j]){
 						getAll_CG_Num++;
 						cgsamnesw[ar0num[i]] = 1;
-						int nnn = int.Parse(tex[0]);
-						cgfname[nnn,cgfcnt[nnn]] = figtexts[j];
-						cgsubfname[nnn,cgfcnt[nnn]] = String.Empty;
-						cgfcnt[nnn]++;
+						int cgnum = int.Parse(tex[0]);
+						cgfname[cgnum,cgfcnt[cgnum]] = figtexts[j];
+						cgsubfname[cgnum,cgfcnt[cgnum]] = String.Empty;
+						cgfcnt[cgnum]++;
 					}
 				}else{
 					Debug.Log("1="+tex[1]+" 2="+tex[2]+" j="+figtexts[j]);
@@ -399,10 +399,10 @@ public class CGModeScript : MonoBehaviour
 						Debug.Log("GetCutin");
 						getAll_CG_Num++;
 						cgsamnesw[ar0num[i]] = 1;
-						int nnn = int.Parse(tex[0]);
-						cgfname[nnn,cgfcnt[nnn]] = tex[1];
-						cgsubfname[nnn,cgfcnt[nnn]] = tex[2];
-						cgfcnt[nnn]++;
+						int cgnum = int.Parse(tex[0]);
+						cgfname[cgnum,cgfcnt[cgnum]] = tex[1];
+						cgsubfname[cgnum,cgfcnt[cgnum]] = tex[2];
+						cgfcnt[cgnum]++;
 					}
 				}
 			}
@@ -427,7 +427,6 @@ public class CGModeScript : MonoBehaviour
 	
 	void ReadThumbnail()
 	{
-		string tes = string.Empty;
 		int count1 = 0;
 		for(int i = pagenum * 20 - 19; i < pagenum * 20 + 1; i++){
 			if(cgsamnesw[i] == 1){
@@ -445,7 +444,7 @@ public class CGModeScript : MonoBehaviour
 	void Update()
 	{
 		if(Input.GetKeyDown(KeyCode.C)){
-			tto();
+			TextTestOut();
 		}
 		
 		if (typenum == 1) {
@@ -482,83 +481,83 @@ public class CGModeScript : MonoBehaviour
 		}
 		if(typenum == 3 && FreeSW){
 			if(Input.GetMouseButtonDown(0)){
-				int a = ClickableMapScript.instanse.RetMapnum();
-				if(a == 2){
+				int mapnum = ClickableMapScript.instanse.RetMapnum();
+				if(mapnum == 2){
 					asn = 2;
 					typenum = 10;
 					CreateSeScript.instanse.LoadSE("sys_yes");
-				}else if(a == 3){
+				}else if(mapnum == 3){
 					asn = 3;
 					typenum = 10;
 					CreateSeScript.instanse.LoadSE("sys_yes");
-				}else if(a == 4){
+				}else if(mapnum == 4){
 					asn = 4;
 					typenum = 10;
 					CreateSeScript.instanse.LoadSE("sys_yes");
-				}else if(a == 5){
+				}else if(mapnum == 5){
 					if(pagenum != 1){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage1");
 						pagenum = 1;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 6){
+				}else if(mapnum == 6){
 					if(pagenum != 2){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage2");
 						pagenum = 2;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 7){
+				}else if(mapnum == 7){
 					if(pagenum != 3){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage3");
 						pagenum = 3;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 8){
+				}else if(mapnum == 8){
 					if(pagenum != 4){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage4");
 						pagenum = 4;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 9){
+				}else if(mapnum == 9){
 					if(pagenum != 5){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage5");
 						pagenum = 5;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 10){
+				}else if(mapnum == 10){
 					if(pagenum != 6){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage6");
 						pagenum = 6;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 11){
+				}else if(mapnum == 11){
 					if(pagenum != 7){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage7");
 						pagenum = 7;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 12){
+				}else if(mapnum == 12){
 					if(pagenum != 8){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage8");
 						pagenum = 8;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 13){
+				}else if(mapnum == 13){
 					if(pagenum != 9){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage9");
 						pagenum = 9;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(a == 14){
+				}else if(mapnum == 14){
 					if(pagenum != 10){
 						ClickableMapScript.instanse.SetRecallClicMap("recallimage", "CGpage10");
 						pagenum = 10;
 						ClickableMapScript.instanse.GetThumSet(cgsamnesw,pagenum);
 					}
-				}else if(15 <= a && a <= 34){
-					if(countofcg[pagenum * 20 - 34 + a] != 0){
+				}else if(15 <= mapnum && mapnum <= 34){
+					if(countofcg[pagenum * 20 - 34 + mapnum] != 0){
 						typenum = 11;
-						callCG = pagenum * 20 - 34 + a;
+						callCG = pagenum * 20 - 34 + mapnum;
 					}
 				}
 			}
@@ -870,7 +869,7 @@ public class CGModeScript : MonoBehaviour
 	{
 		GUI.depth = 3;
 		if(FreeSW == false){
-		GUI.DrawTexture(new Rect(winaspx, winaspy, (float)t2d[0].width, (float)t2d[0].height), t2d[0]);
+		GUI.DrawTexture(new Rect(winaspx, winaspy, t2d[0].width, t2d[0].height), t2d[0]);
 		if(typenum == 3){
 			if(pagenum == 2 || pagenum == 3 || pagenum == 4){
 				if (GUI.Button(new Rect(buttonpos[4].x, buttonpos[4].y, pagebutton[8].width, pagebutton[8].height), new GUIContent(pagebutton[8], "29"), Buttonstyle) && Input.GetMouseButtonUp(0)) {
@@ -1381,11 +1380,7 @@ public class CGModeScript : MonoBehaviour
 	}
 	
 	private Texture2D LoadTexture2D(string folder_name, string file_name) {
-		Texture2D t2d = new Texture2D(0, 0);
-		string dir_name;
-		
-		t2d = FileLoad.LoadTexture2D(folder_name, file_name);
-		return t2d;
+		return FileLoad.LoadTexture2D(folder_name, file_name);
 	}
 
 	void ReadCGpos()
@@ -1399,9 +1394,9 @@ public class CGModeScript : MonoBehaviour
 				string[] Delimiters = {"\r", "\n"};
 				string[] temp = sr.ReadToEnd().Split(Delimiters, StringSplitOptions.RemoveEmptyEntries);
 				string[] temp2;
-				string[] sss = { " ", "=" };
+				string[] Sdelim = { " ", "=" };
 				for(int i = 0; i < temp.Length; i++){
-					temp2 = temp[i].Split(sss, StringSplitOptions.RemoveEmptyEntries);
+					temp2 = temp[i].Split(Sdelim, StringSplitOptions.RemoveEmptyEntries);
 					if(temp2[0] == "cg"){
 						pos[1] = new Vector2(int.Parse(temp2[1]), int.Parse(temp2[2]));
 					}else if(temp2[0] == "scene"){
@@ -1565,7 +1560,7 @@ public class CGModeScript : MonoBehaviour
 		bgmname = tes[1];
 	}
 	
-	void tto()
+	void TextTestOut()
 	{
 		Debug.Log("Length=" + cgfname.Length + " :Rank=" + cgfname.Rank);
 		StreamWriter txt01 = new StreamWriter (Application.dataPath + "/../"+ FileName +"/SaveData/TextTestOut.txt",false, System.Text.Encoding.UTF8);

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public class EndingScriptasd : MonoBehaviour
+public class EndingScript : MonoBehaviour
 {
     private Texture2D bgblack;
 
@@ -24,6 +24,14 @@ public class EndingScriptasd : MonoBehaviour
 
     //文章
     private Texture2D[] t2d;
+    private float Intervaltime = 4f;
+    //変数追加
+    private bool endsw;
+
+    private string[] edname = new string[100];
+
+    private string[] system;
+    private int bgnum;
 
     private int prj_sizex = 1280;
     private int prj_sizey = 720;
@@ -34,6 +42,9 @@ public class EndingScriptasd : MonoBehaviour
         prj_sizex = PlayerPrefs.GetInt("prj_sizex");
         prj_sizey = PlayerPrefs.GetInt("prj_sizey");
         prj_size = PlayerPrefs.GetInt("prj_size");
+
+        oldFscreen = Screen.fullScreen;
+
         if (Screen.fullScreen)
         {
             if (prj_size == 1)
@@ -43,8 +54,7 @@ public class EndingScriptasd : MonoBehaviour
                     float nendotemp = prj_sizex * Screen.currentResolution.height;
                     float rec = nendotemp / Screen.currentResolution.width;
                     winaspy = (rec - prj_sizey) / 2;
-                }
-                else
+                } else
                 {
                     float nendotemp = prj_sizey * Screen.currentResolution.width;
                     float rec = nendotemp / Screen.currentResolution.height;
@@ -65,42 +75,28 @@ public class EndingScriptasd : MonoBehaviour
                     winaspx = (rec - prj_sizex) / 2;
                 }
             }
+            
         }
     }
 
     // Use this for initialization
     private void Start()
     {
+
         FadeInOutScript.StartAlphaFade(Color.black, true, 1f, 0.1f);
+
+        CreateSoundScript.instanse.StopSound();
+        CreateVoiceScript.instanse.StopVoice();
+        CreateLoopSeScript.instanse.StopSE();
+        CreateSeScript.instanse.StopSE();
 
         vol = CreateSoundScript.instanse.CallVol();
 
-        t2d = new Texture2D[size];
+        endsw = false;
 
-        for (int x = 0; x < size; x++)
-        {
-            t2d[x] = new Texture2D(0, 0);
-        }
+        systemRead();
 
-        bgblack = new Texture2D(0, 0);
         bgblack = this.LoadTexture2D("bgimage", "black");
-
-        t2d[0] = this.LoadTexture2D("endingdata", "ED00");
-        t2d[1] = this.LoadTexture2D("endingdata", "ED00_a");
-        t2d[2] = this.LoadTexture2D("endingdata", "ED01");
-        t2d[3] = this.LoadTexture2D("endingdata", "ED01_a");
-        t2d[4] = this.LoadTexture2D("endingdata", "ED02");
-        t2d[5] = this.LoadTexture2D("endingdata", "ED02_a");
-        t2d[6] = this.LoadTexture2D("endingdata", "ED03");
-        t2d[7] = this.LoadTexture2D("endingdata", "ED03_a");
-        t2d[8] = this.LoadTexture2D("endingdata", "ED04");
-        t2d[9] = this.LoadTexture2D("endingdata", "ED04_a");
-        t2d[10] = this.LoadTexture2D("endingdata", "ED05");
-        t2d[11] = this.LoadTexture2D("endingdata", "ED05_a");
-        t2d[12] = this.LoadTexture2D("endingdata", "ED06");
-        t2d[13] = this.LoadTexture2D("endingdata", "ED06_a");
-        t2d[14] = this.LoadTexture2D("endingdata", "ED06_a");
-        
 
         SoundNameRead();
         CreateSoundScript.instanse.LoadSound(bgmname);
@@ -108,6 +104,7 @@ public class EndingScriptasd : MonoBehaviour
         PlayerPrefs.SetString("from", "First");       //#FirstからMenuへの遷移フラグ作成
         PlayerPrefs.SetString("base", "First");       //#FirstからMenuへの遷移フラグ作成
     }
+
     private int cfwcnt = 0;
 
     private float feedcnt;
@@ -129,63 +126,58 @@ public class EndingScriptasd : MonoBehaviour
             }
         }
 
-        if (typenum == 3)
+        if (!endsw)
         {
-
-            if (Input.GetKeyDown(KeyCode.Return) || Input.GetMouseButtonUp(0))
+            if (typenum == 3)
             {
-                typenum = 4;
-                countnum = 0f;
-
-                FadeInOutScript.StartAlphaFade(Color.black, false, 2f, 0.1f);
-            }
-        }
-        else if (typenum == 4)
-        {
-            if (countnum < 1f)
-            {
-                countnum += Time.deltaTime;
-                if (Input.GetKeyDown(KeyCode.Return) || Input.anyKeyDown)
+                if (countnum < Intervaltime)
                 {
-                    countnum = 10f;
-                    blsw = true;
+                    countnum += Time.deltaTime;
+                }
+                else
+                {
+                    if (titlenum < bgnum)
+                    {
+                        TexFadeScript.instanse.StartAlphaFade(0, 0, t2d[titlenum], true, 0.25f);
+                        titlenum++;
+                        countnum = 0f;
+                        typenum = 3;
+                    }
                 }
             }
-            else
+            if (titlenum < bgnum)
             {
-                FadeInOutScript.StartAlphaFade(Color.black, true, 1f, 0.1f);
-
+                if (Input.GetKeyDown(KeyCode.Return) || Input.GetMouseButtonUp(0) || Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl))
+                {
+                    TexFadeScript.instanse.StartAlphaFade(0, 0, t2d[titlenum], true, 0.25f);
+                    titlenum++;
+                    countnum = 0f;
+                }
+                if (Input.GetMouseButtonUp(1))
+                {
+                    TexFadeScript.instanse.StartAlphaFade(0, 0, t2d[titlenum], true, 0.25f);
+                    titlenum = bgnum;
+                    countnum = 0f;
+                }
+            }
+            if (titlenum == bgnum)
+            {
+                titlenum = bgnum - 1;
+                endsw = true;
                 countnum = 0f;
-                typenum = 5;
-
-                blsw = false;
+                typenum = 6;
+                FadeInOutScript.StartAlphaFade(Color.black, false, 5f, 0.1f, delegate
+                {
+                    blsw = true;
+                });
             }
         }
-        else if (typenum == 5)
-        {
-            if (Input.GetKeyDown(KeyCode.Return) || Input.GetMouseButtonUp(0))
-            {
-                titlenum = 14;
-                countnum = 0f;
-            }
-        }
-
-
-        if (titlenum == 14)
-        {
-            titlenum = 15;
-            countnum = 0f;
-            typenum = 6;
-            FadeInOutScript.StartAlphaFade(Color.black, false, 5f, 0.1f, delegate
-            {
-                blsw = true;
-            });
-        }
-        if (titlenum == 15)
+        if (endsw)
         {
             if (Input.GetKeyDown(KeyCode.Return) || Input.GetMouseButtonUp(0))
             {
                 endskip = true;
+                blsw = true;
             }
             if (countnum < 9f)
             {
@@ -237,9 +229,10 @@ public class EndingScriptasd : MonoBehaviour
             }
             else
             {
-                countnum = 0f;
+                countnum = 10f;
                 CreateSoundScript.instanse.StopSound();
                 CreateSoundScript.instanse.ChackBGMVol(vol);
+
                 Application.LoadLevel("GameTitle");
             }
         }
@@ -248,9 +241,9 @@ public class EndingScriptasd : MonoBehaviour
 
         if (!Screen.fullScreen)
         {
-            if (Screen.width != 1280 || Screen.height != 720)
+        if (Screen.width != prj_sizex || Screen.height != prj_sizey)
             {
-                Screen.SetResolution(1280, 720, false);
+                Screen.SetResolution(prj_sizex, prj_sizey, false);
             }
         }
     }
@@ -278,8 +271,6 @@ public class EndingScriptasd : MonoBehaviour
         {
             cfwcnt = 0;
             blsw = false;
-
-            FadeInOutScript.StartAlphaFade(Color.black, true, 1f, 0.1f);
         }
         else if (cfwcnt == 3)
         {
@@ -304,9 +295,28 @@ public class EndingScriptasd : MonoBehaviour
                     }
                 } else if(prj_size == 2)
                 {
+                    if (Screen.currentResolution.height * 4 > Screen.currentResolution.width * 3)
+                    {
+                        float nendotemp = prj_sizex * Screen.currentResolution.height;
+                        float rec = nendotemp / Screen.currentResolution.width;
+                        Screen.SetResolution(prj_sizex, (int)rec, true);
+                        winaspy = (rec - prj_sizey) / 2;
+                    }
+                    else
+                    {
+                        float nendotemp = prj_sizey * Screen.currentResolution.width;
+                        float rec = nendotemp / Screen.currentResolution.height;
+                        Screen.SetResolution((int)rec, prj_sizey, true);
+                        winaspx = (rec - prj_sizex) / 2;
+                    }
+                }
+                if (prj_sizex == Screen.width)
+                {
                     winaspx = 0;
+                }
+                if (prj_sizey == Screen.height)
+                {
                     winaspy = 0;
-                    Screen.SetResolution(prj_sizex, prj_sizey, true);
                 }
             }
             else
@@ -332,34 +342,53 @@ public class EndingScriptasd : MonoBehaviour
             oldFscreen = Screen.fullScreen;
             cfwcnt = 1;
 
-            FadeInOutScript.StartAlphaFade(Color.black, false, 1.5f, 0.1f);
-
             if (oldFscreen)
             {
                 Screen.SetResolution(prj_sizex, prj_sizey, false);
             }
-
-            else if (prj_size == 1)
+            else
             {
-                if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
+                if (prj_size == 1)
                 {
-                    float nendotemp = prj_sizex * Screen.currentResolution.height;
-                    float rec = nendotemp / Screen.currentResolution.width;
-                    Screen.SetResolution(prj_sizex, (int)rec, true);
-                    winaspy = (rec - prj_sizey) / 2;
-                }
-                else
+                    if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
+                    {
+                        float nendotemp = prj_sizex * Screen.currentResolution.height;
+                        float rec = nendotemp / Screen.currentResolution.width;
+                        Screen.SetResolution(prj_sizex, (int)rec, true);
+                        winaspy = (rec - prj_sizey) / 2;
+                    }
+                    else
+                    {
+                        float nendotemp = prj_sizey * Screen.currentResolution.width;
+                        float rec = nendotemp / Screen.currentResolution.height;
+                        Screen.SetResolution((int)rec, prj_sizey, true);
+                        winaspx = (rec - prj_sizex) / 2;
+                    }
+                } else if(prj_size == 2)
                 {
-                    float nendotemp = prj_sizey * Screen.currentResolution.width;
-                    float rec = nendotemp / Screen.currentResolution.height;
-                    Screen.SetResolution((int)rec, prj_sizey, true);
-                    winaspx = (rec - prj_sizex) / 2;
+                    if (Screen.currentResolution.height * 4 > Screen.currentResolution.width * 3)
+                    {
+                        float nendotemp = prj_sizex * Screen.currentResolution.height;
+                        float rec = nendotemp / Screen.currentResolution.width;
+                        Screen.SetResolution(prj_sizex, (int)rec, true);
+                        winaspy = (rec - prj_sizey) / 2;
+                    }
+                    else
+                    {
+                        float nendotemp = prj_sizey * Screen.currentResolution.width;
+                        float rec = nendotemp / Screen.currentResolution.height;
+                        Screen.SetResolution((int)rec, prj_sizey, true);
+                        winaspx = (rec - prj_sizex) / 2;
+                    }
                 }
-            } else if(prj_size == 2)
-            {
-                winaspx = 0;
-                winaspy = 0;
-                Screen.SetResolution(prj_sizex, prj_sizey, true);
+                if (prj_sizex == Screen.width)
+                {
+                    winaspx = 0;
+                }
+                if (prj_sizey == Screen.height)
+                {
+                    winaspy = 0;
+                }
             }
 
         }
@@ -368,31 +397,64 @@ public class EndingScriptasd : MonoBehaviour
 
     private void ChackFullScreen()
     {
+
+        if (feedcnt != 0)
+        {
+            feedcnt -= Time.deltaTime;
+            if (feedcnt < 0)
+            {
+                feedcnt = 0;
+            }
+        }
+
         if (oldFscreen != Screen.fullScreen)
         {
             oldFscreen = Screen.fullScreen;
             if (Screen.fullScreen)
             {
-                if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
+                if (prj_size == 1)
                 {
-                    float nendotemp = Screen.width * Screen.currentResolution.height;
-                    float rec = nendotemp / Screen.currentResolution.width;
-                    Screen.SetResolution(1280, 720, false);
-                    Screen.SetResolution(1280, (int)rec, true);
-                    winaspy = (rec - 720) / 2;
+                    if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
+                    {
+                        float nendotemp = prj_sizex * Screen.currentResolution.height;
+                        float rec = nendotemp / Screen.currentResolution.width;
+                        Screen.SetResolution(prj_sizex, prj_sizey, false);
+                        Screen.SetResolution(prj_sizex, (int)rec, true);
+                        winaspy = (rec - prj_sizey) / 2;
+                    }
+                    else
+                    {
+                        float nendotemp = prj_sizey * Screen.currentResolution.width;
+                        float rec = nendotemp / Screen.currentResolution.height;
+                        Screen.SetResolution(prj_sizex, prj_sizey, false);
+                        Screen.SetResolution((int)rec, prj_sizey, true);
+                        winaspx = (rec - prj_sizex) / 2;
+                    }
                 }
-                else
+                else if (prj_size == 2)
                 {
-                    float nendotemp = Screen.height * Screen.currentResolution.width;
-                    float rec = nendotemp / Screen.currentResolution.height;
-                    Screen.SetResolution(1280, 720, false);
-                    Screen.SetResolution((int)rec, 720, true);
-                    winaspx = (rec - 1280) / 2;
+                    if (Screen.currentResolution.height * 4 > Screen.currentResolution.width * 3)
+                    {
+                        float nendotemp = prj_sizex * Screen.currentResolution.height;
+                        float rec = nendotemp / Screen.currentResolution.width;
+                        Screen.SetResolution(prj_sizex, prj_sizey, false);
+                        Screen.SetResolution(prj_sizex, (int)rec, true);
+                        winaspy = (rec - prj_sizey) / 2;
+                    }
+                    else
+                    {
+                        float nendotemp = prj_sizey * Screen.currentResolution.width;
+                        float rec = nendotemp / Screen.currentResolution.height;
+                        Screen.SetResolution(prj_sizex, prj_sizey, false);
+                        Screen.SetResolution((int)rec, prj_sizey, true);
+                        winaspx = (rec - prj_sizex) / 2;
+                    }
                 }
             }
             else
             {
-                Screen.SetResolution(1280, 720, false);
+                Screen.SetResolution(prj_sizex, prj_sizey, false);
+                feedcnt = 1f;
                 winaspx = 0;
                 winaspy = 0;
             }
@@ -406,14 +468,8 @@ public class EndingScriptasd : MonoBehaviour
 
     private void OnGUI()
     {
-        if (typenum < 5)
-        {
-            GUI.Label(new Rect(0 + winaspx, 0 + winaspy, ((Texture2D)t2d[0]).width, ((Texture2D)t2d[0]).height), t2d[0], gstyle);
-        }
-        else
-        {
-            GUI.Label(new Rect(0 + winaspx, 0 + winaspy, ((Texture2D)t2d[1]).width, ((Texture2D)t2d[1]).height), t2d[1], gstyle);
-        }
+        GUI.Label(new Rect(0 + winaspx, 0 + winaspy, t2d[0].width, t2d[0].height), t2d[titlenum], gstyle);
+
 
 
         if (blsw)
@@ -423,6 +479,59 @@ public class EndingScriptasd : MonoBehaviour
 
     }
 
+    private void systemRead()
+    {
+        FileInfo fi = FileLoad.Filepathinfo("system", "ending");
+        try
+        {
+            using (var sr = new StreamReader(fi.OpenRead(), Encoding.UTF8))
+            {
+                system = sr.ReadToEnd().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            }
+        }
+        catch (FileNotFoundException e)
+        {
+            Debug.Log("ファイルが見つかりません。");
+        }
+
+        string[] names;
+        int count = 0;
+        
+        for (int x = 0; x < system.Length; x++)
+        {
+            names = system[x].Split(new char[] { ' ', '=' }, StringSplitOptions.RemoveEmptyEntries);
+            Debug.Log("name = " + names[0]);
+
+            if (x == 0)
+            {
+                Intervaltime = float.Parse(names[0], System.Globalization.CultureInfo.InvariantCulture);
+                if (names.Length > 1)
+                {
+                    count = int.Parse(names[1]);
+                }
+            }
+            else
+            {
+                edname[bgnum] = names[0];
+                bgnum++;
+            }
+
+        }
+
+        if (count != 0)
+        {
+            bgnum = count;
+        }
+
+        t2d = new Texture2D[bgnum];
+
+        
+
+        for (int x = 0; x < bgnum; x++)
+        {
+            t2d[x] = this.LoadTexture2D("endingdata", edname[x]);
+        }
+    }
 
     private byte[] LoadBytes(string path)
     {
@@ -435,21 +544,13 @@ public class EndingScriptasd : MonoBehaviour
 
     public Texture2D LoadTexture2D(string folder_name, string file_name)
     {
-        var t2d = new Texture2D(0, 0);
-
-        t2d = FileLoad.LoadTexture2D(folder_name, file_name);
-
-        return t2d;
+        return FileLoad.LoadTexture2D(folder_name, file_name);
     }
 
     private void SoundNameRead()
     {
-        //素材テスト用にファイル名付きパスの作成
-        string kanso = "GameMaterial";
-        kanso = FileLoad.MaterialName;
-
         //ファイルの読み込み
-        System.IO.FileInfo fi = new System.IO.FileInfo(Application.dataPath + "/../" + kanso + "/system/bgm");
+        FileInfo fi = FileLoad.Filepathinfo("system", "bgm");
         try
         {
             using (var sr = new StreamReader(fi.OpenRead(), Encoding.UTF8))

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public class EndingScript : MonoBehaviour
+public class EndingScript2 : MonoBehaviour
 {
     private Texture2D bgblack;
 
@@ -24,14 +24,6 @@ public class EndingScript : MonoBehaviour
 
     //文章
     private Texture2D[] t2d;
-    private float Intervaltime = 4f;
-    //変数追加
-    private bool endsw;
-
-    private string[] edname = new string[100];
-
-    private string[] system;
-    private int bgnum;
 
     private int prj_sizex = 1280;
     private int prj_sizey = 720;
@@ -42,9 +34,6 @@ public class EndingScript : MonoBehaviour
         prj_sizex = PlayerPrefs.GetInt("prj_sizex");
         prj_sizey = PlayerPrefs.GetInt("prj_sizey");
         prj_size = PlayerPrefs.GetInt("prj_size");
-
-        oldFscreen = Screen.fullScreen;
-
         if (Screen.fullScreen)
         {
             if (prj_size == 1)
@@ -54,7 +43,8 @@ public class EndingScript : MonoBehaviour
                     float nendotemp = prj_sizex * Screen.currentResolution.height;
                     float rec = nendotemp / Screen.currentResolution.width;
                     winaspy = (rec - prj_sizey) / 2;
-                } else
+                }
+                else
                 {
                     float nendotemp = prj_sizey * Screen.currentResolution.width;
                     float rec = nendotemp / Screen.currentResolution.height;
@@ -75,29 +65,41 @@ public class EndingScript : MonoBehaviour
                     winaspx = (rec - prj_sizex) / 2;
                 }
             }
-            
         }
     }
 
     // Use this for initialization
     private void Start()
     {
-
         FadeInOutScript.StartAlphaFade(Color.black, true, 1f, 0.1f);
-
-        CreateSoundScript.instanse.StopSound();
-        CreateVoiceScript.instanse.StopVoice();
-        CreateLoopSeScript.instanse.StopSE();
-        CreateSeScript.instanse.StopSE();
 
         vol = CreateSoundScript.instanse.CallVol();
 
-        endsw = false;
+        t2d = new Texture2D[size];
 
-        systemRead();
+        for (int x = 0; x < size; x++)
+        {
+            t2d[x] = new Texture2D(0, 0);
+        }
 
-        bgblack = new Texture2D(0, 0);
         bgblack = this.LoadTexture2D("bgimage", "black");
+
+        t2d[0] = this.LoadTexture2D("endingdata", "ED00");
+        t2d[1] = this.LoadTexture2D("endingdata", "ED00_a");
+        t2d[2] = this.LoadTexture2D("endingdata", "ED01");
+        t2d[3] = this.LoadTexture2D("endingdata", "ED01_a");
+        t2d[4] = this.LoadTexture2D("endingdata", "ED02");
+        t2d[5] = this.LoadTexture2D("endingdata", "ED02_a");
+        t2d[6] = this.LoadTexture2D("endingdata", "ED03");
+        t2d[7] = this.LoadTexture2D("endingdata", "ED03_a");
+        t2d[8] = this.LoadTexture2D("endingdata", "ED04");
+        t2d[9] = this.LoadTexture2D("endingdata", "ED04_a");
+        t2d[10] = this.LoadTexture2D("endingdata", "ED05");
+        t2d[11] = this.LoadTexture2D("endingdata", "ED05_a");
+        t2d[12] = this.LoadTexture2D("endingdata", "ED06");
+        t2d[13] = this.LoadTexture2D("endingdata", "ED06_a");
+        t2d[14] = this.LoadTexture2D("endingdata", "ED06_a");
+        
 
         SoundNameRead();
         CreateSoundScript.instanse.LoadSound(bgmname);
@@ -105,7 +107,6 @@ public class EndingScript : MonoBehaviour
         PlayerPrefs.SetString("from", "First");       //#FirstからMenuへの遷移フラグ作成
         PlayerPrefs.SetString("base", "First");       //#FirstからMenuへの遷移フラグ作成
     }
-
     private int cfwcnt = 0;
 
     private float feedcnt;
@@ -127,58 +128,63 @@ public class EndingScript : MonoBehaviour
             }
         }
 
-        if (!endsw)
+        if (typenum == 3)
         {
-            if (typenum == 3)
+
+            if (Input.GetKeyDown(KeyCode.Return) || Input.GetMouseButtonUp(0))
             {
-                if (countnum < Intervaltime)
-                {
-                    countnum += Time.deltaTime;
-                }
-                else
-                {
-                    if (titlenum < bgnum)
-                    {
-                        TexFadeScript.instanse.StartAlphaFade(0, 0, t2d[titlenum], true, 0.25f);
-                        titlenum++;
-                        countnum = 0f;
-                        typenum = 3;
-                    }
-                }
-            }
-            if (titlenum < bgnum)
-            {
-                if (Input.GetKeyDown(KeyCode.Return) || Input.GetMouseButtonUp(0) || Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl))
-                {
-                    TexFadeScript.instanse.StartAlphaFade(0, 0, t2d[titlenum], true, 0.25f);
-                    titlenum++;
-                    countnum = 0f;
-                }
-                if (Input.GetMouseButtonUp(1))
-                {
-                    TexFadeScript.instanse.StartAlphaFade(0, 0, t2d[titlenum], true, 0.25f);
-                    titlenum = bgnum;
-                    countnum = 0f;
-                }
-            }
-            if (titlenum == bgnum)
-            {
-                titlenum = bgnum - 1;
-                endsw = true;
+                typenum = 4;
                 countnum = 0f;
-                typenum = 6;
-                FadeInOutScript.StartAlphaFade(Color.black, false, 5f, 0.1f, delegate
-                {
-                    blsw = true;
-                });
+
+                FadeInOutScript.StartAlphaFade(Color.black, false, 2f, 0.1f);
             }
         }
-        if (endsw)
+        else if (typenum == 4)
+        {
+            if (countnum < 1f)
+            {
+                countnum += Time.deltaTime;
+                if (Input.GetKeyDown(KeyCode.Return) || Input.anyKeyDown)
+                {
+                    countnum = 10f;
+                    blsw = true;
+                }
+            }
+            else
+            {
+                FadeInOutScript.StartAlphaFade(Color.black, true, 1f, 0.1f);
+
+                countnum = 0f;
+                typenum = 5;
+
+                blsw = false;
+            }
+        }
+        else if (typenum == 5)
+        {
+            if (Input.GetKeyDown(KeyCode.Return) || Input.GetMouseButtonUp(0))
+            {
+                titlenum = 14;
+                countnum = 0f;
+            }
+        }
+
+
+        if (titlenum == 14)
+        {
+            titlenum = 15;
+            countnum = 0f;
+            typenum = 6;
+            FadeInOutScript.StartAlphaFade(Color.black, false, 5f, 0.1f, delegate
+            {
+                blsw = true;
+            });
+        }
+        if (titlenum == 15)
         {
             if (Input.GetKeyDown(KeyCode.Return) || Input.GetMouseButtonUp(0))
             {
                 endskip = true;
-                blsw = true;
             }
             if (countnum < 9f)
             {
@@ -230,10 +236,9 @@ public class EndingScript : MonoBehaviour
             }
             else
             {
-                countnum = 10f;
+                countnum = 0f;
                 CreateSoundScript.instanse.StopSound();
                 CreateSoundScript.instanse.ChackBGMVol(vol);
-
                 Application.LoadLevel("GameTitle");
             }
         }
@@ -242,9 +247,9 @@ public class EndingScript : MonoBehaviour
 
         if (!Screen.fullScreen)
         {
-        if (Screen.width != prj_sizex || Screen.height != prj_sizey)
+            if (Screen.width != 1280 || Screen.height != 720)
             {
-                Screen.SetResolution(prj_sizex, prj_sizey, false);
+                Screen.SetResolution(1280, 720, false);
             }
         }
     }
@@ -272,6 +277,8 @@ public class EndingScript : MonoBehaviour
         {
             cfwcnt = 0;
             blsw = false;
+
+            FadeInOutScript.StartAlphaFade(Color.black, true, 1f, 0.1f);
         }
         else if (cfwcnt == 3)
         {
@@ -296,28 +303,9 @@ public class EndingScript : MonoBehaviour
                     }
                 } else if(prj_size == 2)
                 {
-                    if (Screen.currentResolution.height * 4 > Screen.currentResolution.width * 3)
-                    {
-                        float nendotemp = prj_sizex * Screen.currentResolution.height;
-                        float rec = nendotemp / Screen.currentResolution.width;
-                        Screen.SetResolution(prj_sizex, (int)rec, true);
-                        winaspy = (rec - prj_sizey) / 2;
-                    }
-                    else
-                    {
-                        float nendotemp = prj_sizey * Screen.currentResolution.width;
-                        float rec = nendotemp / Screen.currentResolution.height;
-                        Screen.SetResolution((int)rec, prj_sizey, true);
-                        winaspx = (rec - prj_sizex) / 2;
-                    }
-                }
-                if (prj_sizex == Screen.width)
-                {
                     winaspx = 0;
-                }
-                if (prj_sizey == Screen.height)
-                {
                     winaspy = 0;
+                    Screen.SetResolution(prj_sizex, prj_sizey, true);
                 }
             }
             else
@@ -343,53 +331,34 @@ public class EndingScript : MonoBehaviour
             oldFscreen = Screen.fullScreen;
             cfwcnt = 1;
 
+            FadeInOutScript.StartAlphaFade(Color.black, false, 1.5f, 0.1f);
+
             if (oldFscreen)
             {
                 Screen.SetResolution(prj_sizex, prj_sizey, false);
             }
-            else
+
+            else if (prj_size == 1)
             {
-                if (prj_size == 1)
+                if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
                 {
-                    if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
-                    {
-                        float nendotemp = prj_sizex * Screen.currentResolution.height;
-                        float rec = nendotemp / Screen.currentResolution.width;
-                        Screen.SetResolution(prj_sizex, (int)rec, true);
-                        winaspy = (rec - prj_sizey) / 2;
-                    }
-                    else
-                    {
-                        float nendotemp = prj_sizey * Screen.currentResolution.width;
-                        float rec = nendotemp / Screen.currentResolution.height;
-                        Screen.SetResolution((int)rec, prj_sizey, true);
-                        winaspx = (rec - prj_sizex) / 2;
-                    }
-                } else if(prj_size == 2)
-                {
-                    if (Screen.currentResolution.height * 4 > Screen.currentResolution.width * 3)
-                    {
-                        float nendotemp = prj_sizex * Screen.currentResolution.height;
-                        float rec = nendotemp / Screen.currentResolution.width;
-                        Screen.SetResolution(prj_sizex, (int)rec, true);
-                        winaspy = (rec - prj_sizey) / 2;
-                    }
-                    else
-                    {
-                        float nendotemp = prj_sizey * Screen.currentResolution.width;
-                        float rec = nendotemp / Screen.currentResolution.height;
-                        Screen.SetResolution((int)rec, prj_sizey, true);
-                        winaspx = (rec - prj_sizex) / 2;
-                    }
+                    float nendotemp = prj_sizex * Screen.currentResolution.height;
+                    float rec = nendotemp / Screen.currentResolution.width;
+                    Screen.SetResolution(prj_sizex, (int)rec, true);
+                    winaspy = (rec - prj_sizey) / 2;
                 }
-                if (prj_sizex == Screen.width)
+                else
                 {
-                    winaspx = 0;
+                    float nendotemp = prj_sizey * Screen.currentResolution.width;
+                    float rec = nendotemp / Screen.currentResolution.height;
+                    Screen.SetResolution((int)rec, prj_sizey, true);
+                    winaspx = (rec - prj_sizex) / 2;
                 }
-                if (prj_sizey == Screen.height)
-                {
-                    winaspy = 0;
-                }
+            } else if(prj_size == 2)
+            {
+                winaspx = 0;
+                winaspy = 0;
+                Screen.SetResolution(prj_sizex, prj_sizey, true);
             }
 
         }
@@ -398,64 +367,31 @@ public class EndingScript : MonoBehaviour
 
     private void ChackFullScreen()
     {
-
-        if (feedcnt != 0)
-        {
-            feedcnt -= Time.deltaTime;
-            if (feedcnt < 0)
-            {
-                feedcnt = 0;
-            }
-        }
-
         if (oldFscreen != Screen.fullScreen)
         {
             oldFscreen = Screen.fullScreen;
             if (Screen.fullScreen)
             {
-                if (prj_size == 1)
+                if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
                 {
-                    if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
-                    {
-                        float nendotemp = prj_sizex * Screen.currentResolution.height;
-                        float rec = nendotemp / Screen.currentResolution.width;
-                        Screen.SetResolution(prj_sizex, prj_sizey, false);
-                        Screen.SetResolution(prj_sizex, (int)rec, true);
-                        winaspy = (rec - prj_sizey) / 2;
-                    }
-                    else
-                    {
-                        float nendotemp = prj_sizey * Screen.currentResolution.width;
-                        float rec = nendotemp / Screen.currentResolution.height;
-                        Screen.SetResolution(prj_sizex, prj_sizey, false);
-                        Screen.SetResolution((int)rec, prj_sizey, true);
-                        winaspx = (rec - prj_sizex) / 2;
-                    }
+                    float nendotemp = Screen.width * Screen.currentResolution.height;
+                    float rec = nendotemp / Screen.currentResolution.width;
+                    Screen.SetResolution(1280, 720, false);
+                    Screen.SetResolution(1280, (int)rec, true);
+                    winaspy = (rec - 720) / 2;
                 }
-                else if (prj_size == 2)
+                else
                 {
-                    if (Screen.currentResolution.height * 4 > Screen.currentResolution.width * 3)
-                    {
-                        float nendotemp = prj_sizex * Screen.currentResolution.height;
-                        float rec = nendotemp / Screen.currentResolution.width;
-                        Screen.SetResolution(prj_sizex, prj_sizey, false);
-                        Screen.SetResolution(prj_sizex, (int)rec, true);
-                        winaspy = (rec - prj_sizey) / 2;
-                    }
-                    else
-                    {
-                        float nendotemp = prj_sizey * Screen.currentResolution.width;
-                        float rec = nendotemp / Screen.currentResolution.height;
-                        Screen.SetResolution(prj_sizex, prj_sizey, false);
-                        Screen.SetResolution((int)rec, prj_sizey, true);
-                        winaspx = (rec - prj_sizex) / 2;
-                    }
+                    float nendotemp = Screen.height * Screen.currentResolution.width;
+                    float rec = nendotemp / Screen.currentResolution.height;
+                    Screen.SetResolution(1280, 720, false);
+                    Screen.SetResolution((int)rec, 720, true);
+                    winaspx = (rec - 1280) / 2;
                 }
             }
             else
             {
-                Screen.SetResolution(prj_sizex, prj_sizey, false);
-                feedcnt = 1f;
+                Screen.SetResolution(1280, 720, false);
                 winaspx = 0;
                 winaspy = 0;
             }
@@ -469,8 +405,14 @@ public class EndingScript : MonoBehaviour
 
     private void OnGUI()
     {
-        GUI.Label(new Rect(0 + winaspx, 0 + winaspy, ((Texture2D)t2d[0]).width, ((Texture2D)t2d[0]).height), t2d[titlenum], gstyle);
-
+        if (typenum < 5)
+        {
+            GUI.Label(new Rect(0 + winaspx, 0 + winaspy, t2d[0].width, t2d[0].height), t2d[0], gstyle);
+        }
+        else
+        {
+            GUI.Label(new Rect(0 + winaspx, 0 + winaspy, t2d[1].width, t2d[1].height), t2d[1], gstyle);
+        }
 
 
         if (blsw)
@@ -480,60 +422,6 @@ public class EndingScript : MonoBehaviour
 
     }
 
-    private void systemRead()
-    {
-        FileInfo fi = FileLoad.Filepathinfo("system", "ending");
-        try
-        {
-            using (var sr = new StreamReader(fi.OpenRead(), Encoding.UTF8))
-            {
-                system = sr.ReadToEnd().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
-            }
-        }
-        catch (FileNotFoundException e)
-        {
-            Debug.Log("ファイルが見つかりません。");
-        }
-
-        string[] names;
-        int count = 0;
-        
-        for (int x = 0; x < system.Length; x++)
-        {
-            names = system[x].Split(new char[] { ' ', '=' }, StringSplitOptions.RemoveEmptyEntries);
-            Debug.Log("name = " + names[0]);
-
-            if (x == 0)
-            {
-                Intervaltime = float.Parse(names[0], System.Globalization.CultureInfo.InvariantCulture);
-                if (names.Length > 1)
-                {
-                    count = int.Parse(names[1]);
-                }
-            }
-            else
-            {
-                edname[bgnum] = names[0];
-                bgnum++;
-            }
-
-        }
-
-        if (count != 0)
-        {
-            bgnum = count;
-        }
-
-        t2d = new Texture2D[bgnum];
-
-        
-
-        for (int x = 0; x < bgnum; x++)
-        {
-            t2d[x] = new Texture2D(0, 0);
-            t2d[x] = this.LoadTexture2D("endingdata", edname[x]);
-        }
-    }
 
     private byte[] LoadBytes(string path)
     {
@@ -546,17 +434,16 @@ public class EndingScript : MonoBehaviour
 
     public Texture2D LoadTexture2D(string folder_name, string file_name)
     {
-        var t2d = new Texture2D(0, 0);
-
-        t2d = FileLoad.LoadTexture2D(folder_name, file_name);
-
-        return t2d;
+        return FileLoad.LoadTexture2D(folder_name, file_name);
     }
 
     private void SoundNameRead()
     {
+        //素材テスト用にファイル名付きパスの作成
+        string materialName = FileLoad.MaterialName;
+
         //ファイルの読み込み
-        FileInfo fi = FileLoad.Filepathinfo("system", "bgm");
+        System.IO.FileInfo fi = new System.IO.FileInfo(Application.dataPath + "/../" + materialName + "/system/bgm");
         try
         {
             using (var sr = new StreamReader(fi.OpenRead(), Encoding.UTF8))
