@@ -57,30 +57,30 @@ public class InformationScript : MonoBehaviour
             {
                 if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
                 {
-                    float yzx = prj_sizex * Screen.currentResolution.height;
-                    float zyx = yzx / Screen.currentResolution.width;
-                    winaspy = (zyx - prj_sizey) / 2.0f;
+                    float scaledx = prj_sizex * Screen.currentResolution.height;
+                    float fullheight = scaledx / Screen.currentResolution.width;
+                    winaspy = (fullheight - prj_sizey) / 2.0f;
                 }
                 else
                 {
-                    float yzy = prj_sizey * Screen.currentResolution.width;
-                    float zyy = yzy / Screen.currentResolution.height;
-                    winaspx = (zyy - prj_sizex) / 2.0f;
+                    float scaledy = prj_sizey * Screen.currentResolution.width;
+                    float fullwidth = scaledy / Screen.currentResolution.height;
+                    winaspx = (fullwidth - prj_sizex) / 2.0f;
                 }
             }
             if (prj_size == 2)
             {
                 if (Screen.currentResolution.height * 4 > Screen.currentResolution.width * 3)
                 {
-                    float yzx = prj_sizex * Screen.currentResolution.height;
-                    float zyx = yzx / Screen.currentResolution.width;
-                    winaspy = (zyx - prj_sizey) / 2.0f;
+                    float scaledx = prj_sizex * Screen.currentResolution.height;
+                    float fullheight = scaledx / Screen.currentResolution.width;
+                    winaspy = (fullheight - prj_sizey) / 2.0f;
                 }
                 else
                 {
-                    float yzy = prj_sizey * Screen.currentResolution.width;
-                    float zyy = yzy / Screen.currentResolution.height;
-                    winaspx = (zyy - prj_sizex) / 2.0f;
+                    float scaledy = prj_sizey * Screen.currentResolution.width;
+                    float fullwidth = scaledy / Screen.currentResolution.height;
+                    winaspx = (fullwidth - prj_sizex) / 2.0f;
                 }
             }
         }
@@ -137,11 +137,11 @@ public class InformationScript : MonoBehaviour
                 char[] spk1 = { '\r', '\n' };
                 adposexy = sr.ReadToEnd().Split(spk1, System.StringSplitOptions.RemoveEmptyEntries);
                 char[] spk = { ' ', '=' };
-                string[] splitpyename;
-                for (int iii = 0; iii < adposexy.Length; iii++)
+                string[] whsplit;
+                for (int i = 0; i < adposexy.Length; i++)
                 {
-                    splitpyename = adposexy[iii].Split(spk, System.StringSplitOptions.RemoveEmptyEntries);
-                    addpos[iii] = int.Parse(splitpyename[1]);
+                    whsplit = adposexy[i].Split(spk, System.StringSplitOptions.RemoveEmptyEntries);
+                    addpos[i] = int.Parse(whsplit[1]);
                 }
             }
         }
@@ -405,30 +405,30 @@ public class InformationScript : MonoBehaviour
                         {
                             if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
                             {
-                                float yzx = prj_sizex * Screen.currentResolution.height;
-                                float zyx = yzx / Screen.currentResolution.width;
-                                winaspy = (zyx - prj_sizey) / 2.0f;
+                                float scaledx = prj_sizex * Screen.currentResolution.height;
+                                float fullheight = scaledx / Screen.currentResolution.width;
+                                winaspy = (fullheight - prj_sizey) / 2.0f;
                             }
                             else
                             {
-                                float yzy = prj_sizey * Screen.currentResolution.width;
-                                float zyy = yzy / Screen.currentResolution.height;
-                                winaspx = (zyy - prj_sizex) / 2.0f;
+                                float scaledy = prj_sizey * Screen.currentResolution.width;
+                                float fullwidth = scaledy / Screen.currentResolution.height;
+                                winaspx = (fullwidth - prj_sizex) / 2.0f;
                             }
                         }
                         if (prj_size == 2)
                         {
                             if (Screen.currentResolution.height * 4 > Screen.currentResolution.width * 3)
                             {
-                                float yzx = prj_sizex * Screen.currentResolution.height;
-                                float zyx = yzx / Screen.currentResolution.width;
-                                winaspy = (zyx - prj_sizey) / 2.0f;
+                                float scaledx = prj_sizex * Screen.currentResolution.height;
+                                float fullheight = scaledx / Screen.currentResolution.width;
+                                winaspy = (fullheight - prj_sizey) / 2.0f;
                             }
                             else
                             {
-                                float yzy = prj_sizey * Screen.currentResolution.width;
-                                float zyy = yzy / Screen.currentResolution.height;
-                                winaspx = (zyy - prj_sizex) / 2.0f;
+                                float scaledy = prj_sizey * Screen.currentResolution.width;
+                                float fullwidth = scaledy / Screen.currentResolution.height;
+                                winaspx = (fullwidth - prj_sizex) / 2.0f;
                             }
                         }
                     }
@@ -463,30 +463,30 @@ public class InformationScript : MonoBehaviour
                                     {
                                         if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
                                         {
-                                            float yzx = prj_sizex * Screen.currentResolution.height;
-                                            float zyx = yzx / Screen.currentResolution.width;
-                                            winaspy = (zyx - prj_sizey) / 2.0f;
+                                            float scaledx = prj_sizex * Screen.currentResolution.height;
+                                            float fullheight = scaledx / Screen.currentResolution.width;
+                                            winaspy = (fullheight - prj_sizey) / 2.0f;
                                         }
                                         else
                                         {
-                                            float yzy = prj_sizey * Screen.currentResolution.width;
-                                            float zyy = yzy / Screen.currentResolution.height;
-                                            winaspx = (zyy - prj_sizex) / 2.0f;
+                                            float scaledy = prj_sizey * Screen.currentResolution.width;
+                                            float fullwidth = scaledy / Screen.currentResolution.height;
+                                            winaspx = (fullwidth - prj_sizex) / 2.0f;
                                         }
                                     }
                                     if (prj_size == 2)
                                     {
                                         if (Screen.currentResolution.height * 4 > Screen.currentResolution.width * 3)
                                         {
-                                            float yzx = prj_sizex * Screen.currentResolution.height;
-                                            float zyx = yzx / Screen.currentResolution.width;
-                                            winaspy = (zyx - prj_sizey) / 2.0f;
+                                            float scaledx = prj_sizex * Screen.currentResolution.height;
+                                            float fullheight = scaledx / Screen.currentResolution.width;
+                                            winaspy = (fullheight - prj_sizey) / 2.0f;
                                         }
                                         else
                                         {
-                                            float yzy = prj_sizey * Screen.currentResolution.width;
-                                            float zyy = yzy / Screen.currentResolution.height;
-                                            winaspx = (zyy - prj_sizex) / 2.0f;
+                                            float scaledy = prj_sizey * Screen.currentResolution.width;
+                                            float fullwidth = scaledy / Screen.currentResolution.height;
+                                            winaspx = (fullwidth - prj_sizex) / 2.0f;
                                         }
                                     }
                                 }
@@ -517,30 +517,30 @@ public class InformationScript : MonoBehaviour
                 {
                     if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
                     {
-                        float yzx = prj_sizex * Screen.currentResolution.height;
-                        float zyx = yzx / Screen.currentResolution.width;
-                        winaspy = (zyx - prj_sizey) / 2.0f;
+                        float scaledx = prj_sizex * Screen.currentResolution.height;
+                        float fullheight = scaledx / Screen.currentResolution.width;
+                        winaspy = (fullheight - prj_sizey) / 2.0f;
                     }
                     else
                     {
-                        float yzy = prj_sizey * Screen.currentResolution.width;
-                        float zyy = yzy / Screen.currentResolution.height;
-                        winaspx = (zyy - prj_sizex) / 2.0f;
+                        float scaledy = prj_sizey * Screen.currentResolution.width;
+                        float fullwidth = scaledy / Screen.currentResolution.height;
+                        winaspx = (fullwidth - prj_sizex) / 2.0f;
                     }
                 }
                 if (prj_size == 2)
                 {
                     if (Screen.currentResolution.height * 4 > Screen.currentResolution.width * 3)
                     {
-                        float yzx = prj_sizex * Screen.currentResolution.height;
-                        float zyx = yzx / Screen.currentResolution.width;
-                        winaspy = (zyx - prj_sizey) / 2.0f;
+                        float scaledx = prj_sizex * Screen.currentResolution.height;
+                        float fullheight = scaledx / Screen.currentResolution.width;
+                        winaspy = (fullheight - prj_sizey) / 2.0f;
                     }
                     else
                     {
-                        float yzy = prj_sizey * Screen.currentResolution.width;
-                        float zyy = yzy / Screen.currentResolution.height;
-                        winaspx = (zyy - prj_sizex) / 2.0f;
+                        float scaledy = prj_sizey * Screen.currentResolution.width;
+                        float fullwidth = scaledy / Screen.currentResolution.height;
+                        winaspx = (fullwidth - prj_sizex) / 2.0f;
                     }
                 }
                 feedcnt = 1.1f;
