@@ -637,7 +637,7 @@ public class InformationScript : MonoBehaviour
             GUI.DrawTexture(new Rect(pos[0].x, pos[0].y, t2d[0].width, t2d[0].height), t2d[0]);
             if (typenum == 0)
             {
-                if (GUI.Button(new Rect(pos[1].x, pos[1].y, t2d[1].width, t2d[1].height), new GUIContent((Texture)t2d[1], "1"), Buttonstyle))
+                if (GUI.Button(new Rect(pos[1].x, pos[1].y, t2d[1].width, t2d[1].height), new GUIContent(t2d[1], "1"), Buttonstyle))
                 {
                     if (Input.GetMouseButtonUp(0))
                     {
@@ -667,7 +667,7 @@ public class InformationScript : MonoBehaviour
                         }
                     }
                 }
-                if (GUI.Button(new Rect(pos[2].x, pos[2].y, t2d[2].width, t2d[2].height), new GUIContent((Texture)t2d[2], "2"), Buttonstyle))
+                if (GUI.Button(new Rect(pos[2].x, pos[2].y, t2d[2].width, t2d[2].height), new GUIContent(t2d[2], "2"), Buttonstyle))
                 {
                     if (Input.GetMouseButtonUp(0))
                     {
