@@ -174,36 +174,36 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
                 
                 if (UnityEngine.Screen.currentResolution.height * 16 > UnityEngine.Screen.currentResolution.width * 9) {
                 
-                float aaa = prj_sizex * UnityEngine.Screen.currentResolution.height; 
-               float bbb=    aaa/ UnityEngine.Screen.currentResolution.width;
+                float scaled = prj_sizex * UnityEngine.Screen.currentResolution.height; 
+               float fullsize=    scaled/ UnityEngine.Screen.currentResolution.width;
 
-                winaspy = ((bbb) - prj_sizey) / 2;
+                winaspy = ((fullsize) - prj_sizey) / 2;
 
                 } else {
 
-               float aaa = prj_sizey * UnityEngine.Screen.currentResolution.width; 
-               float bbb=    aaa/ UnityEngine.Screen.currentResolution.height;
+               float scaled = prj_sizey * UnityEngine.Screen.currentResolution.width; 
+               float fullsize=    scaled/ UnityEngine.Screen.currentResolution.height;
 
                     //プロジェクトより解像度が小さい場合 - 分子をスクリーンの比率に置き換える
-                    winaspx = ((bbb) - prj_sizex) / 2;
+                    winaspx = ((fullsize) - prj_sizex) / 2;
 
                 }
             } else if (prj_size == 2) {//4:3
 
                 if (UnityEngine.Screen.currentResolution.height * 4 > UnityEngine.Screen.currentResolution.width * 3) {
                 
-                float aaa = prj_sizex * UnityEngine.Screen.currentResolution.height; 
-               float bbb=    aaa/ UnityEngine.Screen.currentResolution.width;
+                float scaled = prj_sizex * UnityEngine.Screen.currentResolution.height; 
+               float fullsize=    scaled/ UnityEngine.Screen.currentResolution.width;
 
-                winaspy = ((bbb) - prj_sizey) / 2;
+                winaspy = ((fullsize) - prj_sizey) / 2;
 
                 } else {
 
-                float aaa = prj_sizey * UnityEngine.Screen.currentResolution.width; 
-               float bbb=    aaa/ UnityEngine.Screen.currentResolution.height;
+                float scaled = prj_sizey * UnityEngine.Screen.currentResolution.width; 
+               float fullsize=    scaled/ UnityEngine.Screen.currentResolution.height;
 
                     //プロジェクトより解像度が小さい場合 - 分子をスクリーンの比率に置き換える
-                    winaspx = ((bbb) - prj_sizex) / 2;
+                    winaspx = ((fullsize) - prj_sizex) / 2;
 
                 }
             }
@@ -1057,32 +1057,32 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
                 if (UnityEngine.Screen.fullScreen) {
                     if (prj_size == 1) { //16:9
                         if (UnityEngine.Screen.currentResolution.height * 16 > UnityEngine.Screen.currentResolution.width * 9) {
-                                                   float aaa = prj_sizex * UnityEngine.Screen.currentResolution.height; 
-               float bbb=    aaa/ UnityEngine.Screen.currentResolution.width;
+                                                   float scaled = prj_sizex * UnityEngine.Screen.currentResolution.height; 
+               float fullsize=    scaled/ UnityEngine.Screen.currentResolution.width;
 
-                            winaspy = ((bbb) - prj_sizey) / 2;
+                            winaspy = ((fullsize) - prj_sizey) / 2;
 
                         } else {
-                                                   float aaa = prj_sizey * UnityEngine.Screen.currentResolution.width; 
-                                                             float bbb=    aaa/ UnityEngine.Screen.currentResolution.height;
+                                                   float scaled = prj_sizey * UnityEngine.Screen.currentResolution.width; 
+                                                             float fullsize=    scaled/ UnityEngine.Screen.currentResolution.height;
                             //プロジェクトより解像度が小さい場合 - 分子をスクリーンの比率に置き換える
-                            winaspx = ((bbb) - prj_sizex) / 2;
+                            winaspx = ((fullsize) - prj_sizex) / 2;
                         }
                     } else if (prj_size == 2) {//4:3
                        
                         if (UnityEngine.Screen.currentResolution.height * 4 > UnityEngine.Screen.currentResolution.width * 3) {
-                            float aaa = prj_sizex * UnityEngine.Screen.currentResolution.height;
-                            float bbb = aaa / UnityEngine.Screen.currentResolution.width;
+                            float scaled = prj_sizex * UnityEngine.Screen.currentResolution.height;
+                            float fullsize = scaled / UnityEngine.Screen.currentResolution.width;
 
-                            winaspy = ((bbb) - prj_sizey) / 2;
+                            winaspy = ((fullsize) - prj_sizey) / 2;
 
                         } else {
 
-                            float aaa = prj_sizey * UnityEngine.Screen.currentResolution.width;
-                            float bbb = aaa / UnityEngine.Screen.currentResolution.height;
+                            float scaled = prj_sizey * UnityEngine.Screen.currentResolution.width;
+                            float fullsize = scaled / UnityEngine.Screen.currentResolution.height;
 
                             //プロジェクトより解像度が小さい場合 - 分子をスクリーンの比率に置き換える
-                            winaspx=((bbb) - prj_sizex)/2 ;
+                            winaspx=((fullsize) - prj_sizex)/2 ;
                             
                         }
                     }
