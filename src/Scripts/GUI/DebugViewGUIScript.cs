@@ -630,13 +630,13 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
         UnityEngine.Debug.Log("CGend");
     }
 
-    public void GetConflg(int[] asd) {
-        conflg = asd;
+    public void GetConflg(int[] flags) {
+        conflg = flags;
         ResetConfTexture();
     }
 
-    public void GetParsent(int asd) {
-        parnum = asd;
+    public void GetParsent(int percent) {
+        parnum = percent;
     }
 
     public void GetThumSet(int[] ret,int getpagenum) {
@@ -651,21 +651,21 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
         }
     }
 
-    public UnityEngine.Vector2 Getsliderpos(int asd) {
-        UnityEngine.Vector2 teop = new UnityEngine.Vector2(0,0);
-         if (asd == 1) {
-            teop = new UnityEngine.Vector2(colpos[24].x, prj_sizey - colpos[24].y - colpos[24].height); //セーブ
+    public UnityEngine.Vector2 Getsliderpos(int slider) {
+        UnityEngine.Vector2 sliderpos = new UnityEngine.Vector2(0,0);
+         if (slider == 1) {
+            sliderpos = new UnityEngine.Vector2(colpos[24].x, prj_sizey - colpos[24].y - colpos[24].height); //セーブ
          }
-         if (asd == 2) {
-            teop = new UnityEngine.Vector2(colpos[27].x, prj_sizey - colpos[27].y - colpos[24].height);  //ロード
+         if (slider == 2) {
+            sliderpos = new UnityEngine.Vector2(colpos[27].x, prj_sizey - colpos[27].y - colpos[24].height);  //ロード
          }
-         if (asd == 3) {
-            teop = new UnityEngine.Vector2(colpos[30].x, prj_sizey - colpos[30].y - colpos[24].height);
+         if (slider == 3) {
+            sliderpos = new UnityEngine.Vector2(colpos[30].x, prj_sizey - colpos[30].y - colpos[24].height);
          }
-         if (asd == 4) {
-            teop = new UnityEngine.Vector2(colpos[24].width, colpos[30].height);  
+         if (slider == 4) {
+            sliderpos = new UnityEngine.Vector2(colpos[24].width, colpos[30].height);  
          }
-        return teop;
+        return sliderpos;
     }
 
     /** カラーマップを作る */
