@@ -1410,148 +1410,148 @@ public class TitleScript : MonoBehaviour
                     if (whsplit[0] == "start")
                     {
 
-                        pos[1] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[1] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "load")
                     {
 
-                        pos[2] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[2] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "config")
                     {
 
-                        pos[3] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[3] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "recall")
                     {
 
-                        pos[4] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[4] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "exit")
                     {
 
-                        pos[5] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[5] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "anotherstory")
                     {
 
-                        pos[6] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[6] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "cgmode")
                     {
 
-                        pos[7] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[7] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "scenemode")
                     {
 
-                        pos[8] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[8] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "soundmode")
                     {
 
-                        pos[9] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[9] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "back")
                     {
 
-                        pos[10] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[10] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "another0")
                     {
 
-                        pos[11] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[11] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
                         anothersw[0] = whsplit[3];
 
                     }
                     else if (whsplit[0] == "another1")
                     {
 
-                        pos[12] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[12] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
                         anothersw[1] = whsplit[3];
 
                     }
                     else if (whsplit[0] == "another2")
                     {
 
-                        pos[13] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[13] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
                         anothersw[2] = whsplit[3];
 
                     }
                     else if (whsplit[0] == "another3")
                     {
 
-                        pos[14] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[14] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
                         anothersw[3] = whsplit[3];
 
                     }
                     else if (whsplit[0] == "another4")
                     {
 
-                        pos[15] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[15] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
                         anothersw[4] = whsplit[3];
 
                     }
                     else if (whsplit[0] == "another5")
                     {
 
-                        pos[16] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[16] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
                         anothersw[5] = whsplit[3];
 
                     }
                     else if (whsplit[0] == "another6")
                     {
 
-                        pos[17] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[17] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
                         anothersw[6] = whsplit[3];
 
                     }
                     else if (whsplit[0] == "another7")
                     {
 
-                        pos[18] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[18] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
                         anothersw[7] = whsplit[3];
 
                     }
                     else if (whsplit[0] == "another8")
                     {
 
-                        pos[19] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[19] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
                         anothersw[8] = whsplit[3];
 
                     }
                     else if (whsplit[0] == "another9")
                     {
 
-                        pos[20] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[20] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
                         anothersw[9] = whsplit[3];
                     }
                     else if (whsplit[0] == "HP")
                     {
 
-                        pos[21] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[21] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "demoback")
                     {
 
-                        pos[22] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[22] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                     else if (whsplit[0] == "demoHP")
                     {
 
-                        pos[23] = new Vector2((float)int.Parse(whsplit[1]), (float)int.Parse(whsplit[2]));
+                        pos[23] = new Vector2(int.Parse(whsplit[1]), int.Parse(whsplit[2]));
 
                     }
                 }
