@@ -46,7 +46,7 @@ public class TitleMovie : MonoBehaviour {
 			}else{
 				float i=720*Screen.currentResolution.width;
 				float j=i/Screen.currentResolution.height;
-				winaspx=(j-1280)/2;;
+				winaspx=(j-1280)/2;
 			}
 		}	
 		
@@ -149,7 +149,7 @@ public class TitleMovie : MonoBehaviour {
 				}else{
 					float i=720*Screen.currentResolution.width;
 					float j=i/Screen.currentResolution.height;
-					winaspx=(j-1280)/2;;
+					winaspx=(j-1280)/2;
 				}
             }else{
 
@@ -211,8 +211,8 @@ public class TitleMovie : MonoBehaviour {
 			www.Dispose();
 			www2.Dispose();
 		}
-		www=new WWW((string)null);
-		www2=new WWW((string)null);
+		www=new WWW(null);
+		www2=new WWW(null);
 		
 		
 	}
