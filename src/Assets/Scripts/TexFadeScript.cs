@@ -131,9 +131,8 @@ public class TexFadeScript : MonoBehaviour {
 	}
 	
 	void Setvivid(){
-		Texture2D tmp2=fade2d;		
-		if(tmp2!=null){
-			Color[] cal=tmp2.GetPixels(0,0,tmp2.width,tmp2.height);
+		if(fade2d!=null){
+			Color[] cal=fade2d.GetPixels(0,0,fade2d.width,fade2d.height);
 
 			for(int j=0;j<cal.Length;j++){
 				cal[j].a*=colorvivid;

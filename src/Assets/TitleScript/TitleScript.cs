@@ -2380,9 +2380,7 @@ public class TitleScript : MonoBehaviour
             return new Texture2D(0, 0);
         }
 
-        Texture2D texture2d = FileLoad.LoadTexture2D(folder_name, file_name);
-
-        return texture2d;
+        return FileLoad.LoadTexture2D(folder_name, file_name);
     }
 
     //ファイルから画像本体をLoadする 

@@ -1783,9 +1783,7 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
     
     /** 画像読み込み */
     public UnityEngine.Texture2D LoadTexture2D(string folder_name,string file_name){
-        UnityEngine.Texture2D text=new UnityEngine.Texture2D(0,0);
-        text = FileLoad.LoadTexture2D(folder_name, file_name);
-        return text;
+        return FileLoad.LoadTexture2D(folder_name, file_name);
     }
 
     public static ClickableMapScript instanse = null;
