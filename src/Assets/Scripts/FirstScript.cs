@@ -213,16 +213,16 @@ public class FirstScript : MonoBehaviour {
 					if(ck){
 						tmpstr=lstFiles[l].Replace("_p.png",String.Empty);
 						tmpstr=tmpstr.Replace("_p.psm",String.Empty);
-						tmpstr=System.IO.Path.GetFileNameWithoutExtension(""+tmpstr);
+						tmpstr=Path.GetFileNameWithoutExtension(tmpstr);
 						ck=false;
 						for(int i=0;i<lstFiles.Length;i++){
-							if(lstFiles[i].IndexOf(""+tmpstr+"_m")!=-1){
+							if(lstFiles[i].IndexOf(tmpstr+"_m")!=-1){
 								ck=true;
 								i=lstFiles.Length;
 							}	
 						}
 						for(int i=0;i<lstFiles1.Length;i++){
-							if(lstFiles1[i].IndexOf(""+tmpstr+"_m")!=-1){
+							if(lstFiles1[i].IndexOf(tmpstr+"_m")!=-1){
 								ck=true;
 								i=lstFiles1.Length;
 							}	

@@ -2473,7 +2473,7 @@ public class TitleScript : MonoBehaviour
                 else
                 {
                     logo_num = int.Parse(whsplit[1]);
-                    title_bg = "" + whsplit[0];
+                    title_bg = whsplit[0];
                     title_freename1 = title_bg;
                     title_freename2 = title_bg + "a";
                 }
