@@ -188,8 +188,8 @@ public class TitleScript : MonoBehaviour
             SetScreen();
         }
 
-        string i_preGame = Application.dataPath + "/../" + FileName + "/video/title.ogv";
-        if (File.Exists(i_preGame))
+        string titlemoviepath = Application.dataPath + "/../" + FileName + "/video/title.ogv";
+        if (File.Exists(titlemoviepath))
         {
             MovieChack = true;
         }

@@ -223,7 +223,7 @@ public class InformationScript : MonoBehaviour
         showDaialog = true;
         DaialogType = "BackScene";
 	}
-    public bool callalog()
+    public bool IsShowDialog()
     {
         return showDaialog;
     }
