@@ -159,7 +159,7 @@ public class FirstScript : MonoBehaviour {
 	void ResetColor(){
 		t2d=FileLoad.LoadTexture2D("system","basecolor");
 		int cnt=0;
-		int fmer=1;
+		int colornum=1;
 		Color col;
 		for(int l=0;l<colorval.Length;l++){
 			colorval[l]=Color.clear;
@@ -168,14 +168,14 @@ public class FirstScript : MonoBehaviour {
 		for(int y=0; y<t2d.height; y++){
 			for(int x=0; x<t2d.width; x++) {
 				col=t2d.GetPixel(x, y);
-				for(int j=0;j<fmer;j++){						
+				for(int j=0;j<colornum;j++){						
 					if(col!=colorval[j]){
 						cnt++;
 					}					
 				}	
-				if(fmer==cnt){
-					colorval[fmer-1]=col;
-					fmer++;
+				if(colornum==cnt){
+					colorval[colornum-1]=col;
+					colornum++;
 				}
 				cnt=0;
 			}
