@@ -713,7 +713,6 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
         if (Gfrom && (ncn == 2 || ncn == 3)) {
         } else
         if (ncn != 0) {
-            UnityEngine.Color clea = new UnityEngine.Color(0, 0, 0, 0);
             UnityEngine.Color[] yellowColors = new UnityEngine.Texture2D((int)colpos[ncn].width, (int)colpos[ncn].height).GetPixels(0, 0, (int)(colpos[ncn].width), (int)(colpos[ncn].height));
             for (int i = 0; i < yellowColors.Length; i++)
             {
@@ -743,7 +742,6 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
                     fflg = true; }
             }
             if (fflg == true) {
-                UnityEngine.Color clea = new UnityEngine.Color(0, 0, 0, 0);
                 UnityEngine.Color[] yellowColors = new UnityEngine.Texture2D((int)colpos[i].width, (int)colpos[i].height).GetPixels(0, 0, (int)(colpos[i].width), (int)(colpos[i].height));
                 for (int j = 0; j < yellowColors.Length; j++) {
                     yellowColors[j] = UnityEngine.Color.clear;
@@ -764,7 +762,6 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
                 fflg=true;
             }
             if (fflg==true){
-                UnityEngine.Color clea = new UnityEngine.Color(0, 0, 0, 0);
                 UnityEngine.Debug.Log("colpos.L=" + colpos.Length + " ncn=" + ncn);
                 UnityEngine.Color[] yellowColors = new UnityEngine.Texture2D((int)colpos[ncn].width, (int)colpos[ncn].height).GetPixels(0, 0, (int)(colpos[ncn].width), (int)(colpos[ncn].height));
                 for (int i = 0; i < yellowColors.Length; i++) {
@@ -840,7 +837,6 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
 
 
             if (fflg == true) {
-                UnityEngine.Color clea = new UnityEngine.Color(0, 0, 0, 0);
                 UnityEngine.Color[] yellowColors = new UnityEngine.Texture2D((int)colpos[i].width, (int)colpos[i].height).GetPixels(0, 0, (int)(colpos[i].width), (int)(colpos[i].height));
                 for (int j = 0; j < yellowColors.Length; j++) {
                     yellowColors[j] = UnityEngine.Color.clear;
@@ -858,7 +854,6 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
             }
         }
         if (ncn != 0) {
-            UnityEngine.Color clea = new UnityEngine.Color(0, 0, 0, 0);
             UnityEngine.Debug.Log("colpos.L=" + colpos.Length + " ncn=" + ncn);
             UnityEngine.Color[] yellowColors = new UnityEngine.Texture2D((int)colpos[ncn].width, (int)colpos[ncn].height).GetPixels(0, 0, (int)(colpos[ncn].width), (int)(colpos[ncn].height));
             for (int i = 0; i < yellowColors.Length; i++) {
