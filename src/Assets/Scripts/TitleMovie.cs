@@ -55,7 +55,6 @@ public class TitleMovie : MonoBehaviour {
 	void Start () {
 		OnShotMoviesw=false;
 		endsw=false;
-		bgblack=new Texture2D(0,0);
 		bgblack=FileLoad.LoadTexture2D("bgimage","black");
 	}
 	
