@@ -174,36 +174,36 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
                 
                 if (UnityEngine.Screen.currentResolution.height * 16 > UnityEngine.Screen.currentResolution.width * 9) {
                 
-                float aaa = prj_sizex * UnityEngine.Screen.currentResolution.height; 
-               float bbb=    aaa/ UnityEngine.Screen.currentResolution.width;
+                float scaled = prj_sizex * UnityEngine.Screen.currentResolution.height; 
+               float fullsize=    scaled/ UnityEngine.Screen.currentResolution.width;
 
-                winaspy = ((bbb) - prj_sizey) / 2;
+                winaspy = ((fullsize) - prj_sizey) / 2;
 
                 } else {
 
-               float aaa = prj_sizey * UnityEngine.Screen.currentResolution.width; 
-               float bbb=    aaa/ UnityEngine.Screen.currentResolution.height;
+               float scaled = prj_sizey * UnityEngine.Screen.currentResolution.width; 
+               float fullsize=    scaled/ UnityEngine.Screen.currentResolution.height;
 
                     //プロジェクトより解像度が小さい場合 - 分子をスクリーンの比率に置き換える
-                    winaspx = ((bbb) - prj_sizex) / 2;
+                    winaspx = ((fullsize) - prj_sizex) / 2;
 
                 }
             } else if (prj_size == 2) {//4:3
 
                 if (UnityEngine.Screen.currentResolution.height * 4 > UnityEngine.Screen.currentResolution.width * 3) {
                 
-                float aaa = prj_sizex * UnityEngine.Screen.currentResolution.height; 
-               float bbb=    aaa/ UnityEngine.Screen.currentResolution.width;
+                float scaled = prj_sizex * UnityEngine.Screen.currentResolution.height; 
+               float fullsize=    scaled/ UnityEngine.Screen.currentResolution.width;
 
-                winaspy = ((bbb) - prj_sizey) / 2;
+                winaspy = ((fullsize) - prj_sizey) / 2;
 
                 } else {
 
-                float aaa = prj_sizey * UnityEngine.Screen.currentResolution.width; 
-               float bbb=    aaa/ UnityEngine.Screen.currentResolution.height;
+                float scaled = prj_sizey * UnityEngine.Screen.currentResolution.width; 
+               float fullsize=    scaled/ UnityEngine.Screen.currentResolution.height;
 
                     //プロジェクトより解像度が小さい場合 - 分子をスクリーンの比率に置き換える
-                    winaspx = ((bbb) - prj_sizex) / 2;
+                    winaspx = ((fullsize) - prj_sizex) / 2;
 
                 }
             }
@@ -630,13 +630,13 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
         UnityEngine.Debug.Log("CGend");
     }
 
-    public void GetConflg(int[] asd) {
-        conflg = asd;
+    public void GetConflg(int[] flags) {
+        conflg = flags;
         ResetConfTexture();
     }
 
-    public void GetParsent(int asd) {
-        parnum = asd;
+    public void GetParsent(int percent) {
+        parnum = percent;
     }
 
     public void GetThumSet(int[] ret,int getpagenum) {
@@ -651,21 +651,21 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
         }
     }
 
-    public UnityEngine.Vector2 Getsliderpos(int asd) {
-        UnityEngine.Vector2 teop = new UnityEngine.Vector2(0,0);
-         if (asd == 1) {
-            teop = new UnityEngine.Vector2(colpos[24].x, prj_sizey - colpos[24].y - colpos[24].height); //セーブ
+    public UnityEngine.Vector2 Getsliderpos(int slider) {
+        UnityEngine.Vector2 sliderpos = new UnityEngine.Vector2(0,0);
+         if (slider == 1) {
+            sliderpos = new UnityEngine.Vector2(colpos[24].x, prj_sizey - colpos[24].y - colpos[24].height); //セーブ
          }
-         if (asd == 2) {
-            teop = new UnityEngine.Vector2(colpos[27].x, prj_sizey - colpos[27].y - colpos[24].height);  //ロード
+         if (slider == 2) {
+            sliderpos = new UnityEngine.Vector2(colpos[27].x, prj_sizey - colpos[27].y - colpos[24].height);  //ロード
          }
-         if (asd == 3) {
-            teop = new UnityEngine.Vector2(colpos[30].x, prj_sizey - colpos[30].y - colpos[24].height);
+         if (slider == 3) {
+            sliderpos = new UnityEngine.Vector2(colpos[30].x, prj_sizey - colpos[30].y - colpos[24].height);
          }
-         if (asd == 4) {
-            teop = new UnityEngine.Vector2(colpos[24].width, colpos[30].height);  
+         if (slider == 4) {
+            sliderpos = new UnityEngine.Vector2(colpos[24].width, colpos[30].height);  
          }
-        return teop;
+        return sliderpos;
     }
 
     /** カラーマップを作る */
@@ -713,7 +713,6 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
         if (Gfrom && (ncn == 2 || ncn == 3)) {
         } else
         if (ncn != 0) {
-            UnityEngine.Color clea = new UnityEngine.Color(0, 0, 0, 0);
             UnityEngine.Color[] yellowColors = new UnityEngine.Texture2D((int)colpos[ncn].width, (int)colpos[ncn].height).GetPixels(0, 0, (int)(colpos[ncn].width), (int)(colpos[ncn].height));
             for (int i = 0; i < yellowColors.Length; i++)
             {
@@ -743,7 +742,6 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
                     fflg = true; }
             }
             if (fflg == true) {
-                UnityEngine.Color clea = new UnityEngine.Color(0, 0, 0, 0);
                 UnityEngine.Color[] yellowColors = new UnityEngine.Texture2D((int)colpos[i].width, (int)colpos[i].height).GetPixels(0, 0, (int)(colpos[i].width), (int)(colpos[i].height));
                 for (int j = 0; j < yellowColors.Length; j++) {
                     yellowColors[j] = UnityEngine.Color.clear;
@@ -764,7 +762,6 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
                 fflg=true;
             }
             if (fflg==true){
-                UnityEngine.Color clea = new UnityEngine.Color(0, 0, 0, 0);
                 UnityEngine.Debug.Log("colpos.L=" + colpos.Length + " ncn=" + ncn);
                 UnityEngine.Color[] yellowColors = new UnityEngine.Texture2D((int)colpos[ncn].width, (int)colpos[ncn].height).GetPixels(0, 0, (int)(colpos[ncn].width), (int)(colpos[ncn].height));
                 for (int i = 0; i < yellowColors.Length; i++) {
@@ -840,7 +837,6 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
 
 
             if (fflg == true) {
-                UnityEngine.Color clea = new UnityEngine.Color(0, 0, 0, 0);
                 UnityEngine.Color[] yellowColors = new UnityEngine.Texture2D((int)colpos[i].width, (int)colpos[i].height).GetPixels(0, 0, (int)(colpos[i].width), (int)(colpos[i].height));
                 for (int j = 0; j < yellowColors.Length; j++) {
                     yellowColors[j] = UnityEngine.Color.clear;
@@ -858,7 +854,6 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
             }
         }
         if (ncn != 0) {
-            UnityEngine.Color clea = new UnityEngine.Color(0, 0, 0, 0);
             UnityEngine.Debug.Log("colpos.L=" + colpos.Length + " ncn=" + ncn);
             UnityEngine.Color[] yellowColors = new UnityEngine.Texture2D((int)colpos[ncn].width, (int)colpos[ncn].height).GetPixels(0, 0, (int)(colpos[ncn].width), (int)(colpos[ncn].height));
             for (int i = 0; i < yellowColors.Length; i++) {
@@ -1057,32 +1052,32 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
                 if (UnityEngine.Screen.fullScreen) {
                     if (prj_size == 1) { //16:9
                         if (UnityEngine.Screen.currentResolution.height * 16 > UnityEngine.Screen.currentResolution.width * 9) {
-                                                   float aaa = prj_sizex * UnityEngine.Screen.currentResolution.height; 
-               float bbb=    aaa/ UnityEngine.Screen.currentResolution.width;
+                                                   float scaled = prj_sizex * UnityEngine.Screen.currentResolution.height; 
+               float fullsize=    scaled/ UnityEngine.Screen.currentResolution.width;
 
-                            winaspy = ((bbb) - prj_sizey) / 2;
+                            winaspy = ((fullsize) - prj_sizey) / 2;
 
                         } else {
-                                                   float aaa = prj_sizey * UnityEngine.Screen.currentResolution.width; 
-                                                             float bbb=    aaa/ UnityEngine.Screen.currentResolution.height;
+                                                   float scaled = prj_sizey * UnityEngine.Screen.currentResolution.width; 
+                                                             float fullsize=    scaled/ UnityEngine.Screen.currentResolution.height;
                             //プロジェクトより解像度が小さい場合 - 分子をスクリーンの比率に置き換える
-                            winaspx = ((bbb) - prj_sizex) / 2;
+                            winaspx = ((fullsize) - prj_sizex) / 2;
                         }
                     } else if (prj_size == 2) {//4:3
                        
                         if (UnityEngine.Screen.currentResolution.height * 4 > UnityEngine.Screen.currentResolution.width * 3) {
-                            float aaa = prj_sizex * UnityEngine.Screen.currentResolution.height;
-                            float bbb = aaa / UnityEngine.Screen.currentResolution.width;
+                            float scaled = prj_sizex * UnityEngine.Screen.currentResolution.height;
+                            float fullsize = scaled / UnityEngine.Screen.currentResolution.width;
 
-                            winaspy = ((bbb) - prj_sizey) / 2;
+                            winaspy = ((fullsize) - prj_sizey) / 2;
 
                         } else {
 
-                            float aaa = prj_sizey * UnityEngine.Screen.currentResolution.width;
-                            float bbb = aaa / UnityEngine.Screen.currentResolution.height;
+                            float scaled = prj_sizey * UnityEngine.Screen.currentResolution.width;
+                            float fullsize = scaled / UnityEngine.Screen.currentResolution.height;
 
                             //プロジェクトより解像度が小さい場合 - 分子をスクリーンの比率に置き換える
-                            winaspx=((bbb) - prj_sizex)/2 ;
+                            winaspx=((fullsize) - prj_sizex)/2 ;
                             
                         }
                     }
@@ -1783,9 +1778,7 @@ public class ClickableMapScript : UnityEngine.MonoBehaviour {
     
     /** 画像読み込み */
     public UnityEngine.Texture2D LoadTexture2D(string folder_name,string file_name){
-        UnityEngine.Texture2D text=new UnityEngine.Texture2D(0,0);
-        text = FileLoad.LoadTexture2D(folder_name, file_name);
-        return text;
+        return FileLoad.LoadTexture2D(folder_name, file_name);
     }
 
     public static ClickableMapScript instanse = null;

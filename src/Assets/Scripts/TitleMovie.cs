@@ -46,7 +46,7 @@ public class TitleMovie : MonoBehaviour {
 			}else{
 				float i=720*Screen.currentResolution.width;
 				float j=i/Screen.currentResolution.height;
-				winaspx=(j-1280)/2;;
+				winaspx=(j-1280)/2;
 			}
 		}	
 		
@@ -55,7 +55,6 @@ public class TitleMovie : MonoBehaviour {
 	void Start () {
 		OnShotMoviesw=false;
 		endsw=false;
-		bgblack=new Texture2D(0,0);
 		bgblack=FileLoad.LoadTexture2D("bgimage","black");
 	}
 	
@@ -149,7 +148,7 @@ public class TitleMovie : MonoBehaviour {
 				}else{
 					float i=720*Screen.currentResolution.width;
 					float j=i/Screen.currentResolution.height;
-					winaspx=(j-1280)/2;;
+					winaspx=(j-1280)/2;
 				}
             }else{
 
@@ -211,8 +210,8 @@ public class TitleMovie : MonoBehaviour {
 			www.Dispose();
 			www2.Dispose();
 		}
-		www=new WWW((string)null);
-		www2=new WWW((string)null);
+		www=new WWW(null);
+		www2=new WWW(null);
 		
 		
 	}
