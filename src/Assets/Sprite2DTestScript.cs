@@ -250,7 +250,7 @@ public class Sprite2DTestScript : MonoBehaviour {
 							float tim = 0;
 							if(feedtimer > .25f)
 							{
-								tim = 0.5f - ((float)(feedtimer * 2.0f) - (0.5f));
+								tim = 0.5f - ((feedtimer * 2.0f) - (0.5f));
 							}
 							else
 							{
@@ -277,7 +277,7 @@ public class Sprite2DTestScript : MonoBehaviour {
 							float tim = 0;
 							if(feedtimer > .2f)
 							{
-								tim = 0.5f - ((float)(feedtimer * 1.66f) - (0.33f));
+								tim = 0.5f - ((feedtimer * 1.66f) - (0.33f));
 							}
 							else
 							{
