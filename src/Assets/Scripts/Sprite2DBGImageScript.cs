@@ -570,7 +570,6 @@ public class Sprite2DBGImageScript : MonoBehaviour
             t2d = LoadTexture2D("bgimage", file_name);
 
             Texture2D ruletex = LoadTexture2D("rule", ut);
-            Texture2D color = new Texture2D(0, 0);
 
             FadeCamera.Instance.UpdateTexture(t2d);
             FadeCamera.Instance.UpdateMaskTexture(ruletex);
@@ -650,7 +649,6 @@ public class Sprite2DBGImageScript : MonoBehaviour
             t2d = LoadTexture2D("bgimage", file_name);
 
             Texture2D ruletex = LoadTexture2D("rule", ut);
-            Texture2D color = new Texture2D(0, 0);
 
             FadeCamera.Instance.UpdateTexture(t2d);
             FadeCamera.Instance.UpdateMaskTexture(ruletex);
@@ -730,8 +728,7 @@ public class Sprite2DBGImageScript : MonoBehaviour
 
     public void CutInOn(string fn)
     {
-        Texture2D tf2d = clear;
-        tf2d = LoadTexture2D("bgimage", fn);
+        Texture2D tf2d = LoadTexture2D("bgimage", fn);
         CutIn2d.sprite = Sprite.Create(tf2d, new Rect(0, 0, tf2d.width, tf2d.height), Vector2.zero);
     }
 
@@ -778,9 +775,6 @@ public class Sprite2DBGImageScript : MonoBehaviour
             Texture2D color = new Texture2D(1, 1);
             color.SetPixel(0, 0, new Color(0.4f, 0.4f, 0.4f, 1f));
             color.Apply();
-            //bgblack
-            Texture2D LL = bgblack;
-
 
             FadeCamera.Instance.UpdateTexture(t2d);
             FadeCamera.Instance.UpdateMaskTexture(color);
@@ -1049,13 +1043,8 @@ public class Sprite2DBGImageScript : MonoBehaviour
     static Texture2D LoadTexture2D(string folder_name, string file_name)
     {
 
-        Texture2D texture = new Texture2D(0, 0);
-
         // ファイルからバイナリデータ(byte型配列)を読む
-        texture = FileLoad.LoadTexture2D(folder_name, file_name);
-
-        // 返す
-        return texture;
+        return FileLoad.LoadTexture2D(folder_name, file_name);
 
     }
 
