@@ -12,7 +12,7 @@ public class CreateVoiceScript : MonoBehaviour {
     public float vol = 1.0f;
     bool first = true;
 	void Awake () {
-		DontDestroyOnLoad(this.gameObject.transform.gameObject);
+		DontDestroyOnLoad(this.gameObject);
 	}
     // Use this for initialization
     void Start () {
