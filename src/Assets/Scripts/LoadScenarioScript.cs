@@ -132,15 +132,15 @@ public class LoadScenarioScript : MonoBehaviour {
 		GameFrom = PlayerPrefs.GetString("from");
 		Debug.Log("Read Scenario = "+FileName+"/"+Secnariofolder+"/"+SecnarioTextName);
 
-		for(int bbb=999;bbb>=0;bbb--){
-			if(bbb==0){
+		for(int pnum=999;pnum>=0;pnum--){
+			if(pnum==0){
 				folname=FileName;
-			}else if(bbb<10){
-				folname="p00"+bbb;
-			}else if(bbb<100){
-				folname="p0"+bbb;
+			}else if(pnum<10){
+				folname="p00"+pnum;
+			}else if(pnum<100){
+				folname="p0"+pnum;
 			}else{
-				folname="p"+bbb;
+				folname="p"+pnum;
 			}
 			url=Application.dataPath + "/../"+folname+"/"+Secnariofolder+"/"+SecnarioTextName+".txt";							//テキストファイルが存在しないかチェックする
 			if(!File.Exists(url)){
@@ -174,7 +174,7 @@ public class LoadScenarioScript : MonoBehaviour {
 			}
 			if(File.Exists(url)){
 				openkicker=true;
-				bbb=0;
+				pnum=0;
 					Debug.Log("URL1 = "+url);
 			}
 		}
@@ -200,15 +200,15 @@ public class LoadScenarioScript : MonoBehaviour {
 			datakicker=false;
 			folname=string.Empty;
 			openkicker=false;
-			for(int bb=999;bb>=0;bb--){
-				if(bb==0){
+			for(int pnum=999;pnum>=0;pnum--){
+				if(pnum==0){
 					folname=FileName;
-				}else if(bb<10){
-					folname="p00"+bb;
-				}else if(bb<100){
-					folname="p0"+bb;
+				}else if(pnum<10){
+					folname="p00"+pnum;
+				}else if(pnum<100){
+					folname="p0"+pnum;
 				}else{
-					folname="p"+bb;
+					folname="p"+pnum;
 				}
 				
 				url=Application.dataPath + "/../"+folname+"/"+Secnariofolder+"/"+SecnarioTextName+".dsm";							//暗号化ファイルが存在しないかチェックをするのじゃ
@@ -232,7 +232,7 @@ public class LoadScenarioScript : MonoBehaviour {
 				if(File.Exists(url)){
 					Debug.Log("URL3 = "+url);
 					openkicker=true;
-					bb=0;
+					pnum=0;
 				}
 			}
 
@@ -281,8 +281,8 @@ public class LoadScenarioScript : MonoBehaviour {
 		}
 
 		//既読スキップフラグの配列初期化
-		for(int bbb=0;bbb<didreadnum.Length;bbb++){
-			didreadnum[bbb]=0;
+		for(int i=0;i<didreadnum.Length;i++){
+			didreadnum[i]=0;
 		}
 
 		QSaveQLoadScript.instanse.LoadDidRead();
